@@ -8,13 +8,13 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Ionic.Zip;
 using Newtonsoft.Json;
-using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using Microsoft.Web.Administration;
+using static SyraZo.Tools.ConfigDeployIIS.Form_Install_IIS_V3;
 
 namespace SyraZo.Tools.ConfigDeployIIS
 {

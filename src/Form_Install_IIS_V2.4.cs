@@ -17,6 +17,7 @@ using SyraZo.Tools.ConfigDeployIIS.ServiceToolsWS;
 using Infragistics.Win.UltraWinGrid;
 using Microsoft.VisualBasic.FileIO;
 using Microsoft.Web.Administration;
+using static SyraZo.Tools.ConfigDeployIIS.Form_Install_IIS_V3;
 
 namespace SyraZo.Tools.ConfigDeployIIS {
     public partial class Form_Install_IIS_V2 : System.Windows.Forms.Form {
@@ -691,10 +692,10 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                                             // argument. Later arguments see the earlier
                                             // replacements, and WriteAllText may change the file's
                                             // original encoding.
-                                            string text = File.ReadAllText(file_to_replace.FullName);
+                                            string text = System.IO.File.ReadAllText(file_to_replace.FullName);
                                             InsertLog(product, from_install, "APPLY KEY " + arg.SearchFor + " TO FILE " + file_to_replace.FullName, "S");
                                             text = text.Replace(arg.SearchFor, replace_value);
-                                            File.WriteAllText(file_to_replace.FullName, text);
+                                            System.IO.File.WriteAllText(file_to_replace.FullName, text);
                                         }
 
                                     }

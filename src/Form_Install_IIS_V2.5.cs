@@ -8,6 +8,7 @@ using Infragistics.Win.UltraWinGrid;
 using Microsoft.Web.Administration;
 using Application = System.Windows.Forms.Application;
 using TreeView = System.Windows.Forms.TreeView;
+using static SyraZo.Tools.ConfigDeployIIS.Form_Install_IIS_V3;
 
 namespace SyraZo.Tools.ConfigDeployIIS
 {

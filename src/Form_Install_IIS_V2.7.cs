@@ -9,9 +9,8 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using Ionic.Zip;
 using SyraZo.SplashScreen;
-using BLL;
 using Microsoft.Web.Administration;
-using SyraZo.Tools.DotNetEnvironmentUpdate;
+using static SyraZo.Tools.ConfigDeployIIS.Form_Install_IIS_V3;
 
 namespace SyraZo.Tools.ConfigDeployIIS
 {
@@ -633,7 +632,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 
                 // If the site is not found, site is null. The exception from that is caught and
                 // only written to the event log.
-                Configuration config = site.GetWebConfiguration();
+                Microsoft.Web.Administration.Configuration config = site.GetWebConfiguration();
                 ConfigurationSection contentSection = config.GetSection("system.webServer/staticContent");
                 ConfigurationElementCollection mimeMap = contentSection.GetCollection();
 

@@ -7,13 +7,12 @@ using System.IO;
 using System.Linq;
 using Ionic.Zip;
 using System.Reflection;
-using SyraZo.Tools.ConnectionGenerator;
-using CalbeNor.Tools.ConfigDeployIIS;
 using System.Net.NetworkInformation;
 using System.Net;
 using Microsoft.Web.Administration;
 using System.Data;
 using System.Windows.Forms;
+using static SyraZo.Tools.ConfigDeployIIS.Form_Install_IIS_V3;
 
 #endregion using
 

@@ -1,11 +1,9 @@
 using System;
 using System.IO;
 using System.Drawing;
-using SyraZo.Tools.ConnectionGenerator;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using CalbeNor.Tools.IISAdmin;
 using System.Linq;
 using System.Diagnostics;
 using Ionic.Zip;
@@ -353,15 +351,15 @@ namespace SyraZo.Tools.ConfigDeployIIS
         /// <param name="catalog">catalog.</param>
         /// <returns>System.String.</returns>
         /// <exception cref="System.Exception">Invalid Database</exception>
-        public static string PEMGetConnectionString(Form_Install_IIS_V2.DatabaseType type, string server, string user, string password, string catalog)
+        public static string PEMGetConnectionString(Form_Install_IIS_V3.DatabaseType type, string server, string user, string password, string catalog)
         {
             // For Oracle, the catalog argument is ignored.
-            if (Form_Install_IIS_V2.DatabaseType.Oracle.Equals(type))
+            if (Form_Install_IIS_V3.DatabaseType.Oracle.Equals(type))
             {
                 return "server=" + server + ";uid=" + user + ";pwd=" + password;
             }
 
-            if (Form_Install_IIS_V2.DatabaseType.SQLServer.Equals(type))
+            if (Form_Install_IIS_V3.DatabaseType.SQLServer.Equals(type))
             {
                 return "Data Source=" + server + ";Initial Catalog=" + catalog + ";User ID=" + user + ";Password=" + password + ";MultipleActiveResultSets=True";
             }

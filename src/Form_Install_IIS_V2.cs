@@ -20,6 +20,7 @@ using System.Configuration;
 using System.Diagnostics;
 using Microsoft.Win32;
 using System.Threading.Tasks;
+using static SyraZo.Tools.ConfigDeployIIS.Form_Install_IIS_V3;
 
 namespace SyraZo.Tools.ConfigDeployIIS
 {
@@ -35,6 +36,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         public int log_id_cur;
         public static List<Tasks> tasksList;
         public static List<MimeTypesForProduct> mimeTypesForProductList;
+        private static string installerPath = String.Empty;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel PN_INSTALL_TOP;

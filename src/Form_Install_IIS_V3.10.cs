@@ -601,7 +601,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         /// InstalationFolder. Example: "Web\Apps\Portal" creates 000_PreInstall\Web\Apps and moves
         /// the folder named like the definition into it. A single-segment path is left where it is.
         /// </summary>
-        public void ReformVirDirDoDeployDef(string product, Form_Install_IIS_V3.IISDefinitionType iisVirDirDef, DirectoryInfo dirPreInstall)
+        public void ReformVirDirDoDeployDef(string product, IISDefinitionType iisVirDirDef, DirectoryInfo dirPreInstall)
         {
             string log_type = "PREPARE_INSTALL_REFORM_VIR_DIR";
             try

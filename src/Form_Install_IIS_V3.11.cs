@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.IO;
 using System.Windows.Forms;
-using SyraZo.BRILARA.CommonDataCore;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -13,13 +12,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
     /// </summary>
     public partial class Form_Install_IIS_V3 : Form
     {
-        public static List<Product> productList;
-        public static List<Configuration> configurationList;
-
-        private RadioButton RB_DEV;
-        private RadioButton RB_UPGRADE;
-        private RadioButton RB_PRODUTION;
-
         /// <summary>
         /// Método que aplica as configurações por dicionário ao ficheiro especificado
         /// </summary>

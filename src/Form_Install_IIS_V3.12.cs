@@ -16,8 +16,6 @@ using System.Net.NetworkInformation;
 using System.Runtime.InteropServices.ComTypes;
 using System.Data.SqlClient;
 using System.Diagnostics.Eventing.Reader;
-using System.Data.Entity.Core.Common.CommandTrees.ExpressionBuilder;
-using System.Data.Entity.Infrastructure;
 
 namespace SyraZo.Tools.ConfigDeployIIS
 {

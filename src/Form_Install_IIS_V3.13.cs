@@ -12,7 +12,6 @@ using System.Net.Mail;
 using System.Web;
 using System.Web.Management;
 using System.Diagnostics;
-using CalbeNor.Tools.ConnectionGenerator;
 using FileHasher;
 using System.Data.SqlClient;
 

@@ -322,6 +322,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             // and indexing with -1 fails, and also when the apps list is empty.
                             // The catch keeps pool_id_app empty, so the virtual folder falls back
                             // to the product pool name.
+                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_id_app = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                         }
                         catch (Exception err)
@@ -332,6 +333,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         {
                             // The same lookup as above, but it reads specialPermission instead. On
                             // a miss, pool_sp_special_perm stays empty.
+                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_sp_special_perm = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].specialPermission;
                         }
                         catch (Exception err)
@@ -405,6 +407,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         try
                         {
+                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_id_app = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                         }
                         catch (Exception err)
@@ -413,6 +416,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
                         try
                         {
+                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_sp_special_perm = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].specialPermission;
                         }
                         catch (Exception err)
@@ -471,6 +475,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // The leading dot is added here, not at the call site, so that an empty
                         // pool_id_app leaves the plain product pool name in the
                         // ChangePoolForVirtualDir call.
+                        var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                         pool_id_app = "." + prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                     }
                     catch (Exception err)
@@ -517,6 +522,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         try
                         {
+                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_id_app = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                         }
                         catch (Exception err)
@@ -525,6 +531,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
                         try
                         {
+                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_sp_special_perm = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].specialPermission;
                         }
                         catch (Exception err)

@@ -22,7 +22,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
     public partial class Form_Install_IIS_V3: Form
     {
 	
-        private TextBox TB_INSTALL_FOLDER;
         /// <summary>
         /// Recursively walks the package tree in dirPreInstall. For each package file that already
         /// exists at the same relative path under dirMain, it copies the current copy into the same

@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
-using Infragistics;
 using System.Runtime.InteropServices;
 using Microsoft.VisualBasic;
 using Ionic.Zip;

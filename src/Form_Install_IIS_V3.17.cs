@@ -1,4 +1,3 @@
-using SyraZo.Tools.ConnectionGenerator;
 using System;
 using System.Data.Common;
 #region USING

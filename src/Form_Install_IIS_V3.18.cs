@@ -344,7 +344,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     // FirstOrDefault gives null for an unknown site_name, so the next call throws
                     // and the outer catch logs it to the event log; no MIME type is committed in
                     // that case.
-                    Configuration config = site.GetWebConfiguration();
+                    Microsoft.Web.Administration.Configuration config = site.GetWebConfiguration();
                     ConfigurationSection staticContentSection = config.GetSection("system.webServer/staticContent");
                     ConfigurationElementCollection staticContentCollection = staticContentSection.GetCollection();
 
@@ -439,7 +439,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             // the loop saves all of them at once; an exception in
                                             // one setting is logged and the next setting still
                                             // runs.
-                                            Configuration config = site.Applications[my_count].GetWebConfiguration();
+                                            Microsoft.Web.Administration.Configuration config = site.Applications[my_count].GetWebConfiguration();
                                             ConfigurationSection this_section = config.GetSection("system.webServer/" + ci.name);
                                             ConfigurationElementCollection this_section_collection = this_section.GetCollection();
                                             this_section["enabled"] = Convert.ToBoolean(ci.value);
@@ -455,7 +455,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         {
                                             bool flag_add = false;
 
-                                            Configuration config = site.Applications[my_count].GetWebConfiguration();
+                                            Microsoft.Web.Administration.Configuration config = site.Applications[my_count].GetWebConfiguration();
                                             ConfigurationSection staticContentSection = config.GetSection("system.webServer/staticContent");
                                             ConfigurationElementCollection staticContentCollection = staticContentSection.GetCollection();
 

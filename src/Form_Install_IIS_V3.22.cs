@@ -1,6 +1,4 @@
-using Evtatec.Deployment.Framework.Deployment.Model;
 using SyraZo.SplashScreen;
-using CalbeNor.Tools.ConnectionGenerator;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;

@@ -9,7 +9,6 @@ using Microsoft.Web.Administration;
 using FileHasher;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Runtime.CompilerServices;
-using CalbeNor.Tools.ConnectionGenerator;
 
 namespace SyraZo.Tools.ConfigDeployIIS
 {
@@ -40,6 +39,34 @@ namespace SyraZo.Tools.ConfigDeployIIS
             Oracle,
             SQLServer,
             Other
+        }
+        public enum LogLevel
+        {
+            ERROR,
+            PREPARE_INSTALL_APPLY_GLOBAL_VARS,
+            PREPARE_INSTALL_APPLY_DICTIONARY
+        }
+        public enum LogColor
+        {
+            S,
+            E
+        }
+        /// <summary>
+        /// Credential fields picked for a linq connection string (Company, Server, User, Password).
+        /// </summary>
+        public class ci<T1, T2, T3, T4>
+        {
+            public ci(T1 company, T2 server, T3 user, T4 password)
+            {
+                Company = company;
+                Server = server;
+                User = user;
+                Password = password;
+            }
+            public T1 Company { get; }
+            public T2 Server { get; }
+            public T3 User { get; }
+            public T4 Password { get; }
         }
         /// <summary>
         /// This nested struct hides System.Collections.Generic.Dictionary inside this class, so any

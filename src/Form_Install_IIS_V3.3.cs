@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using SyraZo.Tools.SplashScreen;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Ionic.Zip;

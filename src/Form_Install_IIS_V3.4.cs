@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinEditors;
-using CalbeNor.Tools.ConnectionGenerator;
 using FileHasher;
 
 namespace SyraZo.Tools.ConfigDeployIIS

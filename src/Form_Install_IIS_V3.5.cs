@@ -8,7 +8,6 @@ using System.Linq;
 using System.Drawing;
 
 
-using SyraZo.SplashScreen.Classes;
 using SyraZo.SplashScreen;
 using Infragistics.Win.UltraWinGrid;
 using Microsoft.Web.Administration;

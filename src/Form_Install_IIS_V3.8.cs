@@ -12,8 +12,6 @@ using System.Diagnostics;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Web.Services;
-using SyraZo.Tools.FileHasher;
-using SyraZo.Tools.ConnectionGenerator;
 using Newtonsoft.Json;
 using Ionic.Zip;
 using Inf = Infragistics.Win;

@@ -228,7 +228,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             FileConfigInfo.Delete();
                         }
 
-                        File.WriteAllText(FileConfigInfo.FullName, globalConfigsRetorno);
+                        System.IO.File.WriteAllText(FileConfigInfo.FullName, globalConfigsRetorno);
                     }
                 }
                 else
@@ -276,7 +276,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
 
                         // Overwrites whatever GetGlobalConfig or an earlier client download saved.
-                        File.WriteAllText(FileConfigInfo.FullName, globalConfigsRetorno);
+                        System.IO.File.WriteAllText(FileConfigInfo.FullName, globalConfigsRetorno);
                     }
                 }
                 else

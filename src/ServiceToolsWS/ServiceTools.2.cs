@@ -2,10 +2,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.ServiceToolsWS {
     
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.1586.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="ServiceToolsSoap", Namespace="http://tempuri.org/")]
     public partial class ServiceTools : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <remarks/>
