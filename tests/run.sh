@@ -8,8 +8,8 @@ dotnet build tests/ConfigDeployIIS.Tests.csproj -c Release -v q -nologo || { ech
 out=tests/bin/Release/net48
 rm -f "$out/results.xml"
 export MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$PWD/$out/eventlog"
-xvfb-run -a -s "-screen 0 1400x900x24" mono "$out/runner/xunit.console.exe" "$out/ConfigDeployIIS.Tests.dll" \
-  -noshadow -parallel none -xml "$out/results.xml" "$@"
+xvfb-run -a -s "-screen 0 1400x900x24" mono "$out/xunit.console.exe" "$out/ConfigDeployIIS.Tests.dll" \
+  -noshadow -appdomains denied -parallel none -xml "$out/results.xml" "$@"
 rc=$?
 python3 - "$out/results.xml" "$rc" <<'PY'
 import sys, xml.etree.ElementTree as ET

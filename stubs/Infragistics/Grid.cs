@@ -57,8 +57,10 @@ namespace Infragistics.Win.UltraWinGrid
             AllowUserToResizeRows = false,
             RowHeadersVisible = false,
             SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-            MultiSelect = false
+            MultiSelect = false,
+            ShowCellToolTips = false
         };
+        private readonly ToolTip toolTip = new ToolTip { ShowAlways = true };
         private List<UltraGridRow> rows = new List<UltraGridRow>();
         private List<UltraGridRow> shownRows = new List<UltraGridRow>();
         private List<Tuple<UltraGridColumn, ColumnStyle>> shownColumns = new List<Tuple<UltraGridColumn, ColumnStyle>>();
@@ -101,6 +103,15 @@ namespace Infragistics.Win.UltraWinGrid
                 if (cell != null && cell.Column.Style == ColumnStyle.CheckBox)
                     cell.Value = true.Equals(view[e.ColumnIndex, e.RowIndex].Value);
             };
+            // Cell and header tooltips are shown by the grid's own ToolTip (Mono's DataGridView shows none).
+            view.CellMouseEnter += (s, e) =>
+            {
+                string text = e.ColumnIndex < 0 || e.ColumnIndex >= shownColumns.Count ? null
+                    : e.RowIndex < 0 ? shownColumns[e.ColumnIndex].Item1.Header.ToolTipText : CellAt(e.RowIndex, e.ColumnIndex)?.ToolTipText;
+                if (string.IsNullOrEmpty(text)) toolTip.Hide(view);
+                else toolTip.Show(text, view, view.PointToClient(Cursor.Position + new System.Drawing.Size(0, 20)));
+            };
+            view.CellMouseLeave += (s, e) => toolTip.Hide(view);
             view.CellPainting += (s, e) =>
             {
                 UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
@@ -190,6 +201,12 @@ namespace Infragistics.Win.UltraWinGrid
             BeginInvoke((Action)RefreshView);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) toolTip.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
@@ -225,7 +242,6 @@ namespace Infragistics.Win.UltraWinGrid
                 DataGridViewColumn dc = view.Columns[j];
                 int width = c.Width > 0 ? c.Width : c.MaxWidth;
                 dc.HeaderText = c.Header.Caption;
-                dc.ToolTipText = c.Header.ToolTipText ?? string.Empty;
                 dc.MinimumWidth = Math.Max(2, c.MinWidth);
                 dc.AutoSizeMode = width > 0 ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.Fill;
                 if (width > 0) dc.Width = width;
@@ -244,7 +260,6 @@ namespace Infragistics.Win.UltraWinGrid
                     object value = cell.Value;
                     if (columns[j].Style == ColumnStyle.CheckBox) value = value != null && value.ToString() == "True";
                     if (!Equals(vc.Value, value)) vc.Value = value;
-                    vc.ToolTipText = cell.ToolTipText ?? string.Empty;
                     vc.Style.ForeColor = cell.Appearance.ForeColor;
                     vc.Style.SelectionForeColor = cell.Row == activeRow && !cell.ActiveAppearance.ForeColor.IsEmpty
                         ? cell.ActiveAppearance.ForeColor : cell.SelectedAppearance.ForeColor;
@@ -491,7 +506,6 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGridCell
     {
         private object value;
-        private string toolTipText;
 
         internal UltraGridCell(UltraGridRow row, UltraGridColumn column)
         {
@@ -510,11 +524,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance SelectedAppearance { get; }
         public Appearance ButtonAppearance { get; }
 
-        public string ToolTipText
-        {
-            get { return toolTipText; }
-            set { toolTipText = value; Row.Grid.Touch(); }
-        }
+        public string ToolTipText { get; set; }
 
         // Bound cells read and write the data row; unbound cells keep their own value.
         public object Value

@@ -9,7 +9,7 @@ namespace Infragistics.Win.UltraWinToolTip
 {
     public class UltraToolTipManager : Component
     {
-        private readonly ToolTip toolTip = new ToolTip();
+        private readonly ToolTip toolTip = new ToolTip { ShowAlways = true };
         private readonly Dictionary<Control, UltraToolTipInfo> infos = new Dictionary<Control, UltraToolTipInfo>();
 
         public UltraToolTipManager(IContainer container)

@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Builds the program, starts the web-service stand-in on 127.0.0.1:8090 with the data root /tmp/cdi,
+# seeds the demo install folders there and runs the main window (argument V2: the older window).
+set -u
+cd "$(dirname "$0")"
+root=/tmp/cdi
+dotnet build src/ConfigDeployIIS.csproj -c Release -v q -nologo || exit 1
+mkdir -p "$root" && cp -rn stubs/server/seed/. "$root"/ 2>/dev/null
+python3 stubs/server/services.py --port 8090 --root "$root" & server=$!
+trap 'kill $server' EXIT
+sleep 1
+cd src/bin/Release/net48
+MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$root/eventlog" IIS_STANDIN_FILE="$root/applicationHost.xml" mono ConfigDeployIIS.exe "$@"

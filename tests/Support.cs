@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SyraZo.Tools.ConfigDeployIIS.Tests
+{
+    [CollectionDefinition("app")]
+    public class AppCollection : ICollectionFixture<Services> { }
+
+    /// <summary>
+    /// Starts the web-service stand-in (stubs/server/services.py) on 127.0.0.1:8090, the address of
+    /// the program's settings, with its install folders under <see cref="Root"/>.
+    /// </summary>
+    public class Services : IDisposable
+    {
+        public static readonly string Repo = FindRepo();
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "cdi-tests-" + Process.GetCurrentProcess().Id);
+        public static readonly string ExeDir = Path.GetDirectoryName(typeof(Form_Install_IIS_V3).Assembly.Location);
+        private readonly Process server;
+
+        public Services()
+        {
+            server = Process.Start(new ProcessStartInfo("python3", $"stubs/server/services.py --port 8090 --root {Root}")
+            { WorkingDirectory = Repo, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            server.OutputDataReceived += (s, e) => { };
+            server.ErrorDataReceived += (s, e) => { };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (var c = new TcpClient("127.0.0.1", 8090)) return; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+            throw new InvalidOperationException("web-service stand-in did not start");
+        }
+
+        public void Dispose()
+        {
+            try { server.Kill(); } catch (InvalidOperationException) { }
+        }
+
+        private static string FindRepo()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs", "server", "services.py"))) dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+    }
+
+    /// <summary>A fresh machine for each test: install root, IIS state, settings next to the program.</summary>
+    [Collection("app")]
+    public abstract class AppTest : IDisposable
+    {
+        protected readonly string Root = Services.Root;
+        protected readonly List<string> Messages = new List<string>();
+        protected DialogResult Answer = DialogResult.Yes;
+        private readonly System.Windows.Forms.Timer watcher = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly List<Form> opened = new List<Form>();
+
+        protected AppTest()
+        {
+            if (Directory.Exists(Root)) Directory.Delete(Root, true);
+            Directory.CreateDirectory(Root);
+            Environment.SetEnvironmentVariable("IIS_STANDIN_FILE", Path.Combine(Root, "applicationHost.xml"));
+            string settings = File.ReadAllText(Path.Combine(Services.Repo, "src", "IISInstallConfigs_Client.xml"));
+            File.WriteAllText(Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml"), settings.Replace("/tmp/cdi", Root));
+            File.Copy(Path.Combine(Services.Repo, "src", "IISInstallConfigs.xml"), Path.Combine(Services.ExeDir, "IISInstallConfigs.xml"), true);
+            Directory.SetCurrentDirectory(Services.ExeDir);
+            watcher.Tick += (s, e) => AnswerDialogs();
+            watcher.Start();
+        }
+
+        /// <summary>Answers every message box with <see cref="Answer"/>, keeping its text; closes other dialogs.</summary>
+        private void AnswerDialogs()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!f.Modal || opened.Contains(f)) continue;
+                if (f.GetType().Name.Contains("MessageBox"))
+                {
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                    f.DialogResult = Answer;
+                }
+                else if (OnDialog != null) OnDialog(f);
+                else f.DialogResult = DialogResult.Cancel;
+            }
+        }
+
+        /// <summary>What to do with a modal window other than a message box (default: close it).</summary>
+        protected Action<Form> OnDialog;
+
+        protected T Open<T>(T form) where T : Form
+        {
+            opened.Add(form);
+            form.Show();
+            Pump();
+            return form;
+        }
+
+        protected static void Pump()
+        {
+            for (int i = 0; i < 5; i++) { Application.DoEvents(); Thread.Sleep(10); }
+        }
+
+        protected static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
+        }
+
+        /// <summary>Clicks (or double-clicks) the cell of a grid row as a user would.</summary>
+        protected static void ClickCell(UltraGrid grid, int row, string key, bool twice = false)
+        {
+            Pump();
+            DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+            int column = Column(grid, key);
+            string method = twice ? "OnCellDoubleClick" : "OnCellClick";
+            typeof(DataGridView).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new object[] { new DataGridViewCellEventArgs(column, row) });
+            Pump();
+        }
+
+        /// <summary>Ticks or clears a checkbox cell as a user would.</summary>
+        protected static void Tick(UltraGrid grid, int row, string key, bool value = true)
+        {
+            Pump();
+            DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+            view[Column(grid, key), row].Value = value;
+            Pump();
+        }
+
+        private static int Column(UltraGrid grid, string key)
+        {
+            var shown = (System.Collections.IList)typeof(UltraGrid).GetField("shownColumns", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+            for (int i = 0; i < shown.Count; i++)
+            {
+                var column = (UltraGridColumn)shown[i].GetType().GetProperty("Item1").GetValue(shown[i]);
+                if (column.Key == key) return i;
+            }
+            throw new ArgumentException("no column " + key);
+        }
+
+        /// <summary>Entries written to the event log (MONO_EVENTLOG_TYPE=local:folder) since the test began.</summary>
+        protected static string EventLogText()
+        {
+            string type = Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE") ?? "";
+            string dir = Path.Combine(type.Replace("local:", ""), "Application");
+            return Directory.Exists(dir) ? string.Join("\n", Directory.GetFiles(dir, "*.log").Select(File.ReadAllText)) : "";
+        }
+
+        public virtual void Dispose()
+        {
+            watcher.Stop();
+            foreach (Form f in opened) { if (!f.IsDisposed) f.Dispose(); }
+            Pump();
+        }
+    }
+}
