@@ -124,9 +124,11 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Pump();
             DataGridView view = grid.Controls.OfType<DataGridView>().Single();
             int column = Column(grid, key);
-            string method = twice ? "OnCellDoubleClick" : "OnCellClick";
-            typeof(DataGridView).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(view, new object[] { new DataGridViewCellEventArgs(column, row) });
+            System.Drawing.Rectangle r = view.GetCellDisplayRectangle(column, row, false);
+            object args = twice ? (object)new MouseEventArgs(MouseButtons.Left, 2, r.X + r.Width / 2, r.Y + r.Height / 2, 0)
+                : new DataGridViewCellEventArgs(column, row);
+            typeof(DataGridView).GetMethod(twice ? "OnMouseDoubleClick" : "OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new[] { args });
             Pump();
         }
 

@@ -76,15 +76,19 @@ namespace Infragistics.Win.UltraWinGrid
                 UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
                 if (cell == null) return;
                 activeRow = cell.Row;
+                Touch();
                 ClickCell?.Invoke(this, new ClickCellEventArgs(cell));
                 if (cell.Column.Style == ColumnStyle.Button)
                     ClickCellButton?.Invoke(this, new CellEventArgs(cell));
             };
-            view.CellDoubleClick += (s, e) =>
+            // Mono's DataGridView raises no CellDoubleClick, so the cell is found from the mouse event.
+            view.MouseDoubleClick += (s, e) =>
             {
-                UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+                DataGridView.HitTestInfo hit = view.HitTest(e.X, e.Y);
+                UltraGridCell cell = CellAt(hit.RowIndex, hit.ColumnIndex);
                 if (cell == null) return;
                 activeRow = cell.Row;
+                Touch();
                 DoubleClickCell?.Invoke(this, new DoubleClickCellEventArgs(cell));
             };
             // A ticked checkbox is committed at once (Mono raises no dirty event) and stored as bool in the cell.
