@@ -5,7 +5,7 @@ set -u
 cd "$(dirname "$0")"
 root=/tmp/cdi
 dotnet build src/ConfigDeployIIS.csproj -c Release -v q -nologo || exit 1
-mkdir -p "$root" && cp -rn stubs/server/seed/. "$root"/ 2>/dev/null
+mkdir -p "$root" && cp -rn stubs/seed/. "$root"/ 2>/dev/null
 python3 stubs/server/services.py --port 8090 --root "$root" & server=$!
 trap 'kill $server' EXIT
 sleep 1
