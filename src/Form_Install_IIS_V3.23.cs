@@ -284,22 +284,22 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 CleanFrom();
 
-                // Mode maps RB_PRODUTION to "Production", RB_UPGRADE to "Quality" and RB_DEV to
-                // "Development". If no button is checked, mode stays empty, but the outer check
-                // guarantees one is.
+                // Mode maps RB_PRODUTION to "ProductionEnvironment", RB_UPGRADE to
+                // "QualityEnvironment" and RB_DEV to "DevelopmentEnvironment". If no button is
+                // checked, mode stays empty, but the outer check guarantees one is.
                 var mode = String.Empty;
 
                 if (RB_PRODUTION.Checked == true)
                 {
-                    mode = "Production";
+                    mode = "ProductionEnvironment";
                 }
                 else if (RB_UPGRADE.Checked == true)
                 {
-                    mode = "Quality";
+                    mode = "QualityEnvironment";
                 }
                 else if (RB_DEV.Checked == true)
                 {
-                    mode = "Development";
+                    mode = "DevelopmentEnvironment";
                 }
 
                 // The four loads all use the same client text and mode, in this order. The web
@@ -325,15 +325,15 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 if (RB_PRODUTION.Checked == true)
                 {
-                    mode = "Production";
+                    mode = "ProductionEnvironment";
                 }
                 else if (RB_UPGRADE.Checked == true)
                 {
-                    mode = "Quality";
+                    mode = "QualityEnvironment";
                 }
                 else if (RB_DEV.Checked == true)
                 {
-                    mode = "Development";
+                    mode = "DevelopmentEnvironment";
                 }
 
                 LoadIISData(UC_CLIENTS.Text, mode);
@@ -357,15 +357,15 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 if (RB_PRODUTION.Checked == true)
                 {
-                    mode = "Production";
+                    mode = "ProductionEnvironment";
                 }
                 else if (RB_UPGRADE.Checked == true)
                 {
-                    mode = "Quality";
+                    mode = "QualityEnvironment";
                 }
                 else if (RB_DEV.Checked == true)
                 {
-                    mode = "Development";
+                    mode = "DevelopmentEnvironment";
                 }
 
                 LoadIISData(UC_CLIENTS.Text, mode);

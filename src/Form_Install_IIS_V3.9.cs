@@ -611,23 +611,23 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 bool strIdentity = true;
                 string strIdentityValue = "";
 
-                if (UT_POOL_IDENTITY.Text == "LocalSystem")
+                if (UT_POOL_IDENTITY.Text.ToUpper() == "LOCALSYSTEM")
                 {
                     strIdentityValue = "LocalSystem";
                 }
-                else if (UT_POOL_IDENTITY.Text == "SpecificUser")
+                else if (UT_POOL_IDENTITY.Text.ToUpper() == "SPECIFICUSER")
                 {
                     strIdentityValue = "SpecificUser";
                 }
-                else if (UT_POOL_IDENTITY.Text == "ApplicationPoolIdentity")
+                else if (UT_POOL_IDENTITY.Text.ToUpper() == "APPLICATIONPOOLIDENTITY")
                 {
                     strIdentityValue = "ApplicationPoolIdentity";
                 }
-                else if (UT_POOL_IDENTITY.Text == "LocalService")
+                else if (UT_POOL_IDENTITY.Text.ToUpper() == "LOCALSERVICE")
                 {
                     strIdentityValue = "LocalService";
                 }
-                else if (UT_POOL_IDENTITY.Text == "NetworkService")
+                else if (UT_POOL_IDENTITY.Text.ToUpper() == "NETWORKSERVICE")
                 {
                     strIdentityValue = "NetworkService";
                 }

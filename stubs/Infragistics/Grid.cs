@@ -1,7 +1,8 @@
 // Stand-in for the Infragistics grid (UltraGrid): a control hosting a DataGridView that shows the rows
 // of its UltraDataSource in the columns of its band, plus unbound columns (checkbox, button) that
 // keep their own per-row values. A click on a cell makes its row the ActiveRow before the cell
-// events fire.
+// events fire; when the active row's data is gone the first row becomes active (as the real grid
+// follows its data source's current position).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -192,7 +193,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 Dictionary<UltraDataRow, UltraGridRow> old = rows.ToDictionary(r => r.DataRow);
                 rows = data.Select(d => old.ContainsKey(d) ? old[d] : new UltraGridRow(this, d)).ToList();
-                if (!rows.Contains(activeRow)) activeRow = null;
+                if (!rows.Contains(activeRow)) activeRow = rows.FirstOrDefault();
             }
             return rows;
         }
