@@ -606,7 +606,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
                 // This end line is written under the _VAL_HASH log type even when validation
                 // succeeded.
-                InsertLog(product, logType + "_VAL_HASH", "END Validate Hash Install", "E");
+                InsertLog(product, logType + "_VAL_HASH", "END Validate Hash Install", "S");
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
                 if (!this.CH_SILENT_MODE_MULTI_PRODUCT.Checked)
                 {

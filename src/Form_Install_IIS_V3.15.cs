@@ -35,15 +35,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 foreach (FileInfo file in dirPreInstall.GetFiles())
                 {
-                    // The FileInfo is concatenated through its ToString. This relies on that
-                    // giving just the file name for entries returned by GetFiles.
-                    if (File.Exists(dirMain.FullName + "\\" + file) == true)
+                    if (File.Exists(dirMain.FullName + "\\" + file.Name) == true)
                     {
-                        InsertLog(product, Loc, "COPY FILE " + dirMain.FullName + "\\" + file + " TO " + dirBackup.FullName + "\\" + file, "S");
+                        InsertLog(product, Loc, "COPY FILE " + dirMain.FullName + "\\" + file.Name + " TO " + dirBackup.FullName + "\\" + file.Name, "S");
                         // The VisualBasic FileSystem.CopyFile creates the missing target
                         // directories. This is why dirBackupSub never has to exist before the
                         // recursive call.
-                        FileSystem.CopyFile(dirMain.FullName + "\\" + file, dirBackup.FullName + "\\" + file, true);
+                        FileSystem.CopyFile(dirMain.FullName + "\\" + file.Name, dirBackup.FullName + "\\" + file.Name, true);
                     }
                 }
                 foreach (DirectoryInfo dir in dirPreInstall.GetDirectories())

@@ -374,17 +374,17 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
 
                 //cleanBackUps
-                DirectoryInfo folder2 = new DirectoryInfo(GetConfigValue("INSTALL_FOLDER"));
+                DirectoryInfo folder2 = new DirectoryInfo(GetConfigValue("INSTALL_FOLDER") + "\\" + GetConfigValue("TO_INSTALL_FOLDER"));
 
 
                 // The backup retention is a separate setting and is read independently of the log
                 // retention.
                 numberOfDays = Convert.ToInt32(GetConfigValue("CLEAN_ZIP_BACKUPS_IN_DAYS"));
-                foreach (DirectoryInfo subFolder in folder.GetDirectories())
+                foreach (DirectoryInfo subFolder in folder2.GetDirectories())
                 {
                     foreach (DirectoryInfo subFolder2 in subFolder.GetDirectories("000_BACKUPS"))
                     {
-                        foreach (FileInfo fileLog in subFolder.GetFiles(".zip"))
+                        foreach (FileInfo fileLog in subFolder2.GetFiles("*.zip"))
                         {
                             DateTime creationTime = File.GetCreationTime(fileLog.FullName);
                             DateTime lastWriteTime = File.GetLastWriteTime(fileLog.FullName);
