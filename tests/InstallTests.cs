@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Infragistics.Win.UltraWinGrid;
+using Ionic.Zip;
+using Xunit;
+
+namespace SyraZo.Tools.ConfigDeployIIS.Tests
+{
+    /// <summary>Prepare (BT_PREPARE_PRODUCTS) and install (BT_INSTALL_ALL) of the ticked products in the main window.</summary>
+    public class InstallTests : AppTest
+    {
+        private string Prd => Path.Combine(Root, "ACM", "PRD");
+        private string Staging => Path.Combine(Prd, "TO_INSTALL", "PRODUCT_A");
+        private string Backups => Path.Combine(Staging, "000_BACKUPS");
+
+        public InstallTests()
+        {
+            CopyTree(Path.Combine(Services.Repo, "stubs", "seed"), Root);
+            string logs = Path.Combine(Services.ExeDir, "LOGS", "tester");
+            if (Directory.Exists(logs)) Directory.Delete(logs, true);
+        }
+
+        [Fact]
+        public void PrepareBuildsPreInstallWithPlaceholdersReplacedAndConnectionFiles()
+        {
+            var form = OpenProduct();
+
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_PREPARE_PRODUCTS").PerformClick();
+
+            string web = Path.Combine(Staging, "000_PreInstall", "WebApi");
+            string config = File.ReadAllText(Path.Combine(web, "WEB.CONFIG"));
+            Assert.Contains("key=\"ApiUrl\" value=\"http://acm-prd.local:8081/PRODUCT_A/WebApi\"", config);
+            Assert.Contains("key=\"Company\" value=\"ACM\"", config);
+            Assert.DoesNotContain("#", config);
+            Assert.True(File.Exists(Path.Combine(web, "VERSION.TXT")));
+            Assert.False(Directory.Exists(Path.Combine(Staging, "000_PreInstall", "000_BaseConfigs")));
+            Assert.Contains("Server: ORA_ACM_PRD Company: ACM User: ACM_APP Password: acm_prd_pwd IdApp: WEBAPI", File.ReadAllText(Path.Combine(web, "GlinttDefConStr.config")));
+            Assert.Contains("ACM\tWEBAPI\tORA_ACM_PRD\tACM_APP\tacm_prd_pwd", File.ReadAllLines(Path.Combine(web, "connections.txt")));
+            Assert.Contains("Preparation completed for product PRODUCT_A!!", Messages);
+        }
+
+        [Fact]
+        public void InstallCreatesPoolSiteApplicationsAndMimeTypesAndLogs()
+        {
+            var form = OpenProduct();
+
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_INSTALL_ALL").PerformClick();
+
+            XElement iis = XDocument.Load(Path.Combine(Root, "applicationHost.xml")).Root;
+            XElement pool = iis.Element("applicationPools").Elements("add").Single(p => (string)p.Attribute("name") == "ACM_PRODUCT_A_PRD");
+            Assert.Equal("Started", (string)pool.Attribute("state"));
+            Assert.Equal("v4.0", (string)pool.Attribute("managedRuntimeVersion"));
+            XElement site = iis.Element("sites").Elements("site").Single();
+            Assert.Equal("ACM_PRODUCT_A_PRD", (string)site.Attribute("name"));
+            Assert.Equal("3998081001", (string)site.Attribute("id"));
+            Assert.Equal("Started", (string)site.Attribute("state"));
+            Assert.Equal("*:8081:", (string)site.Element("bindings").Element("binding").Attribute("bindingInformation"));
+            Assert.Equal("ACM_PRODUCT_A_PRD", (string)site.Element("applicationDefaults").Attribute("applicationPool"));
+            Assert.Equal(".json", (string)site.Element("system.webServer").Element("staticContent").Element("mimeMap").Attribute("fileExtension"));
+            XElement app = site.Elements("application").Single(a => (string)a.Attribute("path") == "/PRODUCT_A/WebApi");
+            Assert.Equal(Path.Combine(Prd, "PRODUCT_A", "WebApi"), Path.GetFullPath(((string)app.Element("virtualDirectory").Attribute("physicalPath")).Replace('\\', '/')));
+            Assert.Equal("false", (string)app.Element("system.webServer").Element("directoryBrowse").Attribute("enabled"));
+            Assert.Equal("font/woff2", (string)app.Element("system.webServer").Element("staticContent").Element("mimeMap").Attribute("mimeType"));
+
+            Assert.Equal(File.ReadAllText(Path.Combine(Staging, "000_PreInstall", "WebApi", "WEB.CONFIG")), File.ReadAllText(Path.Combine(Prd, "PRODUCT_A", "WebApi", "WEB.CONFIG")));
+            Assert.Equal(new[] { "Preparation completed for product PRODUCT_A!!", "Installation completed for product PRODUCT_A!!" }, Messages);
+            for (int i = 0; i < 50 && !File.Exists(Path.Combine(Prd, "PRODUCT_A", "POSTINSTALL.TXT")); i++) Thread.Sleep(100);
+            Assert.True(File.Exists(Path.Combine(Prd, "PRODUCT_A", "POSTINSTALL.TXT")));
+
+            string log = File.ReadAllText(Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd")));
+            Assert.Contains("INSTALL_IIS_VAL_HASH ( S ) - END Validate Hash Install", log);
+            Assert.DoesNotContain("( E )", log);
+            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
+            UltraGridRow hash = Field<UltraGrid>(form, "UG_INSTALL_LOGS").Rows.Single(r => r.Cells["LogType"].Value.ToString() == "INSTALL_IIS_VAL_HASH");
+            Assert.Equal(new object[] { "END Validate Hash Install", "S" }, new[] { hash.Cells["LogMsg"].Value, hash.Cells["LogStatus"].Value });
+        }
+
+        /// <summary>The TaskReplacer files of a folder get the client's dictionary, the definition's global variables and the built-in keys; other files stay.</summary>
+        [Fact]
+        public void ReplacerFilesGetDictionaryGlobalVarsAndBuiltInKeys()
+        {
+            var form = OpenProduct();
+            string dir = Path.Combine(Root, "configs", "WebApi");
+            Directory.CreateDirectory(dir);
+            const string text = "#SERVER#|#server#|#PORT#|#API_URL#|#api_url#|#API_URL_QUAL#|#COMPANY_NAME_PROD#|#DEFAULTPOOLNAME#|#SERVER_KEY#|#CAMINHO_IIS#|#PRODUCT_A#|#PROXY_USER#|#UNKNOWN#";
+            File.WriteAllText(Path.Combine(dir, "WEB.CONFIG"), text);
+            File.WriteAllText(Path.Combine(dir, "OTHER.CONFIG"), text);
+
+            Call(form, "ApplyDictionaryToFolderV2", "PRODUCT_A", Path.GetDirectoryName(dir));
+
+            const string url = "http://acm-prd.local:8081/PRODUCT_A/WebApi";
+            Assert.Equal("acm-prd.local|acm-prd.local|8081|" + url + "|" + url + "|" + url + "|ACM|ACM_PRODUCT_A_PRD|http://acm-prd.local:8081/|" + Prd + "\\PRODUCT_A|PRODUCT_A||#UNKNOWN#",
+                File.ReadAllText(Path.Combine(dir, "WEB.CONFIG")));
+            Assert.Equal(text, File.ReadAllText(Path.Combine(dir, "OTHER.CONFIG")));
+        }
+
+        /// <summary>A new pool takes its settings from the POOL_DEFINITION entry chosen by special permission, product and app id, else DEFAULT; missing fields keep the built-in defaults.</summary>
+        [Theory]
+        [InlineData("", "", "true", "v2.0", "Classic", "SpecificUser", "1024", "00:20:00")]
+        [InlineData("READWRITE", "WEBAPI", "false", "No Managed Code", "Integrated", "LocalSystem", "1024000000", "00:00:00")]
+        [InlineData("framework", "WEBAPI", "false", "v4.0", "Integrated", "NetworkService", "1024000000", "00:00:00")]
+        public void NewPoolTakesTheMatchingPoolDefinition(string permission, string app, string bit32, string runtime, string pipeline, string identity, string memory, string idle)
+        {
+            string settings = Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml");
+            XDocument xml = XDocument.Load(settings);
+            xml.Descendants("Config").Single(c => (string)c.Element("name") == "POOL_DEFINITION").Element("value").Value =
+                "[{\"TYPE\":\"DEFAULT\",\"MAX_VIR_MEM\":\"1024\",\"IDLE_TIME_OUT\":\"20\",\"FRAMEWORK\":\"v2.0\",\"ARCHITECTURE\":\"X86\",\"PIPELINE\":\"CLASSIC\",\"IDENTITY\":{\"TYPE\":\"SPECIFICUSER\",\"DOMAIN_USER\":\"ACM\\\\svc\",\"PASSWORD\":\"pw\"}},"
+                + "{\"TYPE\":\"READWRITE_PRODUCT_A\",\"FRAMEWORK\":\"No Managed Code\",\"IDENTITY\":{\"TYPE\":\"LOCALSYSTEM\"}},"
+                + "{\"TYPE\":\"FRAMEWORK\",\"ARCHITECTURE\":\"X64\",\"IDENTITY\":{\"TYPE\":\"NETWORKSERVICE\"}}]";
+            xml.Save(settings);
+            var form = Open(new Form_Install_IIS_V3("tester"));
+
+            Call(form, "LoadPoolDefinition");
+            Assert.True((bool)Call(form, "CreateNewPool", "ACM_POOL", "x86", "Framework2", "Classic", "LocalService", "u", "p", app, "PRODUCT_A", permission));
+
+            XElement pool = XDocument.Load(Path.Combine(Root, "applicationHost.xml")).Root.Element("applicationPools").Element("add");
+            Assert.Equal(new[] { "ACM_POOL", bit32, runtime, pipeline, identity, memory, idle },
+                new[] { (string)pool.Attribute("name"), (string)pool.Attribute("enable32BitAppOnWin64"), (string)pool.Attribute("managedRuntimeVersion"), (string)pool.Attribute("managedPipelineMode"),
+                    (string)pool.Element("processModel").Attribute("identityType"), (string)pool.Element("recycling").Element("periodicRestart").Attribute("privateMemory"), (string)pool.Element("processModel").Attribute("idleTimeout") });
+            Assert.Equal(identity == "SpecificUser" ? "ACM\\svc" : null, (string)pool.Element("processModel").Attribute("userName"));
+        }
+
+        /// <summary>Install zips the installed files the package replaces into 000_BACKUPS; start deletes backup zips older than CLEAN_ZIP_BACKUPS_IN_DAYS.</summary>
+        [Fact]
+        public void InstallZipsReplacedFilesAndStartDeletesOldBackupZips()
+        {
+            Directory.CreateDirectory(Path.Combine(Prd, "PRODUCT_A", "WebApi"));
+            File.WriteAllText(Path.Combine(Prd, "PRODUCT_A", "WebApi", "WEB.CONFIG"), "installed before");
+            File.WriteAllText(Path.Combine(Prd, "PRODUCT_A", "WebApi", "LOCAL.TXT"), "not in the package");
+            Directory.CreateDirectory(Backups);
+            foreach (var zip in new[] { Tuple.Create("old.zip", -31), Tuple.Create("recent.zip", -29) })
+            {
+                File.WriteAllText(Path.Combine(Backups, zip.Item1), "");
+                File.SetLastWriteTime(Path.Combine(Backups, zip.Item1), DateTime.Now.AddDays(zip.Item2));
+            }
+            Directory.CreateDirectory(Path.Combine(Services.ExeDir, "LOGS"));
+
+            var form = OpenProduct();
+            Assert.Equal(new[] { "recent.zip" }, Directory.GetFiles(Backups, "*.zip").Select(Path.GetFileName));
+
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_INSTALL_ALL").PerformClick();
+
+            string backup = Directory.GetFiles(Backups, "tester_*.zip").Single();
+            using (ZipFile zip = ZipFile.Read(backup))
+            {
+                string folder = Path.GetFileNameWithoutExtension(backup);
+                Assert.Equal(new[] { folder + "/WebApi/WEB.CONFIG" }, zip.Entries.Where(e => !e.IsDirectory).Select(e => e.FileName));
+                var copy = new MemoryStream();
+                zip[folder + "/WebApi/WEB.CONFIG"].Extract(copy);
+                Assert.Equal("installed before", Encoding.UTF8.GetString(copy.ToArray()));
+            }
+        }
+
+        /// <summary>The install is checked against the highest-numbered .hash file of the product folder (the others are deleted); a changed or missing file fails it.</summary>
+        [Theory]
+        [InlineData("none", "")]
+        [InlineData("changed", "******  INI INVALID HASH ********\nWebApi\\VERSION.TXT\n")]
+        [InlineData("missing", "******  INI MISSING HASH  ********\nWebApi\\VERSION.TXT\n")]
+        public void HashCheckUsesTheHighestHashFileAndReportsChangedFiles(string change, string expected)
+        {
+            string product = Path.Combine(Prd, "PRODUCT_A");
+            Directory.CreateDirectory(Path.Combine(product, "WebApi"));
+            File.WriteAllText(Path.Combine(product, "WebApi", "VERSION.TXT"), "1.0.10");
+            File.WriteAllText(Path.Combine(product, "1.0.10.hash"), "WebApi\\VERSION.TXT\t" + Sha256("1.0.10") + "\n");
+            File.WriteAllText(Path.Combine(product, "1.0.9.hash"), "WebApi\\VERSION.TXT\t" + Sha256("1.0.9") + "\n");
+            if (change == "changed") File.WriteAllText(Path.Combine(product, "WebApi", "VERSION.TXT"), "1.0.9");
+            if (change == "missing") File.Delete(Path.Combine(product, "WebApi", "VERSION.TXT"));
+            var form = Open(new Form_Install_IIS_V3("tester"));
+            Field<ComboBox>(form, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
+            Pump();
+
+            string result = (string)Call(form, "ValidateHashIntall", "PRODUCT_A");
+
+            if (expected == "") Assert.Equal("", result);
+            else Assert.Contains(expected, result);
+            Assert.Equal(new[] { "1.0.10.hash" }, Directory.GetFiles(product, "*.hash").Select(Path.GetFileName));
+        }
+
+        /// <summary>Start, choose client ACM (Production), click PRODUCT_A: its client ACM is chosen with it.</summary>
+        private Form_Install_IIS_V3 OpenProduct()
+        {
+            var form = Open(new Form_Install_IIS_V3("tester"));
+            Field<ComboBox>(form, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
+            Pump();
+            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
+            Assert.Equal("ACM", Field<ComboBox>(form, "UC_CLIENTS").Text);
+            return form;
+        }
+
+        private static object Call(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+        }
+
+        private static string Sha256(string text)
+        {
+            using (SHA256 sha = SHA256.Create()) return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "");
+        }
+
+        private static void CopyTree(string from, string to)
+        {
+            foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories)) Directory.CreateDirectory(dir.Replace(from, to));
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) File.Copy(file, file.Replace(from, to), true);
+        }
+    }
+}
