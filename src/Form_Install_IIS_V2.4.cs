@@ -77,7 +77,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 foreach (UltraGridRow row in UG_PRODUCTS.Rows) {
                     if ((row.Cells["SELECTED"].Value != null) && (row.Cells["SELECTED"].Value.ToString() == "True")) {
                         // A failed download is logged inside and does not stop preparation, which
-                        // then uses whatever deploy.xml is already in 000_BaseConfigs.
+                        // then uses whatever DEPLOY.XML is already in 000_BaseConfigs.
                         DownloadDeployForProduct(row.Cells["Product"].Value.ToString());
                         PrepareProduct(row.Cells["Product"].Value.ToString());
 
@@ -215,7 +215,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
         /// <summary>
         /// Runs only when download_deploy_web is exactly "true" and both deploy_version and
-        /// CLIENT_ID are set; otherwise the local deploy.xml is kept as it is.
+        /// CLIENT_ID are set; otherwise the local DEPLOY.XML is kept as it is.
         /// </summary>
         private void DownloadDeployForProduct(string inProduct) {
             try {
@@ -236,7 +236,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     // exists; the folder is never created here. The old file is deleted before the
                     // new one is saved.
                     if (dir_100.Exists) {
-                        FileInfo arq_deploy_100 = new FileInfo(dir_100.FullName + "\\deploy.xml");
+                        FileInfo arq_deploy_100 = new FileInfo(dir_100.FullName + "\\DEPLOY.XML");
                         if (arq_deploy_100.Exists) { arq_deploy_100.Delete(); }
 
                         XmlDocument xmlDeploy = new XmlDocument();
@@ -296,8 +296,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 #endregion
 
                 #region Product/ToIntall
-                // Windows paths are case-insensitive, so this finds the deploy.xml saved by the
-                // download.
+                // This is the DEPLOY.XML saved by the download.
                 FileInfo file_deploy = new FileInfo(TB_INSTALL_FOLDER.Text + "\\" + product + "\\000_BaseConfigs\\DEPLOY.XML");
                 if (!file_deploy.Exists) {
                     SyraZo.SplashScreen.SplashScreen.CloseForm();

@@ -628,7 +628,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
           }
           catch (Exception ex)
           {
-            InsertLog(product, PARENT_FUNCTION, "ERROR ON UPDATE MAIN FOLDER BASE CONFIGS", "E:" + ex.Message);
+            InsertLog(product, PARENT_FUNCTION, "ERROR ON UPDATE MAIN FOLDER BASE CONFIGS: " + ex.Message, "E");
           }
 
           SplashScreen.SplashScreen.CloseForm();

@@ -529,11 +529,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 int CLEAN_ZIP_BACKUPS_IN_DAYS = Convert.ToInt32(this.GetConfigValue("CLEAN_ZIP_BACKUPS_IN_DAYS"));
 
-                foreach (DirectoryInfo client_folder in DIClientsFolder.GetDirectories())
+                foreach (DirectoryInfo client_folder in DIInstallerFolder.GetDirectories())
                 {
                     foreach (DirectoryInfo bck_folder in client_folder.GetDirectories("000_BACKUPS"))
                     {
-                        foreach (FileInfo zip_file_info in client_folder.GetFiles(".zip"))
+                        foreach (FileInfo zip_file_info in bck_folder.GetFiles("*.zip"))
                         {
 
                             DateTime creation = File.GetCreationTime(zip_file_info.FullName);

@@ -7,7 +7,7 @@
 - the package repositories the download dialog browses (WEB_REP_SVN = /repo/svn/,
   WEB_REP_PREREL = /repo/prerel/), as IIS directory browsing shows them.
 Answers come from the files in the data folder: GlobalConfig.xml (placeholders {MACHINE}, {ROOT},
-{BASE} filled from the arguments), deploy/<client id>/<product>/<deploy version>.xml, and
+{BASE} filled from the arguments), deploy/<client id>/<product>/<deploy version>.xml ({ROOT} filled), and
 repos/<repo>/<product>/<version>/<patch>/<name>.zip/ (a folder, zipped when the .zip is requested).
 Usage: python3 services.py [--port 8090] [--data DIR] [--root /tmp/cdi] [--machine NAME]
 """
@@ -94,7 +94,8 @@ class Handler(BaseHTTPRequestHandler):
         path = os.path.join(A.data, "deploy", *parts[:2], parts[2] + ".xml")
         if any(not p or "/" in p or "\\" in p or p.startswith(".") for p in parts) or not os.path.isfile(path):
             return None
-        return ET.parse(path).getroot()
+        with open(path, encoding="utf-8") as f:  # {ROOT} as in the global config (V2's IIS InstalationFolder)
+            return ET.fromstring(f.read().replace("{ROOT}", html.escape(A.root)))
 
     # ---- SyraZoDownloader (Service1) ----
     def GetUrlZipPatchBinariesPreRelease(self, a):
