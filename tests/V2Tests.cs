@@ -163,6 +163,8 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         public void InstallBacksUpCopiesAndSetsUpPoolsSiteApplicationAndMimeTypes()
         {
             Seed();
+            string log = Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd"));
+            if (File.Exists(log)) File.Delete(log);
             var form = Window();
 
             Run(form, "BT_INSTALL_ALL");
@@ -189,8 +191,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
                 ConfigurationElement mime = s.GetWebConfiguration().GetSection("system.webServer/staticContent").GetCollection().Single();
                 Assert.Equal(".json application/json", mime["fileExtension"] + " " + mime["mimeType"]);
             }
-            string log = File.ReadAllText(Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd")));
-            Assert.Contains(" - tester - PRODUCT_A - INSTALL_IIS ( S ) - **************** END ****************", log);
+            Assert.Contains(" - tester - PRODUCT_A - INSTALL_IIS ( S ) - **************** END ****************", File.ReadAllText(log));
         }
 
         [Fact]
