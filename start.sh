@@ -5,7 +5,9 @@ set -u
 cd "$(dirname "$0")"
 root=/tmp/cdi
 dotnet build src/ConfigDeployIIS.csproj -c Release -v q -nologo || exit 1
-mkdir -p "$root" && cp -rn stubs/seed/. "$root"/ 2>/dev/null
+# The older window's product folder ACM/PRD/PRODUCT_A is the main window's install folder: seed one of them.
+if [ "${1:-}" = V2 ]; then parts="ACM/PRD/PRODUCT_A"; else parts="ACM/PRD/TO_INSTALL ACM/QUA ACM/DEV"; fi
+for p in $parts; do mkdir -p "$root/$p" && cp -rn "stubs/seed/$p/." "$root/$p/"; done
 python3 stubs/server/services.py --port 8090 --root "$root" & server=$!
 trap 'kill $server' EXIT
 sleep 1

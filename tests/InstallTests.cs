@@ -22,7 +22,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
 
         public InstallTests()
         {
-            CopyTree(Path.Combine(Services.Repo, "stubs", "seed"), Root);
+            Seed("ACM/PRD/TO_INSTALL");
             string logs = Path.Combine(Services.ExeDir, "LOGS", "tester");
             if (Directory.Exists(logs)) Directory.Delete(logs, true);
         }
@@ -205,12 +205,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         private static string Sha256(string text)
         {
             using (SHA256 sha = SHA256.Create()) return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "");
-        }
-
-        private static void CopyTree(string from, string to)
-        {
-            foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories)) Directory.CreateDirectory(dir.Replace(from, to));
-            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) File.Copy(file, file.Replace(from, to), true);
         }
     }
 }

@@ -260,15 +260,10 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
 
         /// <summary>Copies the demo install folders (stubs/seed) into the root.</summary>
+        /// <summary>The main window's demo folders (ACM/PRD/PRODUCT_A is the older window's product).</summary>
         private void Seed()
         {
-            string seed = Path.Combine(Services.Repo, "stubs", "seed");
-            foreach (string file in Directory.GetFiles(seed, "*", SearchOption.AllDirectories))
-            {
-                string to = Path.Combine(Root, file.Substring(seed.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(to));
-                File.Copy(file, to);
-            }
+            foreach (string part in new[] { "ACM/PRD/TO_INSTALL", "ACM/QUA", "ACM/DEV" }) Seed(part);
         }
 
         private void Iis(string content)

@@ -100,6 +100,23 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         /// <summary>What to do with a modal window other than a message box (default: close it).</summary>
         protected Action<Form> OnDialog;
 
+        /// <summary>
+        /// Copies the demo install folders of stubs/seed below <paramref name="part"/> into the test root,
+        /// as start.sh does, their paths pointed at this root.
+        /// </summary>
+        protected void Seed(string part)
+        {
+            string seed = Path.Combine(Services.Repo, "stubs", "seed", part);
+            foreach (string file in Directory.GetFiles(seed, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(Root, part) + file.Substring(seed.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(file, to, true);
+                string text = File.ReadAllText(to);
+                if (text.Contains("/tmp/cdi")) File.WriteAllText(to, text.Replace("/tmp/cdi", Root));
+            }
+        }
+
         protected T Open<T>(T form) where T : Form
         {
             opened.Add(form);

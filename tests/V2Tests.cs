@@ -25,18 +25,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
     {
         private string Product => Path.Combine(Root, "ACM", "PRD", "PRODUCT_A");
 
-        /// <summary>Copies the demo product as start.sh does, its paths pointed at this test's root.</summary>
-        private void Seed()
-        {
-            string seed = Path.Combine(Services.Repo, "stubs", "seed", "ACM", "PRD", "PRODUCT_A");
-            foreach (string file in Directory.GetFiles(seed, "*", SearchOption.AllDirectories))
-            {
-                string to = Product + file.Substring(seed.Length);
-                Directory.CreateDirectory(Path.GetDirectoryName(to));
-                File.WriteAllText(to, File.ReadAllText(file).Replace("/tmp/cdi", Root));
-            }
-        }
-
         private string Deploy => Path.Combine(Product, "000_BaseConfigs", "DEPLOY.XML");
 
         private static void Setting(string name, string value)
@@ -67,7 +55,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void StartShowsInstallFolderProductsAndModeAndArchivesOldLogsAndBackups()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             string logs = Path.Combine(Services.ExeDir, "LOGS", "tester");
             if (Directory.Exists(logs)) Directory.Delete(logs, true);
             Directory.CreateDirectory(logs);
@@ -97,7 +85,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void SelectingAProductShowsItsClientWithSiteAndPool()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             var form = Window();
 
             SelectProduct(form);
@@ -113,7 +101,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void SwitchingModeShowsThatEnvironmentWithItsIISChecks()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             using (var iis = new ServerManager())
             {
                 iis.ApplicationPools.Add("ACM_PRODUCT_A_QUA").ManagedRuntimeVersion = "v2.0";
@@ -139,7 +127,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void PrepareDownloadsTheDeployAndBuildsThePreInstallFolder()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             File.WriteAllText(Deploy, File.ReadAllText(Deploy).Replace("acm-prd.local", "stale.local"));
             var form = Window();
 
@@ -162,7 +150,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void InstallBacksUpCopiesAndSetsUpPoolsSiteApplicationAndMimeTypes()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             string log = Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd"));
             if (File.Exists(log)) File.Delete(log);
             var form = Window();
@@ -197,7 +185,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void AFailedInstallStepIsAnErrorRowOfTheInstallLog()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             // The package brings a base-config folder where the product keeps a file of that name.
             Directory.CreateDirectory(Path.Combine(Product, "000_ToInstall", "000_BaseConfigs", "NOTES.TXT"));
             File.WriteAllText(Path.Combine(Product, "000_BaseConfigs", "NOTES.TXT"), "notes");
@@ -230,7 +218,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void ClientIISManagerOpensForTheChosenClient()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             var form = Window();
             SelectProduct(form);
             string client = null;
@@ -244,7 +232,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void DoubleClickingADictionaryValueShowsItInFull()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             var form = Window();
             SelectProduct(form);
             Field<TabControl>(form, "UTC_FILL").SelectedIndex = 2;
@@ -314,7 +302,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [InlineData("GetDerivedVariableValue", "SEARCH_PROVIDER_DB_TYPE", "Oracle")]
         public void AFileReplacerArgumentWritesWhatItsFunctionGives(string function, string replaceWith, string expected)
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             Setting("download_deploy_web", "false");
             File.WriteAllText(Deploy, File.ReadAllText(Deploy).Replace("<ReplaceWith>PROTOCOL</ReplaceWith><ReplaceFunction>ReplaceKeyWithVariables</ReplaceFunction>",
                 "<ReplaceWith>" + replaceWith + "</ReplaceWith><ReplaceFunction>" + function + "</ReplaceFunction>"));
@@ -327,7 +315,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void ConnectionStringTasksWriteEachFolderKindFromItsCredentials()
         {
-            Seed();
+            Seed("ACM/PRD/PRODUCT_A");
             Setting("download_deploy_web", "false");
             string text = File.ReadAllText(Deploy)
                 .Replace("<IdApp>WEBAPI</IdApp></Credencial>", "<IdApp>WEBAPI</IdApp></Credencial>"
