@@ -1234,7 +1234,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         private void CB_END_VERSION_SelectedIndexChanged(object sender, EventArgs e)
         {
             SyraZo.SplashScreen.SplashScreen.ShowSplashScreen(user_LOGIN);
-            this.LoadEndPatchsForAplInRow(productName, this.CB_INI_VERSION.Text);
+            this.LoadEndPatchsForAplInRow(productName, this.CB_END_VERSION.Text);
             SyraZo.SplashScreen.SplashScreen.CloseForm();
         }
 
