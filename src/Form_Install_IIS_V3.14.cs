@@ -38,6 +38,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
             string pool_id_app = "";
             string pool_sp_special_perm = "";
 
+            // The replacer folders of the product's TaskIISDefinition task, indexed by the lookups
+            // below; when the product or the task is missing it stays null and each lookup falls
+            // into its own catch.
+            System.Collections.Generic.List<DeployDefinitionTasksReplacerFolders> prodDefs = null;
+            try { prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList; }
+            catch (Exception) { }
+
             SyraZo.SplashScreen.SplashScreen.ShowSplashScreen(User_LOGIN);
             logType = "INSTALL_IIS";
             try
@@ -322,7 +329,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             // and indexing with -1 fails, and also when the apps list is empty.
                             // The catch keeps pool_id_app empty, so the virtual folder falls back
                             // to the product pool name.
-                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_id_app = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                         }
                         catch (Exception err)
@@ -333,7 +339,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         {
                             // The same lookup as above, but it reads specialPermission instead. On
                             // a miss, pool_sp_special_perm stays empty.
-                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_sp_special_perm = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].specialPermission;
                         }
                         catch (Exception err)
@@ -407,7 +412,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         try
                         {
-                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_id_app = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                         }
                         catch (Exception err)
@@ -416,7 +420,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
                         try
                         {
-                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_sp_special_perm = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].specialPermission;
                         }
                         catch (Exception err)
@@ -475,7 +478,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // The leading dot is added here, not at the call site, so that an empty
                         // pool_id_app leaves the plain product pool name in the
                         // ChangePoolForVirtualDir call.
-                        var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                         pool_id_app = "." + prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                     }
                     catch (Exception err)
@@ -522,7 +524,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         try
                         {
-                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_id_app = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].deployDefinitionTasksReplacerAppsList[0].idApp;
                         }
                         catch (Exception err)
@@ -531,7 +532,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
                         try
                         {
-                            var prodDefs = productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList;
                             pool_sp_special_perm = prodDefs[productList[productList.FindIndex(x => x.product_name == product)].deployDefinition.tasksList[productList[productList.FindIndex(y => y.product_name == product)].deployDefinition.tasksList.FindIndex(y => y.task_type.ToUpper() == ("TaskIISDefinition").ToUpper())].deployDefinitionTasksReplacerFoldersList.FindIndex(t => t.name.ToUpper() == dirVir.Name.ToUpper())].specialPermission;
                         }
                         catch (Exception err)
