@@ -179,14 +179,12 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void WebDeployConfigButtonOpensTheConfiguredUrl()
         {
+            string opened = WebPage();
             var form = Open(new Form_Install_IIS_V3("tester"));
 
             Field<Button>(form, "BT_OPEN_WEB_DEPLOY_CONFIG").PerformClick();
-            Pump();
 
-            // Mono finds no program for an http address: the button's own catch logs it.
-            Assert.Contains("BT_OPEN_WEB_DEPLOY_CONFIG_Click.001 - Cannot find the specified file", EventLogText());
-            Assert.True(form.Visible);
+            Assert.True(Appears(opened));
         }
 
         [Fact]
@@ -272,17 +270,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
 
         /// <summary>Reads (or, with a value, writes) a setting of IISInstallConfigs_Client.xml next to the program.</summary>
-        private static string Setting(string name, string value = null)
-        {
-            string file = Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml");
-            XDocument settings = XDocument.Load(file);
-            XElement config = settings.Descendants("Config").First(c => (string)c.Element("name") == name).Element("value");
-            if (value == null) return config.Value;
-            config.Value = value;
-            settings.Save(file);
-            return value;
-        }
-
         private static List<string> Cells(Form form, string grid, string key)
         {
             return Field<UltraGrid>(form, grid).Rows.Select(r => Convert.ToString(r.Cells[key].Value)).ToList();

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
@@ -115,6 +116,37 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
                 string text = File.ReadAllText(to);
                 if (text.Contains("/tmp/cdi")) File.WriteAllText(to, text.Replace("/tmp/cdi", Root));
             }
+        }
+
+        /// <summary>Reads a setting next to the program, or writes it when a value is given.</summary>
+        protected static string Setting(string name, string value = null)
+        {
+            string file = Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml");
+            XDocument settings = XDocument.Load(file);
+            XElement config = settings.Descendants("Config").First(c => (string)c.Element("name") == name).Element("value");
+            if (value == null) return config.Value;
+            config.Value = value;
+            settings.Save(file);
+            return value;
+        }
+
+        /// <summary>
+        /// Points SYRAZO_TOOLS_WEB_URL at an executable that stands for the page (this machine has no
+        /// browser) and returns the file it creates when it is opened.
+        /// </summary>
+        protected string WebPage()
+        {
+            string page = Path.Combine(Root, "page.sh"), opened = Path.Combine(Root, "opened");
+            File.WriteAllText(page, "#!/bin/sh\ntouch " + opened + "\n");
+            Process.Start("chmod", "+x " + page).WaitForExit();
+            Setting("SYRAZO_TOOLS_WEB_URL", page);
+            return opened;
+        }
+
+        protected static bool Appears(string file)
+        {
+            for (int i = 0; i < 50 && !File.Exists(file); i++) Thread.Sleep(100);
+            return File.Exists(file);
         }
 
         protected T Open<T>(T form) where T : Form

@@ -27,14 +27,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
 
         private string Deploy => Path.Combine(Product, "000_BaseConfigs", "DEPLOY.XML");
 
-        private static void Setting(string name, string value)
-        {
-            string file = Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml");
-            XDocument doc = XDocument.Load(file);
-            doc.Root.Element("Configs").Elements("Config").Single(c => (string)c.Element("name") == name).Element("value").Value = value;
-            doc.Save(file);
-        }
-
         private Form_Install_IIS_V2 Window() => Open(new Form_Install_IIS_V2("tester"));
 
         private static void SelectProduct(Form_Install_IIS_V2 form) => ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
@@ -202,17 +194,12 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [Fact]
         public void WebDeployConfigOpensTheConfiguredAddress()
         {
-            // The shell here has no browser for an http address; an executable stands for the page.
-            string page = Path.Combine(Root, "page.sh"), opened = Path.Combine(Root, "opened");
-            File.WriteAllText(page, "#!/bin/sh\ntouch " + opened + "\n");
-            Process.Start("chmod", "+x " + page).WaitForExit();
-            Setting("SYRAZO_TOOLS_WEB_URL", page);
+            string opened = WebPage();
             var form = Window();
 
             Field<Button>(form, "BT_OPEN_WEB_DEPLOY_CONFIG").PerformClick();
 
-            for (int i = 0; i < 50 && !File.Exists(opened); i++) Thread.Sleep(100);
-            Assert.True(File.Exists(opened));
+            Assert.True(Appears(opened));
         }
 
         [Fact]
