@@ -156,7 +156,25 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
 
         // ---------- Package download ----------
 
-        /// <summary>Opens the dialog as the main window does for PRODUCT_A and chooses the repository (CH_WEB or CH_PRE_REL).</summary>
+        /// <summary>
+        /// Opens the main window on ACM's PRODUCT_A, clicks Download Package and, inside the dialog shown modally,
+        /// chooses the repository (CH_WEB or CH_PRE_REL) and runs <paramref name="body"/>.
+        /// </summary>
+        private void InDownload(string source, Action<DownloadPackage> body)
+        {
+            Seed("ACM/PRD/TO_INSTALL");
+            var main = Open(new Form_Install_IIS_V3("tester"));
+            Field<ComboBox>(main, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
+            ClickCell(Field<UltraGrid>(main, "UG_PRODUCTS"), 0, "Product");
+            InDialog(Field<Button>(main, "BT_DOWNLOAD_PACKAGE_PRODUCT"), f =>
+            {
+                Field<RadioButton>(f, source).Checked = true;
+                Pump();
+                body((DownloadPackage)f);
+            });
+        }
+
+        /// <summary>Opens the dialog for PRODUCT_A on the SVN repository of the settings next to the program.</summary>
         private DownloadPackage OpenDownload(string source)
         {
             var form = Open(new DownloadPackage("ACM", "PRODUCT_A", "tester"));
@@ -190,25 +208,27 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         [InlineData("CH_PRE_REL", "003")]
         public void ChoosingARepositoryListsVersionsWithPatchesAndTheFirstVersionsPatches(string source, string patches)
         {
-            var form = OpenDownload(source);
-
-            Assert.Equal("Download Package Filters PRODUCT_A", Field<GroupBox>(form, "GB_PACKAGE_DOWLOAD_INFO").Text);
-            Assert.Equal("1.0", Items(form, "CB_INI_VERSION"));
-            Assert.Equal("1.0", Items(form, "CB_END_VERSION"));
-            Assert.Equal(patches, Items(form, "CB_INI_PATCH"));
+            InDownload(source, form =>
+            {
+                Assert.Equal("Download Package Filters PRODUCT_A", Field<GroupBox>(form, "GB_PACKAGE_DOWLOAD_INFO").Text);
+                Assert.Equal("1.0", Items(form, "CB_INI_VERSION"));
+                Assert.Equal("1.0", Items(form, "CB_END_VERSION"));
+                Assert.Equal(patches, Items(form, "CB_INI_PATCH"));
+            });
         }
 
         [Fact]
         public void ChoosingTheLastVersionListsItsOwnPatches()
         {
             KnowVersion11();
-            var form = OpenDownload("CH_WEB");
+            InDownload("CH_WEB", form =>
+            {
+                Choose(form, "CB_END_VERSION", "1.1");
 
-            Choose(form, "CB_END_VERSION", "1.1");
-
-            Assert.Equal("1.0,1.1", Items(form, "CB_END_VERSION"));
-            Assert.Equal("001", Items(form, "CB_END_PATCH"));
-            Assert.Equal("001,002", Items(form, "CB_INI_PATCH"));
+                Assert.Equal("1.0,1.1", Items(form, "CB_END_VERSION"));
+                Assert.Equal("001", Items(form, "CB_END_PATCH"));
+                Assert.Equal("001,002", Items(form, "CB_INI_PATCH"));
+            });
         }
 
         [Theory]
@@ -218,12 +238,13 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         {
             Directory.CreateDirectory(Path.Combine(ToInstall, "Old"));
             File.WriteAllText(Path.Combine(ToInstall, "old.txt"), "old");
-            var form = OpenDownload(source);
-            Choose(form, "CB_END_PATCH", lastPatch);
-            Field<CheckBox>(form, "CH_CLEAN_TO_INSTALL_FOLDER").Checked = true;
+            InDownload(source, form =>
+            {
+                Choose(form, "CB_END_PATCH", lastPatch);
+                Field<CheckBox>(form, "CH_CLEAN_TO_INSTALL_FOLDER").Checked = true;
 
-            Field<Button>(form, "BT_DOWNLOAD").PerformClick();
-            Pump();
+                Field<Button>(form, "BT_DOWNLOAD").PerformClick();
+            });
 
             Assert.Equal(new[] { "Tem a certeza que pretende limpar a pasta ToInstall ??", Success }, Messages);
             Assert.Equal(version, File.ReadAllText(Path.Combine(ToInstall, "WebApi", "VERSION.TXT")).Trim());
@@ -239,18 +260,18 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         public void DownloadRefusesAFirstVersionAfterTheLast(string firstVersion, string firstPatch, string lastVersion, string lastPatch, bool accepted)
         {
             KnowVersion11();
-            var form = OpenDownload("CH_WEB");
-            Choose(form, "CB_INI_VERSION", firstVersion);
-            Choose(form, "CB_END_VERSION", lastVersion);
-            Choose(form, "CB_INI_PATCH", firstPatch);
-            Choose(form, "CB_END_PATCH", lastPatch);
+            InDownload("CH_WEB", form =>
+            {
+                Choose(form, "CB_INI_VERSION", firstVersion);
+                Choose(form, "CB_END_VERSION", lastVersion);
+                Choose(form, "CB_INI_PATCH", firstPatch);
+                Choose(form, "CB_END_PATCH", lastPatch);
 
-            Field<Button>(form, "BT_DOWNLOAD").PerformClick();
-            Pump();
+                Field<Button>(form, "BT_DOWNLOAD").PerformClick();
+            });
 
             Assert.Equal(new[] { accepted ? Success : Refused }, Messages);
-            Assert.Equal(accepted ? lastVersion + " " + lastPatch : null,
-                File.Exists(Path.Combine(ToInstall, "WebApi", "VERSION.TXT")) ? File.ReadAllText(Path.Combine(ToInstall, "WebApi", "VERSION.TXT")).Trim() : null);
+            Assert.Equal(accepted ? lastVersion + " " + lastPatch : "1.0.3", File.ReadAllText(Path.Combine(ToInstall, "WebApi", "VERSION.TXT")).Trim());
         }
 
         /// <summary>Serves the same directory listing for every request; returns the repository address.</summary>

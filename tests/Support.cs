@@ -102,6 +102,27 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         protected Action<Form> OnDialog;
 
         /// <summary>
+        /// Clicks a button that shows a dialog modally, as a user would, and runs <paramref name="body"/> inside
+        /// the dialog's own message loop, then closes the dialog; what fails in there fails the test.
+        /// </summary>
+        protected void InDialog(Button button, Action<Form> body)
+        {
+            Exception error = null;
+            OnDialog = f =>
+            {
+                opened.Add(f);
+                f.BeginInvoke(new MethodInvoker(() =>
+                {
+                    try { body(f); } catch (Exception e) { error = e; }
+                    f.DialogResult = DialogResult.Cancel;
+                }));
+            };
+            button.PerformClick();
+            OnDialog = null;
+            if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
         /// Copies the demo install folders of stubs/seed below <paramref name="part"/> into the test root,
         /// as start.sh does, their paths pointed at this root.
         /// </summary>
