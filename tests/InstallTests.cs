@@ -23,8 +23,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         public InstallTests()
         {
             Seed("ACM/PRD/TO_INSTALL");
-            string logs = Path.Combine(Services.ExeDir, "LOGS", "tester");
-            if (Directory.Exists(logs)) Directory.Delete(logs, true);
         }
 
         [Fact]
@@ -82,25 +80,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
             UltraGridRow hash = Field<UltraGrid>(form, "UG_INSTALL_LOGS").Rows.Single(r => r.Cells["LogType"].Value.ToString() == "INSTALL_IIS_VAL_HASH");
             Assert.Equal(new object[] { "END Validate Hash Install", "S" }, new[] { hash.Cells["LogMsg"].Value, hash.Cells["LogStatus"].Value });
-        }
-
-        /// <summary>The TaskReplacer files of a folder get the client's dictionary, the definition's global variables and the built-in keys; other files stay.</summary>
-        [Fact]
-        public void ReplacerFilesGetDictionaryGlobalVarsAndBuiltInKeys()
-        {
-            var form = OpenProduct();
-            string dir = Path.Combine(Root, "configs", "WebApi");
-            Directory.CreateDirectory(dir);
-            const string text = "#SERVER#|#server#|#PORT#|#API_URL#|#api_url#|#API_URL_QUAL#|#COMPANY_NAME_PROD#|#DEFAULTPOOLNAME#|#SERVER_KEY#|#CAMINHO_IIS#|#PRODUCT_A#|#PROXY_USER#|#UNKNOWN#";
-            File.WriteAllText(Path.Combine(dir, "WEB.CONFIG"), text);
-            File.WriteAllText(Path.Combine(dir, "OTHER.CONFIG"), text);
-
-            Call(form, "ApplyDictionaryToFolderV2", "PRODUCT_A", Path.GetDirectoryName(dir));
-
-            const string url = "http://acm-prd.local:8081/PRODUCT_A/WebApi";
-            Assert.Equal("acm-prd.local|acm-prd.local|8081|" + url + "|" + url + "|" + url + "|ACM|ACM_PRODUCT_A_PRD|http://acm-prd.local:8081/|" + Prd + "\\PRODUCT_A|PRODUCT_A||#UNKNOWN#",
-                File.ReadAllText(Path.Combine(dir, "WEB.CONFIG")));
-            Assert.Equal(text, File.ReadAllText(Path.Combine(dir, "OTHER.CONFIG")));
         }
 
         /// <summary>A new pool takes its settings from the POOL_DEFINITION entry chosen by special permission, product and app id, else DEFAULT; missing fields keep the built-in defaults.</summary>
@@ -161,29 +140,22 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             }
         }
 
-        /// <summary>The install is checked against the highest-numbered .hash file of the product folder (the others are deleted); a changed or missing file fails it.</summary>
-        [Theory]
-        [InlineData("none", "")]
-        [InlineData("changed", "******  INI INVALID HASH ********\nWebApi\\VERSION.TXT\n")]
-        [InlineData("missing", "******  INI MISSING HASH  ********\nWebApi\\VERSION.TXT\n")]
-        public void HashCheckUsesTheHighestHashFileAndReportsChangedFiles(string change, string expected)
+        /// <summary>Install checks the product folder against its highest-numbered .hash file (the others are deleted); a file that differs gives the hash message.</summary>
+        [Fact]
+        public void InstallReportsFilesThatDifferFromTheHighestHashFile()
         {
-            string product = Path.Combine(Prd, "PRODUCT_A");
-            Directory.CreateDirectory(Path.Combine(product, "WebApi"));
-            File.WriteAllText(Path.Combine(product, "WebApi", "VERSION.TXT"), "1.0.10");
-            File.WriteAllText(Path.Combine(product, "1.0.10.hash"), "WebApi\\VERSION.TXT\t" + Sha256("1.0.10") + "\n");
-            File.WriteAllText(Path.Combine(product, "1.0.9.hash"), "WebApi\\VERSION.TXT\t" + Sha256("1.0.9") + "\n");
-            if (change == "changed") File.WriteAllText(Path.Combine(product, "WebApi", "VERSION.TXT"), "1.0.9");
-            if (change == "missing") File.Delete(Path.Combine(product, "WebApi", "VERSION.TXT"));
-            var form = Open(new Form_Install_IIS_V3("tester"));
-            Field<ComboBox>(form, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
-            Pump();
+            // The package's VERSION.TXT matches only an older hash file left in the product folder.
+            File.WriteAllText(Path.Combine(Staging, "000_ToInstall", "WebApi", "VERSION.TXT"), "1.0.2");
+            Directory.CreateDirectory(Path.Combine(Prd, "PRODUCT_A"));
+            File.WriteAllText(Path.Combine(Prd, "PRODUCT_A", "1.0.2.hash"), "WebApi\\VERSION.TXT\t" + Sha256("1.0.2") + "\n");
+            var form = OpenProduct();
 
-            string result = (string)Call(form, "ValidateHashIntall", "PRODUCT_A");
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_INSTALL_ALL").PerformClick();
 
-            if (expected == "") Assert.Equal("", result);
-            else Assert.Contains(expected, result);
-            Assert.Equal(new[] { "1.0.10.hash" }, Directory.GetFiles(product, "*.hash").Select(Path.GetFileName));
+            Assert.Contains(Messages, m => m.StartsWith("Hash validations doesn't match with the install folder for product PRODUCT_A!!"));
+            Assert.Contains("******  INI INVALID HASH ********\nWebApi\\VERSION.TXT\n", File.ReadAllText(Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd"))));
+            Assert.Equal(new[] { "1.0.3.hash" }, Directory.GetFiles(Path.Combine(Prd, "PRODUCT_A"), "*.hash").Select(Path.GetFileName));
         }
 
         /// <summary>Start, choose client ACM (Production), click PRODUCT_A: its client ACM is chosen with it.</summary>

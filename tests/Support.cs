@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -33,16 +32,14 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         {
             server = Process.Start(new ProcessStartInfo("python3", $"stubs/server/services.py --port 8090 --root {Root}")
             { WorkingDirectory = Repo, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            server.OutputDataReceived += (s, e) => { };
+            var listening = new ManualResetEventSlim();
+            server.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("listening")) listening.Set(); };
             server.ErrorDataReceived += (s, e) => { };
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (var c = new TcpClient("127.0.0.1", 8090)) return; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            throw new InvalidOperationException("web-service stand-in did not start");
+            for (int i = 0; i < 100 && !listening.Wait(100); i++)
+                if (server.HasExited) throw new InvalidOperationException("stubs/server/services.py exited: is 127.0.0.1:8090 taken by another server?");
+            if (!listening.IsSet) throw new InvalidOperationException("web-service stand-in did not start");
         }
 
         public void Dispose()
@@ -58,7 +55,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
     }
 
-    /// <summary>A fresh machine for each test: install root, IIS state, settings next to the program.</summary>
+    /// <summary>A fresh machine for each test: install root, IIS state, settings, downloaded global configuration and logs next to the program.</summary>
     [Collection("app")]
     public abstract class AppTest : IDisposable
     {
@@ -72,6 +69,8 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         {
             if (Directory.Exists(Root)) Directory.Delete(Root, true);
             Directory.CreateDirectory(Root);
+            File.Delete(Path.Combine(Services.ExeDir, "IISINSTALLGLOBALCONFIGS.ENC"));
+            if (Directory.Exists(Path.Combine(Services.ExeDir, "LOGS"))) Directory.Delete(Path.Combine(Services.ExeDir, "LOGS"), true);
             Environment.SetEnvironmentVariable("IIS_STANDIN_FILE", Path.Combine(Root, "applicationHost.xml"));
             string settings = File.ReadAllText(Path.Combine(Services.Repo, "src", "IISInstallConfigs_Client.xml"));
             File.WriteAllText(Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml"), settings.Replace("/tmp/cdi", Root));
@@ -220,14 +219,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
                 if (column.Key == key) return i;
             }
             throw new ArgumentException("no column " + key);
-        }
-
-        /// <summary>Entries written to the event log (MONO_EVENTLOG_TYPE=local:folder) since the test began.</summary>
-        protected static string EventLogText()
-        {
-            string type = Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE") ?? "";
-            string dir = Path.Combine(type.Replace("local:", ""), "Application");
-            return Directory.Exists(dir) ? string.Join("\n", Directory.GetFiles(dir, "*.log").Select(File.ReadAllText)) : "";
         }
 
         public virtual void Dispose()

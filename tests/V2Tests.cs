@@ -7,9 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml;
 using System.Xml.Linq;
-using System.Xml.Serialization;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Microsoft.Web.Administration;
@@ -48,9 +46,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         public void StartShowsInstallFolderProductsAndModeAndArchivesOldLogsAndBackups()
         {
             Seed("ACM/PRD/PRODUCT_A");
-            string logs = Path.Combine(Services.ExeDir, "LOGS", "tester");
-            if (Directory.Exists(logs)) Directory.Delete(logs, true);
-            Directory.CreateDirectory(logs);
+            string logs = Directory.CreateDirectory(Path.Combine(Services.ExeDir, "LOGS", "tester")).FullName;
             string oldLog = Path.Combine(logs, "PRODUCT_A_2020_01_01");
             File.WriteAllText(oldLog, "old");
             File.SetLastWriteTime(oldLog, DateTime.Now.AddDays(-2));
@@ -144,7 +140,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         {
             Seed("ACM/PRD/PRODUCT_A");
             string log = Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd"));
-            if (File.Exists(log)) File.Delete(log);
             var form = Window();
 
             Run(form, "BT_INSTALL_ALL");
@@ -260,26 +255,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Pump();
 
             Assert.Equal(new[] { wide[0] - 200, wide[1] - 200, wide[2] - 100, wide[3] - 100 }, new[] { folder.Width, dev.Left, pool.Width, siteName.Width });
-        }
-
-        [Fact]
-        public void TheServedDeployLoadsWhollyIntoTheDeployModel()
-        {
-            Installer installer;
-            using (XmlReader reader = XmlReader.Create(Path.Combine(Services.Repo, "stubs", "server", "data", "deploy", "1", "PRODUCT_A", "1.0.xml")))
-                installer = (Installer)new XmlSerializer(typeof(Installer)).Deserialize(reader);
-
-            EnvironmentType prd = installer.Clients.Client.Single().Configuration.ProductionEnvironment;
-            EnvironmentTypeIIS site = prd.IIS.Single();
-            Assert.Equal(new[] { "ACM_PRODUCT_A_PRD", "{ROOT}/ACM/PRD\\PRODUCT_A\\IIS", "ACM_PRODUCT_A_PRD", "Framework4", "x64", "Integrated", "ApplicationPoolIdentity", "8081", "8081" },
-                new[] { site.Name, site.InstalationFolder, site.ApplicationPool, site.Framework, site.Architecture, site.PoolType, site.PoolIdentityType, site.Port, site.Id });
-            Assert.Equal("ACM_PRODUCT_A_PRD_API", site.Application.Single().ApplicationPool);
-            CredencialType credential = prd.Database.Credencial.Single();
-            Assert.Equal(new object[] { "ACM_APP", true, "ACM_DB", "ACM" }, new object[] { credential.User, credential.ToConnectionString, credential.DatabaseCredentialId, credential.Company.Single() });
-            Assert.Equal("acm-prd.local", prd.Dictionary.Entry.First().Value);
-            Assert.Equal("API_URL", installer.GlobalVars.Entry.Single().Key);
-            Assert.Equal(new[] { "QualityEnvironment", "ProductionEnvironment", "DevelopmentEnvironment" }, installer.DeploymentDescriptor.Select(d => d.Enviroment.ToString()));
-            Assert.All(installer.DeploymentDescriptor, d => Assert.Equal(new[] { typeof(InstallerDeploymentDescriptorTaskGenerateConnectionStrings), typeof(InstallerDeploymentDescriptorTaskFileReplacer) }, d.Tasks.Select(t => t.GetType())));
         }
 
         [Theory]

@@ -1,7 +1,8 @@
 namespace SyraZo.Tools.ConfigDeployIIS.Properties
 {
     /// <summary>
-    /// Strongly-typed access to Properties/Resources.resx, in the shape Visual Studio generates.
+    /// The icons of Properties/Resources.resx that the windows use, each read by name through a ResourceManager;
+    /// written by hand with only those members.
     /// </summary>
     internal static class Resources
     {

@@ -11,7 +11,7 @@ Answers come from the files in the data folder: GlobalConfig.xml (placeholders {
 repos/<repo>/<product>/<version>/<patch>/<name>.zip/ (a folder, zipped when the .zip is requested).
 Usage: python3 services.py [--port 8090] [--data DIR] [--root /tmp/cdi] [--machine NAME]
 """
-import argparse, html, io, os, socket, time, urllib.parse, zipfile
+import argparse, html, io, os, socket, urllib.parse, zipfile
 import xml.etree.ElementTree as ET
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
@@ -92,7 +92,7 @@ class Handler(BaseHTTPRequestHandler):
     def GetDeployXmlByClientProcutVersion(self, a):  # XmlNode: the stored Installer document
         parts = [a.get(k, "") for k in ("clientId", "product", "deployVersion")]
         path = os.path.join(A.data, "deploy", *parts[:2], parts[2] + ".xml")
-        if any(not p or "/" in p or "\\" in p or p.startswith(".") for p in parts) or not os.path.isfile(path):
+        if not os.path.isfile(path):
             return None
         with open(path, encoding="utf-8") as f:  # {ROOT} as in the global config (V2's IIS InstalationFolder)
             return ET.fromstring(f.read().replace("{ROOT}", html.escape(A.root)))
@@ -103,27 +103,15 @@ class Handler(BaseHTTPRequestHandler):
         if not m or not any(m in x.findtext("name", "").upper() for x in self.global_config().iter("Machine")):
             return ""
         rel = "/".join(a.get(k, "") for k in ("product", "version", "patch"))
-        folder = self.repo_path("prerel/" + rel)
-        zips = sorted(n for n in os.listdir(folder) if n.lower().endswith(".zip")) if folder and os.path.isdir(folder) else []
+        folder = repo_path("prerel/" + rel)
+        zips = sorted(n for n in os.listdir(folder) if n.lower().endswith(".zip")) if os.path.isdir(folder) else []
         return "%s/repo/prerel/%s/%s" % (A.base, urllib.parse.quote(rel), urllib.parse.quote(zips[0])) if zips else ""
-
-    OPERATIONS = {"/servicetools.asmx": ("GetAllGlobalConfig", "GetAllGlobalConfigMachine", "GetAllGlobalConfigBtIdClient",
-                                         "GetDeployXmlByClientProcutVersion"),
-                  "/service1.asmx": ("GetUrlZipPatchBinariesPreRelease",)}
 
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length", 0)))
-        path = urllib.parse.urlsplit(self.path).path.lower()
-        try:
-            op = ET.fromstring(body).find("{%s}Body" % SOAP)[0]
-            name = op.tag.split("}")[-1]
-            if name not in self.OPERATIONS.get(path, ()):
-                raise ValueError("Server did not recognize the value of HTTP Header SOAPAction: " + TNS + name + ".")
-            result = getattr(self, name)({c.tag.split("}")[-1]: c.text or "" for c in op})
-        except Exception as e:
-            fault = ('<?xml version="1.0" encoding="utf-8"?><soap:Envelope xmlns:soap="%s"><soap:Body><soap:Fault>'
-                     '<faultcode>soap:Client</faultcode><faultstring>%s</faultstring></soap:Fault></soap:Body></soap:Envelope>')
-            return self.send(500, fault % (SOAP, html.escape(str(e))), "text/xml; charset=utf-8")
+        op = ET.fromstring(body).find("{%s}Body" % SOAP)[0]
+        name = op.tag.split("}")[-1]
+        result = getattr(self, name)({c.tag.split("}")[-1]: c.text or "" for c in op})
         if result is None or isinstance(result, str):
             inner = html.escape(result, quote=False) if result else ""
         else:
@@ -132,26 +120,21 @@ class Handler(BaseHTTPRequestHandler):
                        '<m:%sResponse xmlns:m="%s"><m:%sResult>%s</m:%sResult></m:%sResponse></soap:Body></soap:Envelope>'
                   % (SOAP, name, TNS, name, inner, name, name), "text/xml; charset=utf-8")
 
-    # ---- GET: service pages and the repositories ----
-    def repo_path(self, rel):
-        base = os.path.realpath(os.path.join(A.data, "repos"))
-        p = os.path.realpath(os.path.join(base, urllib.parse.unquote(rel).strip("/")))
-        return p if p == base or p.startswith(base + os.sep) else None
-
+    # ---- GET: service pages (the callers' check that a service answers) and the repositories ----
     def do_GET(self):
         path = urllib.parse.urlsplit(self.path).path
-        if path.lower() in self.OPERATIONS:
-            ops = "".join("<li>%s</li>" % o for o in self.OPERATIONS[path.lower()])
-            return self.send(200, "<html><body><h1>%s</h1><ul>%s</ul></body></html>" % (path[1:], ops), "text/html")
-        fs = self.repo_path(path[len("/repo"):]) if (path + "/").startswith("/repo/") else None
-        if fs and os.path.isdir(fs) and fs.lower().endswith(".zip"):
+        if path.lower().endswith(".asmx"):
+            return self.send(200, "<html><body>%s</body></html>" % path[1:], "text/html")
+        fs = repo_path(path[len("/repo"):]) if path.startswith("/repo/") else ""
+        if os.path.isdir(fs) and fs.lower().endswith(".zip"):
             return self.send(200, zip_folder(fs), "application/x-zip-compressed")
-        if fs and os.path.isdir(fs):
+        if os.path.isdir(fs):
             return self.send(200, listing(path.rstrip("/") + "/", fs), "text/html; charset=utf-8")
-        if fs and os.path.isfile(fs):
-            with open(fs, "rb") as f:
-                return self.send(200, f.read(), "application/octet-stream")
         self.send(404, "<html><body>404 - File or directory not found.</body></html>", "text/html")
+
+
+def repo_path(rel):
+    return os.path.join(A.data, "repos", urllib.parse.unquote(rel).strip("/"))
 
 
 def zip_folder(folder):
@@ -163,24 +146,10 @@ def zip_folder(folder):
     return buf.getvalue()
 
 
-def listing(url, folder):  # IIS directory browsing: absolute links, folders end in '/'
-    def stamp(p):
-        t = time.localtime(os.path.getmtime(p))
-        return "%2d/%d/%d %2d:%02d %s" % (t.tm_mon, t.tm_mday, t.tm_year, (t.tm_hour + 11) % 12 + 1, t.tm_min,
-                                          "PM" if t.tm_hour >= 12 else "AM")
-    rows = []
-    if url != "/repo/":
-        rows.append('<A HREF="%s">[To Parent Directory]</A><br><br>' % (url.rstrip("/").rsplit("/", 1)[0] + "/"))
-    for n in sorted(os.listdir(folder)):
-        p, q = os.path.join(folder, n), urllib.parse.quote(n)
-        if os.path.isdir(p) and not n.lower().endswith(".zip"):
-            rows.append('%s        &lt;dir&gt; <A HREF="%s%s/">%s</A><br>' % (stamp(p), url, q, html.escape(n)))
-        else:
-            size = len(zip_folder(p)) if os.path.isdir(p) else os.path.getsize(p)
-            rows.append('%s %12d <A HREF="%s%s">%s</A><br>' % (stamp(p), size, url, q, html.escape(n)))
-    title = "%s - %s" % (A.host, url)
-    return "<html><head><title>%s</title></head><body><H1>%s</H1><hr>\n\n<pre>%s</pre><hr></body></html>" % (
-        title, title, "".join(rows))
+def listing(url, folder):  # IIS directory browsing: absolute links, folders (not the .zip ones) end in '/'
+    rows = ['<A HREF="%s%s%s">%s</A><br>' % (url, urllib.parse.quote(n), "" if n.lower().endswith(".zip") else "/", html.escape(n))
+            for n in sorted(os.listdir(folder))]
+    return "<html><body><pre>%s</pre></body></html>" % "".join(rows)
 
 
 if __name__ == "__main__":
@@ -190,7 +159,7 @@ if __name__ == "__main__":
     ap.add_argument("--root", default="/tmp/cdi", help="fills {ROOT} (install folders) in GlobalConfig.xml")
     ap.add_argument("--machine", default=socket.gethostname(), help="fills {MACHINE} in GlobalConfig.xml")
     A = ap.parse_args()
-    A.host = "127.0.0.1"
-    A.base = "http://%s:%d" % (A.host, A.port)
+    A.base = "http://127.0.0.1:%d" % A.port
+    server = ThreadingHTTPServer(("127.0.0.1", A.port), Handler)
     print("listening on %s (data %s, machine %s, root %s)" % (A.base, A.data, A.machine, A.root), flush=True)
-    ThreadingHTTPServer((A.host, A.port), Handler).serve_forever()
+    server.serve_forever()
