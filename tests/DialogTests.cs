@@ -163,9 +163,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         private void InDownload(string source, Action<DownloadPackage> body)
         {
             Seed("ACM/PRD/TO_INSTALL");
-            var main = Open(new Form_Install_IIS_V3("tester"));
-            Field<ComboBox>(main, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
-            ClickCell(Field<UltraGrid>(main, "UG_PRODUCTS"), 0, "Product");
+            var main = OpenOnProduct();
             InDialog(Field<Button>(main, "BT_DOWNLOAD_PACKAGE_PRODUCT"), f =>
             {
                 Field<RadioButton>(f, source).Checked = true;
@@ -175,10 +173,10 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
 
         /// <summary>Opens the dialog for PRODUCT_A on the SVN repository of the settings next to the program.</summary>
-        private DownloadPackage OpenDownload(string source)
+        private DownloadPackage OpenDownload()
         {
             var form = Open(new DownloadPackage("ACM", "PRODUCT_A", "tester"));
-            Field<RadioButton>(form, source).Checked = true;
+            Field<RadioButton>(form, "CH_WEB").Checked = true;
             Pump();
             return form;
         }
@@ -312,7 +310,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             File.WriteAllText(settings, File.ReadAllText(settings).Replace("http://127.0.0.1:8090/repo/svn/",
                 ServeListing($"<pre><A HREF=\"/repo/svn/\">[To Parent Directory]</A><br><br> &lt;dir&gt; <A HREF=\"{link}\">x</A><br></pre>")));
 
-            var form = OpenDownload("CH_WEB");
+            var form = OpenDownload();
 
             Assert.Equal(versions, Items(form, "CB_INI_VERSION"));
             Assert.Equal(patches, Items(form, "CB_INI_PATCH"));

@@ -19,6 +19,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         private string Prd => Path.Combine(Root, "ACM", "PRD");
         private string Staging => Path.Combine(Prd, "TO_INSTALL", "PRODUCT_A");
         private string Backups => Path.Combine(Staging, "000_BACKUPS");
+        private static string InstallLog => Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd"));
 
         public InstallTests()
         {
@@ -74,7 +75,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             for (int i = 0; i < 50 && !File.Exists(Path.Combine(Prd, "PRODUCT_A", "POSTINSTALL.TXT")); i++) Thread.Sleep(100);
             Assert.True(File.Exists(Path.Combine(Prd, "PRODUCT_A", "POSTINSTALL.TXT")));
 
-            string log = File.ReadAllText(Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd")));
+            string log = File.ReadAllText(InstallLog);
             Assert.Contains("INSTALL_IIS_VAL_HASH ( S ) - END Validate Hash Install", log);
             Assert.DoesNotContain("( E )", log);
             ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
@@ -154,17 +155,14 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Field<Button>(form, "BT_INSTALL_ALL").PerformClick();
 
             Assert.Contains(Messages, m => m.StartsWith("Hash validations doesn't match with the install folder for product PRODUCT_A!!"));
-            Assert.Contains("******  INI INVALID HASH ********\nWebApi\\VERSION.TXT\n", File.ReadAllText(Path.Combine(Services.ExeDir, "LOGS", "tester", "PRODUCT_A_" + DateTime.Now.ToString("yyyy_MM_dd"))));
+            Assert.Contains("******  INI INVALID HASH ********\nWebApi\\VERSION.TXT\n", File.ReadAllText(InstallLog));
             Assert.Equal(new[] { "1.0.3.hash" }, Directory.GetFiles(Path.Combine(Prd, "PRODUCT_A"), "*.hash").Select(Path.GetFileName));
         }
 
         /// <summary>Start, choose client ACM (Production), click PRODUCT_A: its client ACM is chosen with it.</summary>
         private Form_Install_IIS_V3 OpenProduct()
         {
-            var form = Open(new Form_Install_IIS_V3("tester"));
-            Field<ComboBox>(form, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
-            Pump();
-            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
+            var form = OpenOnProduct();
             Assert.Equal("ACM", Field<ComboBox>(form, "UC_CLIENTS").Text);
             return form;
         }

@@ -248,16 +248,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.Equal(new[] { top - 300, top - 190, top - 100 }, new[] { "RB_PRODUTION", "RB_UPGRADE", "RB_DEV" }.Select(r => Field<RadioButton>(form, r).Left));
         }
 
-        /// <summary>Opens the window, chooses client ACM and clicks product PRODUCT_A.</summary>
-        private Form_Install_IIS_V3 OpenOnProduct()
-        {
-            var form = Open(new Form_Install_IIS_V3("tester"));
-            Field<ComboBox>(form, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
-            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
-            return form;
-        }
-
-        /// <summary>Copies the demo install folders (stubs/seed) into the root.</summary>
         /// <summary>The main window's demo folders (ACM/PRD/PRODUCT_A is the older window's product).</summary>
         private void Seed()
         {
@@ -269,7 +259,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             File.WriteAllText(Path.Combine(Root, "applicationHost.xml"), "<applicationHost>" + content + "</applicationHost>");
         }
 
-        /// <summary>Reads (or, with a value, writes) a setting of IISInstallConfigs_Client.xml next to the program.</summary>
         private static List<string> Cells(Form form, string grid, string key)
         {
             return Field<UltraGrid>(form, grid).Rows.Select(r => Convert.ToString(r.Cells[key].Value)).ToList();

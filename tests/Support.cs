@@ -70,7 +70,8 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             if (Directory.Exists(Root)) Directory.Delete(Root, true);
             Directory.CreateDirectory(Root);
             File.Delete(Path.Combine(Services.ExeDir, "IISINSTALLGLOBALCONFIGS.ENC"));
-            if (Directory.Exists(Path.Combine(Services.ExeDir, "LOGS"))) Directory.Delete(Path.Combine(Services.ExeDir, "LOGS"), true);
+            string logs = Path.Combine(Services.ExeDir, "LOGS");
+            if (Directory.Exists(logs)) Directory.Delete(logs, true);
             Environment.SetEnvironmentVariable("IIS_STANDIN_FILE", Path.Combine(Root, "applicationHost.xml"));
             string settings = File.ReadAllText(Path.Combine(Services.Repo, "src", "IISInstallConfigs_Client.xml"));
             File.WriteAllText(Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml"), settings.Replace("/tmp/cdi", Root));
@@ -167,6 +168,15 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         {
             for (int i = 0; i < 50 && !File.Exists(file); i++) Thread.Sleep(100);
             return File.Exists(file);
+        }
+
+        /// <summary>Opens the main window, chooses client ACM and clicks product PRODUCT_A.</summary>
+        protected Form_Install_IIS_V3 OpenOnProduct()
+        {
+            var form = Open(new Form_Install_IIS_V3("tester"));
+            Field<ComboBox>(form, "CB_CLIENT_CHOOSE").SelectedIndex = 0;
+            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
+            return form;
         }
 
         protected T Open<T>(T form) where T : Form
