@@ -29,11 +29,11 @@ namespace SyraZo.SplashScreen
             using (Graphics g = form.CreateGraphics()) g.Flush(FlushIntention.Sync);
         }
 
-        // Does nothing when no splash screen is shown.
+        // Does nothing when no splash screen is shown. Disposed, not closed: Mono ignores Close while a modal dialog is active.
         public static void CloseForm()
         {
             if (form == null) return;
-            form.Close();
+            form.Dispose();
             form = null;
         }
     }
