@@ -70,7 +70,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         public string EncodeTo64(string toEncode)
         {
             byte[] toEncodeAsBytes
-              = System.Text.Encoding.ASCII.GetBytes(toEncode);
+              = System.Text.Encoding.UTF8.GetBytes(toEncode);
             string returnValue
               = System.Convert.ToBase64String(toEncodeAsBytes);
             return returnValue;
@@ -84,7 +84,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             byte[] encodedDataAsBytes
                 = System.Convert.FromBase64String(encodedData);
             string returnValue =
-               System.Text.Encoding.ASCII.GetString(encodedDataAsBytes);
+               System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
             return returnValue;
         }
         /// <summary>

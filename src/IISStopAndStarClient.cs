@@ -183,12 +183,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             sitesStruct.siteName = site.Name;
                             sitesStruct.siteID = site.Id.ToString();
                             sitesStruct.sitePort = "";
+                            // Bindings without an IP endpoint (e.g. net.tcp) have no port to show.
                             foreach (Microsoft.Web.Administration.Binding binding in site.Bindings)
-                            { sitesStruct.sitePort = sitesStruct.sitePort + binding.EndPoint.Port.ToString() + ";"; }
+                            { if (binding.EndPoint != null) sitesStruct.sitePort = sitesStruct.sitePort + binding.EndPoint.Port.ToString() + ";"; }
                             // The path comes from the first application's first virtual directory,
                             // which is taken to be the site root. A site with no applications or
-                            // directories throws here, and the exception stops the whole load.
-                            sitesStruct.sitePath = site.Applications[0].VirtualDirectories[0].PhysicalPath;
+                            // directories gets an empty path.
+                            sitesStruct.sitePath = site.Applications.Count > 0 && site.Applications[0].VirtualDirectories.Count > 0 ? site.Applications[0].VirtualDirectories[0].PhysicalPath : "";
                             sitesStruct.siteState = site.State.ToString();
 
                             sitesStructList.Add(sitesStruct);
@@ -199,6 +200,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     serverManager.Dispose();
                     GC.Collect();
 
+                    // A filter that matches no site empties the grid too.
+                    this.UDS_SITES.Rows.SetCount(sitesStructList.Count);
                     int row_index = 0;
                     foreach (SitesStruct site in sitesStructList)
                     {

@@ -78,6 +78,27 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.NotNull(Field<Button>(form, "BT_STOP_IIS").Image);
         }
 
+        [Fact]
+        public void ANewNameListsOnlyItsSitesAndTheirHttpPorts()
+        {
+            var form = OpenIisManager();
+            var grid = Field<UltraGrid>(form, "UG_SITES_LIST");
+            XDocument iis = XDocument.Load(IisFile);
+            iis.Descendants("site").Single(x => (string)x.Attribute("name") == "BRV_WebApi").Element("bindings")
+                .Add(new XElement("binding", new XAttribute("protocol", "net.tcp"), new XAttribute("bindingInformation", "808:*")));
+            iis.Save(IisFile);
+            LeaveNameBox(form);
+
+            Field<TextBox>(form, "TB_CLIENT_NAME").Text = "BRV";
+            LeaveNameBox(form);
+            Assert.Equal(new[] { "BRV_WebApi" }, Cells(grid, "SiteName"));
+            Assert.Equal(new[] { "8083;" }, Cells(grid, "SitePort"));
+
+            Field<TextBox>(form, "TB_CLIENT_NAME").Text = "XYZ";
+            LeaveNameBox(form);
+            Assert.Empty(grid.Rows);
+        }
+
         [Theory]
         [InlineData("BT_STOP_IIS", 0, "site", "ACM_WebApi", "state", "Stopped")]
         [InlineData("BT_START_IIS", 1, "site", "OldAcm_Portal", "state", "Started")]
