@@ -500,7 +500,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             VersionValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])]);
                                         }
                                     }
-                                    else if (match_patch.Count() > 1)
+                                    else if (match_patch.Count() > 2)
                                     {
                                         string patch = match_patch[2].PadLeft(3, '0');
                                         if (this.patchDefaultList.Exists(p => p.patch == patch))
@@ -556,7 +556,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         if (this.patchDefaultList.Exists(p => p.patch == match_patch[0]) && patchVerify == match_patch[0])
                                             return true;
                                     }
-                                    else if (match_patch.Count() > 1)
+                                    else if (match_patch.Count() > 2)
                                     {
                                         string patch = match_patch[2].PadLeft(3, '0');
                                         if (this.patchDefaultList.Exists(p => p.patch == patch && patchVerify == patch))
@@ -573,7 +573,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 return false;
             }
-            catch (Exception)
+            catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
             {
                 return false;
             }
@@ -607,7 +607,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         if (this.patchDefaultList.Exists(p => p.patch == match_patch[0]) && patchVerify == match_patch[0])
                                             return link[link.Length - 2];
                                     }
-                                    else if (match_patch.Count() > 1)
+                                    else if (match_patch.Count() > 2)
                                     {
                                         string patch = match_patch[2].PadLeft(3, '0');
                                         if (this.patchDefaultList.Exists(p => p.patch == patch && patchVerify == patch))
@@ -761,7 +761,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                 AplsValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])].patch);
                                             }
                                         }
-                                        else if (match_patch.Count() > 1)
+                                        else if (match_patch.Count() > 2)
                                         {
                                             string patch = match_patch[2].PadLeft(3, '0');
                                             if (this.patchDefaultList.Exists(p => p.patch == patch))
@@ -812,7 +812,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                 AplsValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])].patch);
                                             }
                                         }
-                                        else if (match_patch.Count() > 1)
+                                        else if (match_patch.Count() > 2)
                                         {
                                             string patch = match_patch[2].PadLeft(3, '0');
                                             if (this.patchDefaultList.Exists(p => p.patch == patch))
@@ -874,7 +874,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                 AplsValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])].patch);
                                             }
                                         }
-                                        else if (match_patch.Count() > 1)
+                                        else if (match_patch.Count() > 2)
                                         {
                                             string patch = match_patch[2].PadLeft(3, '0');
                                             if (this.patchDefaultList.Exists(p => p.patch == patch))
@@ -925,7 +925,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                 AplsValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])].patch);
                                             }
                                         }
-                                        else if (match_patch.Count() > 1)
+                                        else if (match_patch.Count() > 2)
                                         {
                                             string patch = match_patch[2].PadLeft(3, '0');
                                             if (this.patchDefaultList.Exists(p => p.patch == patch))
@@ -1081,8 +1081,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
                 MessageBox.Show("Download efetuado com sucesso!", "Download dos binarios...", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadBinariesToInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                SyraZo.SplashScreen.SplashScreen.CloseForm();
+                MessageBox.Show("Erro no download dos binarios!\n" + ex.Message, "Download dos binarios...", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -299,21 +299,39 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             return $"http://127.0.0.1:{((IPEndPoint)listing.LocalEndpoint).Port}/repo/svn/";
         }
 
+        /// <summary>Opens the dialog on an SVN repository whose every listing shows the folder links (space-separated).</summary>
+        private DownloadPackage OpenOnListing(string links)
+        {
+            Setting("WEB_REP_SVN", ServeListing("<pre><A HREF=\"/repo/svn/\">[To Parent Directory]</A><br><br>" +
+                string.Concat(links.Split(' ').Select(link => $" &lt;dir&gt; <A HREF=\"{link}\">x</A><br>")) + "</pre>"));
+            return OpenDownload();
+        }
+
         [Theory]
         [InlineData("/repo/svn/PRODUCT_A/1.0/002/", "1.0", "002")]
         [InlineData("/repo/svn/PRODUCT_A/1.0/1.0.3/", "1.0", "003")]
         [InlineData("/repo/svn/PRODUCT_A/1.0/009/", "", "")]
         [InlineData("1.0/002/", "", "")]
-        public void VersionsAndPatchesAreReadFromAbsoluteFolderLinksOfTheListing(string link, string versions, string patches)
+        [InlineData("/repo/svn/PRODUCT_A/1.4/ /repo/svn/PRODUCT_A/1.0/002/", "1.0", "002")]
+        public void VersionsAndPatchesAreReadFromAbsoluteFolderLinksOfTheListing(string links, string versions, string patches)
         {
-            string settings = Path.Combine(Services.ExeDir, "IISInstallConfigs_Client.xml");
-            File.WriteAllText(settings, File.ReadAllText(settings).Replace("http://127.0.0.1:8090/repo/svn/",
-                ServeListing($"<pre><A HREF=\"/repo/svn/\">[To Parent Directory]</A><br><br> &lt;dir&gt; <A HREF=\"{link}\">x</A><br></pre>")));
-
-            var form = OpenDownload();
+            var form = OpenOnListing(links);
 
             Assert.Equal(versions, Items(form, "CB_INI_VERSION"));
             Assert.Equal(patches, Items(form, "CB_INI_PATCH"));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void DownloadReportsAPatchThatCannotBeFetchedOrUnzipped(bool repositoryGone)
+        {
+            var form = OpenOnListing("/repo/svn/PRODUCT_A/1.0/002/");
+            if (repositoryGone) listing.Stop();
+
+            Field<Button>(form, "BT_DOWNLOAD").PerformClick();
+
+            Assert.StartsWith("Erro no download dos binarios!", Assert.Single(Messages));
         }
 
         [Theory]
