@@ -262,7 +262,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 fileContents = fileContents.Replace("#AI_DEFAULTPOOLNAME#", iis.applicationPool);
 
                 // Set Unique GUID global var
-                string generatedGuid = "" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + DateTime.Now.Second + DateTime.Now.Millisecond;
+                string generatedGuid = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                 fileContents = fileContents.Replace("#NUMBER_GUID#", generatedGuid);
                 fileContents = fileContents.Replace("#AI_NUMBER_GUID#", generatedGuid);
 

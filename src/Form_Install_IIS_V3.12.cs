@@ -145,11 +145,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     tmpGlobalVars.Add("AI_DEFAULTPOOLNAME", curDeployClientConfigurationIIS.applicationPool);
                 }
 
-                // Year, month, day, second and millisecond are concatenated without padding or
-                // separators, so the value is not fixed-width and is not unique. Example:
-                // 2024-03-05 at second 7, millisecond 42 gives "20243542". Hours and minutes are
-                // left out.
-                string tmpDTS = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
+                // The local time down to the millisecond, zero-padded. Example: 2024-03-05
+                // 14:05:07.042 gives "20240305140507042".
+                string tmpDTS = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                 if (!tmpGlobalVars.ContainsKey("NUMBER_GUID"))
                 {
                     tmpGlobalVars.Add("NUMBER_GUID", tmpDTS);
@@ -374,7 +372,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 // This timestamp is computed again here rather than taken from
                 // GetDictionaryGlobalVars, so the two can differ for the same install.
-                string tmpDTS = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
+                string tmpDTS = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                 str = str.Replace("#NUMBER_GUID#", tmpDTS );
                 str = str.Replace("#AI_NUMBER_GUID#", tmpDTS );
                 // Unlike GetDictionaryGlobalVars, protocol and server are always replaced with the

@@ -81,10 +81,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 FileInfo fileXMLDefinition = new FileInfo(GetConfigValue("INSTALL_FOLDER") + "\\" + GetConfigValue("TO_INSTALL_FOLDER") + "\\" + product + "\\000_BaseConfigs\\DEPLOY_DEFINITION.XML");
                 FileInfo fileXMLDefinitionNew = new FileInfo(GetConfigValue("INSTALL_FOLDER") + "\\" + GetConfigValue("TO_INSTALL_FOLDER") + "\\" + product + "\\000_ToInstall\\000_BaseConfigs\\DEPLOY_DEFINITION.XML");
                 // One DEPLOY_DEFINITION.XML is enough, either in the base configs or in the
-                // package's own base configs. Unlike the other checks, this exit closes no splash
-                // screen and writes no log.
+                // package's own base configs. Unlike the other checks, this exit writes no log.
                 if (!fileXMLDefinition.Exists && !fileXMLDefinitionNew.Exists)
                 {
+                    SyraZo.SplashScreen.SplashScreen.CloseForm();
                     MessageBox.Show("O ficheiro deploy_definition " + GetConfigValue("INSTALL_FOLDER") + "\\" + GetConfigValue("TO_INSTALL_FOLDER") + "\\" + product + "\\000_BaseConfigs\\DEPLOY_DEFINITION.XML não existe para o produto!!!!!"
                         , "Ficheiro Deploy Definition!", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                     return;
@@ -216,11 +216,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     // and the empty folder is removed by the later check.
                     if (dirOrigemBackup.GetFiles().Count() > 0 || dirOrigemBackup.GetDirectories().Count() > 0)
                     {
-                        ZipFile zip = new ZipFile();
-                        zip.AddDirectory(dirOrigemBackup.FullName, dirOrigemBackup.Name);
-                        // A value of -1 turns off DotNetZip's parallel deflate for this archive.
-                        zip.ParallelDeflateThreshold = -1;
-                        zip.Save(dirBackup.FullName + "\\" + dirOrigemBackup.Name + ".zip");
+                        using (ZipFile zip = new ZipFile())
+                        {
+                            zip.AddDirectory(dirOrigemBackup.FullName, dirOrigemBackup.Name);
+                            // A value of -1 turns off DotNetZip's parallel deflate for this archive.
+                            zip.ParallelDeflateThreshold = -1;
+                            zip.Save(dirBackup.FullName + "\\" + dirOrigemBackup.Name + ".zip");
+                        }
                     }
                     FileInfo fileZip = new FileInfo(dirBackup.FullName + "\\" + dirOrigemBackup.Name + ".zip");
                     if (fileZip.Exists)

@@ -43,7 +43,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     string pool_ident = "APPLICATIONPOOLIDENTITY";
                     string pool_indent_username = "";
                     string pool_indent_password = "";
-                    // The value is passed unchanged to PeriodicRestart.PrivateMemory, which IIS
+                    // The value is passed unchanged to PeriodicRestart.Memory, which IIS
                     // reads in kilobytes.
                     string max_virtual_mem = "1024000000";
                     // A value of "0" maps to TimeSpan.Zero, which IIS treats as no idle shutdown.
@@ -329,7 +329,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // range. Either case lands in the catch below.
                         if (!String.IsNullOrEmpty(max_virtual_mem))
                         {
-                            iispool.Recycling.PeriodicRestart.PrivateMemory = Convert.ToInt64(max_virtual_mem);
+                            iispool.Recycling.PeriodicRestart.Memory = Convert.ToInt64(max_virtual_mem);
                         }
                     }
                     catch (Exception e2)

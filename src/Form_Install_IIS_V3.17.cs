@@ -265,7 +265,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // limit is kept, and the remaining steps still run.
                         if (!string.IsNullOrEmpty(tmp_pool_identity_virtual_memory))
                         {
-                            pool.Recycling.PeriodicRestart.PrivateMemory = Convert.ToInt64(tmp_pool_identity_virtual_memory);
+                            pool.Recycling.PeriodicRestart.Memory = Convert.ToInt64(tmp_pool_identity_virtual_memory);
                         }
                     }
                     catch (Exception ex2) 

@@ -86,7 +86,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                     if (!this.VerifyVirtualDirInstallFolderExists(site_name, virtual_dir, intall_folder))
                     {
-                        this.ChangeInstallFolderForVirtualDir(site_name, virtual_dir, virtual_dir);
+                        this.ChangeInstallFolderForVirtualDir(site_name, virtual_dir, intall_folder);
                     }
                 }
                 else

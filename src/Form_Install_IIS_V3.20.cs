@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Windows.Forms;
 using GlintthHS.Tools.ConnectionGenerator;
 using SyraZo.SplashScreen;
@@ -540,7 +541,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             
                                             if (deployClientConfigurationDataBaseCred.databaseCredentialId == null || deployClientConfigurationDataBaseCred.databaseCredentialId == "")
                                             {
-                                                if (!string.IsNullOrEmpty(deployClientConfigurationDataBaseCred.linq) || deployClientConfigurationDataBaseCred.linq.ToUpper() == "FALSE")
+                                                if (string.IsNullOrEmpty(deployClientConfigurationDataBaseCred.linq) || deployClientConfigurationDataBaseCred.linq.ToUpper() == "FALSE")
                                                 {
                                                     if (deployClientConfigurationDataBase.type == "Oracle")
                                                     {
@@ -555,12 +556,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                                 // a provider name and without a catalog.
                                                                 if (!generatedComment.Contains("<add name=\"" + company.company + "\" connectionString=\"User Id=") && !string.IsNullOrEmpty(company.company))
                                                                 {
-                                                                    generatedComment += "<add name=\"" + company.company + "\" connectionString=\"User Id=" + deployClientConfigurationDataBaseCred.user + ";Password=" + deployClientConfigurationDataBaseCred.password + ";Data Source=" + deployClientConfigurationDataBaseCred.server + "\" />";
+                                                                    generatedComment += "<add name=\"" + company.company + "\" connectionString=\"" + SecurityElement.Escape("User Id=" + deployClientConfigurationDataBaseCred.user + ";Password=" + deployClientConfigurationDataBaseCred.password + ";Data Source=" + deployClientConfigurationDataBaseCred.server) + "\" />";
                                                                 }
                                                             }
                                                             else if (!generatedComment.Contains("<add name=\"" + company.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"") && !string.IsNullOrEmpty(company.company))
                                                             {
-                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog) + "\" />\n";
+                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog)) + "\" />\n";
                                                             }
                                                         }
                                                     }
@@ -574,7 +575,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                             // with the same company name can both be written.
                                                             if (!generatedComment.Contains("<add name=\"" + company.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"") && !string.IsNullOrEmpty(company.company))
                                                             {
-                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog) + "\"/>\n";
+                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog)) + "\"/>\n";
                                                             }
                                                         }
                                                     }
@@ -616,7 +617,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         {
                                             if (deployClientConfigurationDataBaseCred.databaseCredentialId != null && deployClientConfigurationDataBaseCred.databaseCredentialId != "")
                                             {
-                                                if (!string.IsNullOrEmpty(deployClientConfigurationDataBaseCred.linq) || deployClientConfigurationDataBaseCred.linq.ToUpper() == "FALSE")
+                                                if (string.IsNullOrEmpty(deployClientConfigurationDataBaseCred.linq) || deployClientConfigurationDataBaseCred.linq.ToUpper() == "FALSE")
                                                 {
                                                                 // A credential is only used when its id is one of
                                                                 // the ids requested in Credlist.
@@ -630,12 +631,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                                             {
                                                                                 if (!generatedComment.Contains("<add name=\"" + company.company + "\" connectionString=\"User Id=") && !string.IsNullOrEmpty(company.company))
                                                                                 {
-                                                                                    generatedComment += "<add name=\"" + company.company + "\" connectionString=\"User Id=" + deployClientConfigurationDataBaseCred.user + ";Password=" + deployClientConfigurationDataBaseCred.password + ";Data Source=" + deployClientConfigurationDataBaseCred.server + "\" />";
+                                                                                    generatedComment += "<add name=\"" + company.company + "\" connectionString=\"" + SecurityElement.Escape("User Id=" + deployClientConfigurationDataBaseCred.user + ";Password=" + deployClientConfigurationDataBaseCred.password + ";Data Source=" + deployClientConfigurationDataBaseCred.server) + "\" />";
                                                                                 }
                                                                             }
                                                                             else if (!generatedComment.Contains("<add name=\"" + company.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"") && !string.IsNullOrEmpty(company.company))
                                                                             {
-                                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog) + "\" />\n";
+                                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog)) + "\" />\n";
                                                                             }
                                                                         }
                                                                     }
@@ -645,7 +646,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                                         {
                                                                             if (!generatedComment.Contains("<add name=\"" + company.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"") && !string.IsNullOrEmpty(company.company))
                                                                             {
-                                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog) + "\"/>\n";
+                                                                                generatedComment += "<add name=\"" + company.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), deployClientConfigurationDataBaseCred.server, deployClientConfigurationDataBaseCred.user, deployClientConfigurationDataBaseCred.password, deployClientConfigurationDataBaseCred.catalog)) + "\"/>\n";
                                                                             }
                                                                         }
                                                                     }

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.Text.RegularExpressions;
@@ -112,7 +113,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     foreach (var com in cred.companyList)
                                                     {
 
-                                                        if (!Equals(com, "SessionState"))
+                                                        if (!Equals(com.company, "SessionState"))
                                                         {
                                                             // The search on the accumulated text is the only
                                                             // duplicate check. A company already written by an
@@ -125,7 +126,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                                 // Oracle plain strings use the server/uid/pwd form
                                                                 // from GetConnectionString. The catalog is ignored
                                                                 // for Oracle.
-                                                                strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), cred.server, cred.user, cred.password, cred.catalog) + "\" />\n";
+                                                                strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), cred.server, cred.user, cred.password, cred.catalog)) + "\" />\n";
                                                             }
 
                                                         }
@@ -137,7 +138,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                                                                 // This form uses User Id/Password/Data Source
                                                                 // directly, without a providerName attribute.
-                                                                strConGenerated += "<add name=\"" + com.company + "\" connectionString=\"User Id=" + cred.user + ";Password=" + cred.password + ";Data Source=" + cred.server + "\" />";
+                                                                strConGenerated += "<add name=\"" + com.company + "\" connectionString=\"" + SecurityElement.Escape("User Id=" + cred.user + ";Password=" + cred.password + ";Data Source=" + cred.server) + "\" />";
                                                             }
 
                                                         }
@@ -148,7 +149,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     foreach (var com in cred.companyList)
                                                     {
                                                         if (!strConGenerated.Contains("<add name=\"" + com.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"") && !string.IsNullOrEmpty(com.company))
-                                                            strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), cred.server, cred.user, cred.password, cred.catalog) + "\"/>\n";
+                                                            strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), cred.server, cred.user, cred.password, cred.catalog)) + "\"/>\n";
                                                     }
                                                 }
                                                 else
@@ -194,19 +195,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             if (cred.databaseCredentialId.ToUpper() == custem.databaseCredentialId.ToUpper())
                                             {
 
-                                                if (cred.linq.ToUpper() == "FALSE" || String.IsNullOrEmpty(cred.linq))
+                                                if (String.IsNullOrEmpty(cred.linq) || cred.linq.ToUpper() == "FALSE")
                                                 {
                                                     if (credList.type.ToUpper() == "ORACLE")
                                                     {
                                                         foreach (var com in cred.companyList)
                                                         {
 
-                                                            if (!Equals(com, "SessionState"))
+                                                            if (!Equals(com.company, "SessionState"))
                                                             {
                                                                 if (!strConGenerated.Contains("<add name=\"" + com.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"") && !string.IsNullOrEmpty(com.company))
                                                                 {
 
-                                                                    strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), cred.server, cred.user, cred.password, cred.catalog) + "\" />\n";
+                                                                    strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.OracleClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.Oracle), cred.server, cred.user, cred.password, cred.catalog)) + "\" />\n";
                                                                 }
 
 
@@ -216,7 +217,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                                 if (!strConGenerated.Contains("<add name=\"" + com.company + "\" connectionString=\"User Id=") && !string.IsNullOrEmpty(com.company))
                                                                 {
 
-                                                                    strConGenerated += "<add name=\"" + com.company + "\" connectionString=\"User Id=" + cred.user + ";Password=" + cred.password + ";Data Source=" + cred.server + "\" />";
+                                                                    strConGenerated += "<add name=\"" + com.company + "\" connectionString=\"" + SecurityElement.Escape("User Id=" + cred.user + ";Password=" + cred.password + ";Data Source=" + cred.server) + "\" />";
                                                                 }
 
 
@@ -230,7 +231,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                             // Unlike the other branches, there is no empty-name
                                                             // check here.
                                                             if (!strConGenerated.Contains("<add name=\"" + com.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\""))
-                                                                strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), cred.server, cred.user, cred.password, cred.catalog) + "\"/>\n";
+                                                                strConGenerated += "<add name=\"" + com.company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(EnvironmentTypeDatabaseType.SQLServer), cred.server, cred.user, cred.password, cred.catalog)) + "\"/>\n";
                                                         }
                                                     }
                                                     else
@@ -352,7 +353,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                         // whole value sits inside a double-quoted XML
                                                         // attribute. The single quotes around the provider
                                                         // string need no escaping.
-                                                        strConGenerated += "<add name=\"" + custem.prefix + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + cred.server + "&quot;;password=" + cred.password + ";persist security info=True;user id=" + cred.user + "'\" providerName=\"System.Data.EntityClient\" />\n";
+                                                        strConGenerated += "<add name=\"" + custem.prefix + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + SecurityElement.Escape(cred.server) + "&quot;;password=" + SecurityElement.Escape(cred.password) + ";persist security info=True;user id=" + SecurityElement.Escape(cred.user) + "'\" providerName=\"System.Data.EntityClient\" />\n";
                                                     }
                                                     foreach (var com in cred.companyList)
                                                     {
@@ -380,7 +381,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                         if (!strConGenerated.Contains("<add name=\"" + prefValue + "\" connectionString=\"metadata=") && !string.IsNullOrEmpty(prefValue))
                                                         {
                             
-                                                        strConGenerated += "<add name=\"" + prefValue + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + cred.server + "&quot;;password=" + cred.password + ";persist security info=True;user id=" + cred.user + "'\" providerName=\"System.Data.EntityClient\" />\n";
+                                                        strConGenerated += "<add name=\"" + prefValue + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + SecurityElement.Escape(cred.server) + "&quot;;password=" + SecurityElement.Escape(cred.password) + ";persist security info=True;user id=" + SecurityElement.Escape(cred.user) + "'\" providerName=\"System.Data.EntityClient\" />\n";
                                                         }
 
                                                     }
@@ -393,7 +394,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     {
                                                         // The same entry layout as Oracle, but with the
                                                         // SqlClient provider.
-                                                        strConGenerated += "<add name=\"" + custem.prefix + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=System.Data.SqlClient;provider connection string=&quot;" + cred.server + "&quot;;password=" + cred.password + ";persist security info=True;user id=" + cred.user + "'\" providerName=\"System.Data.EntityClient\" />\n";
+                                                        strConGenerated += "<add name=\"" + custem.prefix + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=System.Data.SqlClient;provider connection string='data source=&quot;" + SecurityElement.Escape(cred.server) + "&quot;;password=" + SecurityElement.Escape(cred.password) + ";persist security info=True;user id=" + SecurityElement.Escape(cred.user) + "'\" providerName=\"System.Data.EntityClient\" />\n";
                                                     }
                                                     foreach (var com in cred.companyList)
                                                     {
@@ -413,7 +414,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                         if (!strConGenerated.Contains("<add name=\"" + prefValue + "\" connectionString=\"metadata=") && !string.IsNullOrEmpty(prefValue))
                                                         {
 
-                                                            strConGenerated += "<add name=\"" + prefValue + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=System.Data.SqlClient;provider connection string=&quot;" + cred.server + "&quot;;password=" + cred.password + ";persist security info=True;user id=" + cred.user + "'\" providerName=\"System.Data.EntityClient\" />\n";
+                                                            strConGenerated += "<add name=\"" + prefValue + "\" connectionString=\"metadata=" + custem.connectionStringMetadata + ";provider=System.Data.SqlClient;provider connection string='data source=&quot;" + SecurityElement.Escape(cred.server) + "&quot;;password=" + SecurityElement.Escape(cred.password) + ";persist security info=True;user id=" + SecurityElement.Escape(cred.user) + "'\" providerName=\"System.Data.EntityClient\" />\n";
                                                         }
 
                                                     }
@@ -544,13 +545,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                             if (env.Database.Type == EnvironmentTypeDatabaseType.Oracle)
                             {
-                                content += @"<add name=""" + company + @""" " + @"connectionString=""" + metadata + @";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + cred.Server + @"&quot;;password=" + cred.Password + @";persist security info=True;user id=" + cred.User + @"'"" " + @"providerName=""System.Data.EntityClient"" />" + "\n";
+                                content += @"<add name=""" + company + @""" " + @"connectionString=""" + metadata + @";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + SecurityElement.Escape(cred.Server) + @"&quot;;password=" + SecurityElement.Escape(cred.Password) + @";persist security info=True;user id=" + SecurityElement.Escape(cred.User) + @"'"" " + @"providerName=""System.Data.EntityClient"" />" + "\n";
                             }
                             else if (env.Database.Type == EnvironmentTypeDatabaseType.SQLServer)
                             {
                                 // The SQL Server provider string reuses the full plain connection
                                 // string and appends App=EntityFramework inside the &quot; pair.
-                                content += "<add name=\"" + company + "\" " + "connectionString=\"" + metadata + ";provider=System.Data.SqlClient;provider connection string=&quot;" + GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog) + ";App=EntityFramework&quot;\" " + "providerName=\"System.Data.EntityClient\" />";
+                                content += "<add name=\"" + company + "\" " + "connectionString=\"" + metadata + ";provider=System.Data.SqlClient;provider connection string=&quot;" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog)) + ";App=EntityFramework&quot;\" " + "providerName=\"System.Data.EntityClient\" />";
                             }
                             else
                             {
@@ -564,15 +565,15 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 // The SessionState entry uses the short User Id/Password/Data
                                 // Source form with no providerName.
                                 if (Equals(company, "SessionState"))
-                                    content += "<add name=\"" + company + "\" connectionString=\"User Id=" + cred.User + ";Password=" + cred.Password + ";Data Source=" + cred.Server + "\" />";
+                                    content += "<add name=\"" + company + "\" connectionString=\"" + SecurityElement.Escape("User Id=" + cred.User + ";Password=" + cred.Password + ";Data Source=" + cred.Server) + "\" />";
                                 else
                                 {
-                                    content += "<add name=\"" + company + "\" " + "providerName=\"System.Data.OracleClient\" " + "connectionString=\"" + GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog) + "\" />\n";
+                                    content += "<add name=\"" + company + "\" " + "providerName=\"System.Data.OracleClient\" " + "connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog)) + "\" />\n";
                                 }
                             }
                             else if (env.Database.Type == EnvironmentTypeDatabaseType.SQLServer)
                             {
-                                content += "<add name=\"" + company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog) + "\"/>\n";
+                                content += "<add name=\"" + company + "\" providerName=\"System.Data.SqlClient\" connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog)) + "\"/>\n";
                             }
                             else
                             {
@@ -817,7 +818,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         {
                             if (env.Database.Type == EnvironmentTypeDatabaseType.Oracle)
                             {
-                                content += "<add name=\"" + company + "\" providerName=\"Oracle.DataAccess.Client\" connectionString=\"Data Source=" + cred.Server + ";User Id=" + cred.User + ";Password=" + cred.Password + "\" />" + "\n";
+                                content += "<add name=\"" + company + "\" providerName=\"Oracle.DataAccess.Client\" connectionString=\"" + SecurityElement.Escape("Data Source=" + cred.Server + ";User Id=" + cred.User + ";Password=" + cred.Password) + "\" />" + "\n";
                             }
                             else
                             {
@@ -847,10 +848,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             if (env.Database.Type == EnvironmentTypeDatabaseType.Oracle)
                             {
                                 if (Equals(company, "SessionState"))
-                                    content += "<add name=\"" + company + "\" connectionString=\"User Id=" + cred.User + ";Password=" + cred.Password + ";Data Source=" + cred.Server + "\" />";
+                                    content += "<add name=\"" + company + "\" connectionString=\"" + SecurityElement.Escape("User Id=" + cred.User + ";Password=" + cred.Password + ";Data Source=" + cred.Server) + "\" />";
                                 else
                                 {
-                                    content += "<add name=\"" + company + "\" " + "providerName=\"System.Data.OracleClient\" " + "connectionString=\"" + GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog) + "\" />\n";
+                                    content += "<add name=\"" + company + "\" " + "providerName=\"System.Data.OracleClient\" " + "connectionString=\"" + SecurityElement.Escape(GetConnectionString(GetDatabaseType(env.Database.Type), cred.Server, cred.User, cred.Password, cred.Catalog)) + "\" />\n";
                                 }
                             }
                             else
@@ -894,7 +895,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 prefix = conString.Prefix + "_" + prefix;
                             if (env.Database.Type == EnvironmentTypeDatabaseType.Oracle)
                             {
-                                content += "<add name=\"" + prefix + "\" connectionString=\"metadata=" + conString.ConnectionStringMetadata + ";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + cred.Server + "&quot;;password=" + cred.Password + ";persist security info=True;user id=" + cred.User + "'\" providerName=\"System.Data.EntityClient\" />" + "\n";
+                                content += "<add name=\"" + prefix + "\" connectionString=\"metadata=" + conString.ConnectionStringMetadata + ";provider=Oracle.DataAccess.Client;provider connection string='data source=&quot;" + SecurityElement.Escape(cred.Server) + "&quot;;password=" + SecurityElement.Escape(cred.Password) + ";persist security info=True;user id=" + SecurityElement.Escape(cred.User) + "'\" providerName=\"System.Data.EntityClient\" />" + "\n";
                             }
                             else
                             {

@@ -87,13 +87,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             // Reads the Database children of this environment node. Each one
                             // becomes a DeployClientConfigurationDataBase with its own credential
                             // list.
-                            XmlNodeList nodeListDataBase = nodeConfiguration.SelectNodes("Database")==null? nodeConfiguration.SelectNodes("Database".ToUpper()): nodeConfiguration.SelectNodes("Database");
+                            XmlNodeList nodeListDataBase = nodeConfiguration.SelectNodes("Database").Count==0? nodeConfiguration.SelectNodes("Database".ToUpper()): nodeConfiguration.SelectNodes("Database");
                             foreach (XmlNode nodeDataBase in nodeListDataBase)
                             {
                                 DeployClientConfigurationDataBase dpclientConfigurationDataBase = new DeployClientConfigurationDataBase();
                                 dpclientConfigurationDataBase.type = nodeDataBase["Type"] == null ? (nodeDataBase["Type".ToUpper()] == null ? "" : nodeDataBase["Type".ToUpper()].InnerText) : nodeDataBase["Type"].InnerText;
                                 dpclientConfigurationDataBase.credentialList = new List<DeployClientConfigurationDataBaseCred>();
-                                XmlNodeList nodeListDataBaseCredencial = nodeDataBase.SelectNodes("Credencial") == null? nodeDataBase.SelectNodes("Credencial".ToUpper()): nodeDataBase.SelectNodes("Credencial");
+                                XmlNodeList nodeListDataBaseCredencial = nodeDataBase.SelectNodes("Credencial").Count == 0? nodeDataBase.SelectNodes("Credencial".ToUpper()): nodeDataBase.SelectNodes("Credencial");
                                 foreach (XmlNode nodeCred in nodeListDataBaseCredencial)
                                 {
                                     DeployClientConfigurationDataBaseCred dpclientConfigurationDataBaseCred = new DeployClientConfigurationDataBaseCred();
@@ -116,7 +116,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                     dpclientConfigurationDataBaseCred.linq = nodeCred["Linq"] == null ? (nodeCred["Linq".ToUpper()] == null ? "" : nodeCred["Linq".ToUpper()].InnerText) : nodeCred["Linq"].InnerText;
                                     dpclientConfigurationDataBaseCred.idApp = nodeCred["IdApp"] == null ? (nodeCred["IdApp".ToUpper()] == null ? "" : nodeCred["IdApp".ToUpper()].InnerText) : nodeCred["IdApp"].InnerText;
                                     dpclientConfigurationDataBaseCred.companyList = new List<DeployClientConfigurationDataBaseCompany>();
-                                    XmlNodeList nodeListCompany = nodeCred.SelectNodes("Company") == null? nodeCred.SelectNodes("Company".ToUpper()): nodeCred.SelectNodes("Company");
+                                    XmlNodeList nodeListCompany = nodeCred.SelectNodes("Company").Count == 0? nodeCred.SelectNodes("Company".ToUpper()): nodeCred.SelectNodes("Company");
                                     foreach (XmlNode nodeComp in nodeListCompany)
                                     {
                                         DeployClientConfigurationDataBaseCompany dpclientConfigurationDataBaseCompany = new DeployClientConfigurationDataBaseCompany();

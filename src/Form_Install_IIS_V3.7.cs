@@ -24,12 +24,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 foreach (dynamic eval in config)
                 {
                     PoolDefinitionConfig olist = new PoolDefinitionConfig();
-                    // Each field has its own try/catch. A field that cannot be read or converted
-                    // becomes an empty string, and the other fields of the same pool are still
+                    // Each field has its own try/catch. A field that is missing or cannot be read or
+                    // converted becomes an empty string, and the other fields of the same pool are still
                     // loaded.
                     try
                     {
-                        olist.TYPE = eval.TYPE;
+                        olist.TYPE = eval.TYPE ?? "";
                     }
                     catch
                     {
@@ -37,7 +37,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     try
                     {
-                        olist.MAX_VIR_MEM = eval.MAX_VIR_MEM;
+                        olist.MAX_VIR_MEM = eval.MAX_VIR_MEM ?? "";
                     }
                     catch
                     {
@@ -45,7 +45,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     try
                     {
-                        olist.IDLE_TIME_OUT = eval.IDLE_TIME_OUT;
+                        olist.IDLE_TIME_OUT = eval.IDLE_TIME_OUT ?? "";
                     }
                     catch
                     {
@@ -53,7 +53,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     try
                     {
-                        olist.REG_TIME_INTVERVAL = eval.REG_TIME_INTVERVAL;
+                        olist.REG_TIME_INTVERVAL = eval.REG_TIME_INTVERVAL ?? "";
                     }
                     catch
                     {
@@ -61,7 +61,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     try
                     {
-                        olist.FRAMEWORK = eval.FRAMEWORK;
+                        olist.FRAMEWORK = eval.FRAMEWORK ?? "";
                     }
                     catch
                     {
@@ -69,7 +69,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     try
                     {
-                        olist.ARCHITECTURE = eval.ARCHITECTURE;
+                        olist.ARCHITECTURE = eval.ARCHITECTURE ?? "";
                     }
                     catch
                     {
@@ -77,7 +77,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     try
                     {
-                        olist.PIPELINE = eval.PIPELINE;
+                        olist.PIPELINE = eval.PIPELINE ?? "";
                     }
                     catch
                     {

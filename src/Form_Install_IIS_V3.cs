@@ -180,10 +180,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
             this.Text = "SyraZo IIS Install - " + UserLogIn + " - " + GeneralConfigs.GetVersionApl()
                  + " - Versão de Deploy: " + GetConfigValue("deploy_version");
 
-            // SelectedText is the highlighted text in the combo's edit part, not the chosen item.
-            // When it is empty, everything LoadFormData just filled is cleared, so the user starts
-            // from a blank form and an empty product list.
-            if (string.IsNullOrEmpty(CB_CLIENT_CHOOSE.SelectedText))
+            // With no client chosen, everything LoadFormData just filled is cleared, so the user
+            // starts from a blank form and an empty product list.
+            if (string.IsNullOrEmpty(CB_CLIENT_CHOOSE.Text))
             {
                 this.CleanFrom();
                 this.UDS_PRODUCTS.Rows.Clear();

@@ -46,6 +46,42 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.Contains("Preparation completed for product PRODUCT_A!!", Messages);
         }
 
+        /// <summary>
+        /// The connection-strings task writes the folder's ConnectionStrings.config (GENERIC: every folder) from the
+        /// credentials of the mode with the task's ids, or without an id when it lists none: plain entries for those
+        /// without linq (company SessionState in its short form), entity entries for linq ones; values XML-escaped.
+        /// </summary>
+        [Theory]
+        [InlineData("GENERIC", "SimpleConnection", "", "<add name=\"ACM\" providerName=\"System.Data.OracleClient\" connectionString=\"server=ORA;uid=U;pwd=a&amp;b\" />", "\"LQ\"")]
+        [InlineData("GENERIC", "SimpleConnection", "CUS,LNQ", "<add name=\"CUS\" providerName=\"System.Data.OracleClient\"", "\"ENT\"")]
+        [InlineData("WebApi", "SimpleConnection", "", "<add name=\"SessionState\" connectionString=\"User Id=U;Password=a&amp;b;Data Source=ORA\" />", "\"SessionState\" providerName")]
+        [InlineData("WebApi", "SimpleConnection", "CUS", "<add name=\"SessionState\" connectionString=\"User Id=C;Password=p;Data Source=ORA\" />", "\"SessionState\" providerName")]
+        [InlineData("WebApi", "LinkConnection", "SQL", "provider connection string='data source=&quot;SQ&quot;;password=p;persist security info=True;user id=S'", "string=&quot;")]
+        public void ConnectionStringsTaskWritesTheModesCredentials(string folder, string type, string ids, string entry, string absent)
+        {
+            var form = OpenProduct();
+            string oracle = "<Credencial><Server>ORA</Server><User>U</User><Password>a&amp;b</Password><Company>ACM</Company><Company>SessionState</Company></Credencial>"
+                + "<Credencial><Server>ORA</Server><User>U</User><Password>p</Password><Linq>TRUE</Linq><Company>LQ</Company></Credencial>"
+                + "<Credencial><DatabaseCredentialId>CUS</DatabaseCredentialId><Server>ORA</Server><User>C</User><Password>p</Password><Company>CUS</Company><Company>SessionState</Company></Credencial>"
+                + "<Credencial><DatabaseCredentialId>LNQ</DatabaseCredentialId><Server>ORA</Server><User>L</User><Password>p</Password><Linq>TRUE</Linq><Company>ENT</Company></Credencial>";
+            string sql = "<Credencial><DatabaseCredentialId>SQL</DatabaseCredentialId><Server>SQ</Server><User>S</User><Password>p</Password><Linq>TRUE</Linq><Company>SQ</Company></Credencial>";
+            File.WriteAllText(Path.Combine(Staging, "000_BaseConfigs", "DEPLOY_CLIENT.XML"), "<Installer><Clients><Client><Name>ACM</Name><Configuration><ProductionEnvironment><Database><Type>Oracle</Type>"
+                + oracle + "</Database><Database><Type>SQLServer</Type>" + sql + "</Database></ProductionEnvironment></Configuration></Client></Clients></Installer>");
+            string credIds = string.Concat(ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => "<CustomDatabaseCredentialId><DatabaseCredentialId>" + id + "</DatabaseCredentialId></CustomDatabaseCredentialId>"));
+            File.WriteAllText(Path.Combine(Staging, "000_BaseConfigs", "DEPLOY_DEFINITION.XML"), "<Installer><DeploymentDescriptor><Tasks><Task><Type>TaskGenerateConnectionStrings</Type><Folders><Folder><Name>"
+                + folder + "</Name><Type>" + type + "</Type><CustomDatabaseCredentialsId>" + credIds + "</CustomDatabaseCredentialsId></Folder></Folders></Task></Tasks></DeploymentDescriptor></Installer>");
+            string output = Path.Combine(Root, "output");
+            Directory.CreateDirectory(Path.Combine(output, "WebApi"));
+
+            Call(form, "LoadDeployInfoBase", "PRODUCT_A");
+            Assert.True((bool)Call(form, "RunTaskConnectionStringsV2", "PRODUCT_A", output));
+
+            string file = File.ReadAllText(Path.Combine(output, "WebApi", "ConnectionStrings.config"));
+            XDocument.Parse(file);
+            Assert.Contains(entry, file);
+            Assert.DoesNotContain(absent, file);
+        }
+
         [Fact]
         public void InstallCreatesPoolSiteApplicationsAndMimeTypesAndLogs()
         {
@@ -105,7 +141,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             XElement pool = XDocument.Load(Path.Combine(Root, "applicationHost.xml")).Root.Element("applicationPools").Element("add");
             Assert.Equal(new[] { "ACM_POOL", bit32, runtime, pipeline, identity, memory, idle },
                 new[] { (string)pool.Attribute("name"), (string)pool.Attribute("enable32BitAppOnWin64"), (string)pool.Attribute("managedRuntimeVersion"), (string)pool.Attribute("managedPipelineMode"),
-                    (string)pool.Element("processModel").Attribute("identityType"), (string)pool.Element("recycling").Element("periodicRestart").Attribute("privateMemory"), (string)pool.Element("processModel").Attribute("idleTimeout") });
+                    (string)pool.Element("processModel").Attribute("identityType"), (string)pool.Element("recycling").Element("periodicRestart").Attribute("memory"), (string)pool.Element("processModel").Attribute("idleTimeout") });
             Assert.Equal(identity == "SpecificUser" ? "ACM\\svc" : null, (string)pool.Element("processModel").Attribute("userName"));
         }
 

@@ -384,10 +384,10 @@ namespace Microsoft.Web.Administration
             set { X.SetAttributeValue("time", value.ToString()); }
         }
 
-        public long PrivateMemory
+        public long Memory
         {
-            get { return Convert.ToInt64(Get("privateMemory", "0")); }
-            set { X.SetAttributeValue("privateMemory", value); }
+            get { return Convert.ToInt64(Get("memory", "0")); }
+            set { X.SetAttributeValue("memory", value); }
         }
     }
 }
