@@ -592,6 +592,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
                 InsertLog(product, "ERROR", e.Message, "E");
+                // Shown in silent mode too, like the validation messages above.
+                MessageBox.Show("Preparation failed for product " + product + "!! Error:" + e.Message, "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }

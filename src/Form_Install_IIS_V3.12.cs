@@ -171,60 +171,58 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
 
 
-                // The PROTOCOL and SERVER blocks call Add without a ContainsKey guard, so a global
-                // var named PROTOCOL, AI_PROTOCOL, SERVER or AI_SERVER already added above makes
-                // Add throw and the whole method falls into the outer catch, returning an empty
-                // map.
+                // A global var named PROTOCOL, AI_PROTOCOL, SERVER or AI_SERVER already added above
+                // keeps its value, like every other key here.
                 if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "PROTOCOL_DEV".ToUpper()))
                 {
-                    tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_DEV".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_DEV".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("PROTOCOL")) tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_DEV".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_PROTOCOL")) tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_DEV".ToUpper())].value);
                 }
                 else if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "PROTOCOL_PROD".ToUpper()))
                 {
-                    tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_PROD".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_PROD".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("PROTOCOL")) tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_PROD".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_PROTOCOL")) tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_PROD".ToUpper())].value);
                 }
                 else if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "PROTOCOL_QUAL".ToUpper()))
                 {
-                    tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_QUAL".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_QUAL".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("PROTOCOL")) tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_QUAL".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_PROTOCOL")) tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL_QUAL".ToUpper())].value);
                 }
                 else if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "PROTOCOL".ToUpper()))
                 {
-                    tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("PROTOCOL")) tmpGlobalVars.Add("PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_PROTOCOL")) tmpGlobalVars.Add("AI_PROTOCOL", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "PROTOCOL".ToUpper())].value);
                 }
                 else
                 {
-                    tmpGlobalVars.Add("PROTOCOL", "http");
-                    tmpGlobalVars.Add("AI_PROTOCOL", "http");
+                    if (!tmpGlobalVars.ContainsKey("PROTOCOL")) tmpGlobalVars.Add("PROTOCOL", "http");
+                    if (!tmpGlobalVars.ContainsKey("AI_PROTOCOL")) tmpGlobalVars.Add("AI_PROTOCOL", "http");
                 }
 
                 if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "SERVER_DEV".ToUpper()))
                 {
-                    tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_DEV".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_DEV".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("SERVER")) tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_DEV".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_SERVER")) tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_DEV".ToUpper())].value);
                 }
                 else if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "SERVER_PROD".ToUpper()))
                 {
-                    tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_PROD".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_PROD".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("SERVER")) tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_PROD".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_SERVER")) tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_PROD".ToUpper())].value);
                 }
                 else if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "SERVER_QUAL".ToUpper()))
                 {
-                    tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_QUAL".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_QUAL".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("SERVER")) tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_QUAL".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_SERVER")) tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER_QUAL".ToUpper())].value);
                 }
                 else if (curDeployClientConfiguration.dictionaryList.Exists(d => d.key.ToUpper() == "SERVER".ToUpper()))
                 {
-                    tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER".ToUpper())].value);
-                    tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("SERVER")) tmpGlobalVars.Add("SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER".ToUpper())].value);
+                    if (!tmpGlobalVars.ContainsKey("AI_SERVER")) tmpGlobalVars.Add("AI_SERVER", curDeployClientConfiguration.dictionaryList[curDeployClientConfiguration.dictionaryList.FindIndex(d => d.key.ToUpper() == "SERVER".ToUpper())].value);
                 }
                 else
                 {
-                    tmpGlobalVars.Add("SERVER", "localhost");
-                    tmpGlobalVars.Add("AI_SERVER", "localhost");
+                    if (!tmpGlobalVars.ContainsKey("SERVER")) tmpGlobalVars.Add("SERVER", "localhost");
+                    if (!tmpGlobalVars.ContainsKey("AI_SERVER")) tmpGlobalVars.Add("AI_SERVER", "localhost");
                 }
 
                 if (!tmpGlobalVars.ContainsKey("DEFAULT_WEBPROXY"))

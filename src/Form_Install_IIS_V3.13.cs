@@ -42,8 +42,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         InsertLog(product, typeStep, "APPLY KEY #" + currEntry.Key + "# WITH VALUE " + currEntry.Value + " TO FILE " + currFileControl.FullName, "S");
 
                         // The entry value is first resolved against the current environment. If
-                        // that gives null or empty, the literal value is used for the #Key#
-                        // placeholder below.
+                        // that gives null or empty, the literal value is used for the #Key# and
+                        // LocalConfig placeholders below.
                         string replaceIt = ReplaceVariables(environmentCur, currEntry.Value);
                         if (!string.IsNullOrEmpty(replaceIt))
                         {
@@ -79,16 +79,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                             if (RB_PRODUTION.Checked && currEntry.Key.Contains("_PROD"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                             else if (RB_DEV.Checked && currEntry.Key.Contains("_DEV"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                             else if (RB_UPGRADE.Checked && currEntry.Key.Contains("_DEV"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.Key.Replace("_DEV", "_QUAL") + "#", replaceIt);
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.Key.Replace("_DEV", "_QUAL") + "#", currEntry.Value);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                         }
                     }
@@ -128,16 +128,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             fileCont = fileCont.Replace("#" + currEntry.Key + "#", currEntry.Value);
                             if (RB_PRODUTION.Checked && currEntry.Key.Contains("_PROD"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                             else if (RB_DEV.Checked && currEntry.Key.Contains("_DEV"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                             else if (RB_UPGRADE.Checked && currEntry.Key.Contains("_DEV"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.Key.Replace("_DEV", "_QUAL") + "#", replaceIt);
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.Key.Replace("_DEV", "_QUAL") + "#", currEntry.Value);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                         }
 
@@ -176,16 +176,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             fileCont = fileCont.Replace("#" + currEntry.Key + "#", currEntry.Value);
                             if (RB_PRODUTION.Checked && currEntry.Key.Contains("_PROD"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                             else if (RB_DEV.Checked && currEntry.Key.Contains("_DEV"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                             else if (RB_UPGRADE.Checked && currEntry.Key.Contains("_DEV"))
                             {
-                                fileCont = fileCont.Replace("#" + currEntry.Key.Replace("_DEV", "_QUAL") + "#", replaceIt);
-                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", replaceIt);
+                                fileCont = fileCont.Replace("#" + currEntry.Key.Replace("_DEV", "_QUAL") + "#", currEntry.Value);
+                                fileCont = fileCont.Replace("#" + currEntry.LocalConfig + "#", currEntry.Value);
                             }
                         }
 

@@ -408,7 +408,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     pool_id_app = "";
                     pool_sp_special_perm = "";
-                    if (VerifyVirtualDirExists(webSiteName, product + "/" + dirVir.Name))
+                    // A folder not yet published gets its pool here as well, because
+                    // ProcessVirtualDir below converts it into an application.
+                    if (VerifyVirtualDirExists(webSiteName, product + "/" + dirVir.Name) || VerifyVirtualDirExistsLocaly(product, installFolder, dirVir.Name))
                     {
                         try
                         {

@@ -69,24 +69,25 @@ namespace SyraZo.Tools.ConfigDeployIIS
             try
             {
                 DirectoryInfo Folder = new DirectoryInfo(TB_INSTALL_FOLDER.Text + "\\" + product);
-                Int64 Higher = -1;
-                Int64 Value = -1;
+                Version Higher = new Version();
+                Version Value = new Version();
                 string File_Hash = "";
-                // Picks the hash file whose name, with the extension removed and dots stripped,
-                // parses as the largest Int64. For example, "2.10.hash" becomes 210, which beats
-                // "3.1.hash" at 31. Names that don't parse score -1.
+                // Picks the hash file whose name, with the extension removed, is the highest
+                // version, compared part by part. For example, "3.1.hash" beats "2.10.hash", and
+                // "2.10.hash" beats "2.9.hash"; a plain number such as "12.hash" counts as 12.0.
+                // Names that don't parse as a version score 0.0.
                 foreach (FileInfo file in Folder.GetFiles("*.hash"))
                 {
-                    string File_Name = Path.GetFileNameWithoutExtension(file.Name).Replace(".", "");
+                    string File_Name = Path.GetFileNameWithoutExtension(file.Name);
                     try
                     {
-                        Value = Convert.ToInt64(File_Name);
+                        Value = new Version(File_Name.Contains(".") ? File_Name : File_Name + ".0");
                     }
                     catch
                     {
-                        Value = -1;
+                        Value = new Version();
                     }
-                    // The >= lets a later file win a tie. Because a non-numeric name scores -1,
+                    // The >= lets a later file win a tie. Because a non-numeric name scores 0.0,
                     // which equals the starting Higher, such a file can still be picked when no
                     // name parses.
                     if (Value >= Higher)

@@ -261,8 +261,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         iispool.Enable32BitAppOnWin64 = false;
                     }
-                    // The value is trimmed and compared case-insensitively. Unrecognised runtimes
-                    // fall back to "v4.0" rather than being written through.
+                    // The value is trimmed and compared case-insensitively; No Managed Code is
+                    // stored as IIS stores it, empty. Unrecognised runtimes fall back to "v4.0"
+                    // rather than being written through.
                     if (pool_runtime.ToUpper().Trim() == "v4.0".ToUpper())
                     {
                         iispool.ManagedRuntimeVersion = "v4.0";
@@ -273,7 +274,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     else if (pool_runtime.ToUpper().Trim() == "No Managed Code".ToUpper())
                     {
-                        iispool.ManagedRuntimeVersion = "No Managed Code";
+                        iispool.ManagedRuntimeVersion = "";
                     }
                     else
                     {

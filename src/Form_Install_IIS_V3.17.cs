@@ -192,7 +192,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
 
                     // The runtime value is trimmed and compared case-insensitively, then written
-                    // back in its canonical spelling. Unrecognised text falls back to v4.0.
+                    // back as IIS stores it, empty for No Managed Code. Unrecognised text falls
+                    // back to v4.0.
                     if (tmp_pool_managed_runtime_version.ToUpper().Trim() == "v4.0".ToUpper())
                     {
                         pool.ManagedRuntimeVersion = "v4.0";
@@ -203,7 +204,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     else if (tmp_pool_managed_runtime_version.ToUpper().Trim() == "No Managed Code".ToUpper())
                     {
-                        pool.ManagedRuntimeVersion = "No Managed Code";
+                        pool.ManagedRuntimeVersion = "";
                     }
                     else
                     {

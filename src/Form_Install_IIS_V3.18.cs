@@ -174,10 +174,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     else
                     {
                         string num_f = intall_folder;
-                        string app_bind = "";
+                        string app_bind = "/" + product;
                         // Every parent folder except the last segment is created on disk if it is
                         // missing. For "a\b\c" under C:\app it creates C:\app\a and C:\app\a\b,
-                        // and the application is then added at "/a/b/c" pointing to C:\app\a\b\c.
+                        // and the application is then added at "/product/a/b/c" pointing to
+                        // C:\app\a\b\c.
                         for (int i = 0; i < (virtual_dir_items.Count() - 1); i++)
                         {
                             num_f = num_f + "\\" + virtual_dir_items[i];
@@ -193,9 +194,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                         if (site.Name == site_name)
                         {
-                            // In the nested case app_bind is built from the segments alone, so the
-                            // "/product" prefix used in the single-segment case is not added to
-                            // this path.
                             site.Applications.Add(app_bind + "/" + virtual_dir_items[my_cont - 1], intall_folder + "\\" + virtual_dir);
                         }
                     }

@@ -38,10 +38,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     batFileInfo.Delete();
                                 }
-                                // The first line changes into the product folder, so a relative
-                                // command in task_run resolves against that folder.
+                                // The first line changes into the product folder, on its drive too,
+                                // so a relative command in task_run resolves against that folder.
                                 StreamWriter sw_bat = new StreamWriter(batFileInfo.FullName);
-                                sw_bat.WriteLine("cd " + TB_INSTALL_FOLDER.Text + @"\" + product);
+                                sw_bat.WriteLine("cd /d " + TB_INSTALL_FOLDER.Text + @"\" + product);
                                 sw_bat.WriteLine(task.task_run);
                                 // The file must be closed before it is started, or the launched
                                 // batch could find it still locked or incomplete.

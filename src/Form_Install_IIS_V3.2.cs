@@ -427,14 +427,15 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
+                // With no client chosen there is nothing to merge, and the form keeps what it
+                // shows.
+                if (CB_CLIENT_CHOOSE.SelectedIndex < 0) return;
                 CleanFrom();
-                // Clearing happens before any validation, so a failed merge still leaves the form
+                // Clearing happens before the merge, so a failed merge still leaves the form
                 // empty.
                 UDS_PRODUCTS.Rows.Clear();
                 TB_INSTALL_FOLDER.Text = "";
 
-                // SelectedValue is null when nothing is selected, so ToString throws here before
-                // the SelectedIndex check below. The catch logs it, and the form stays cleared.
                 GetGlobalConfigByClientId(CB_CLIENT_CHOOSE.SelectedValue.ToString());
 
                 // Reloads the central lists from disk so the merge below uses the current file,

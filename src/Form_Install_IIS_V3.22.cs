@@ -451,6 +451,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception error)
             {
+                SyraZo.SplashScreen.SplashScreen.CloseForm();
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.UG_PRODUCTS_ClickCell.001" + " (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + error.Message, EventLogEntryType.Warning, "ERR");
             }
         }
@@ -493,15 +494,15 @@ namespace SyraZo.Tools.ConfigDeployIIS
             string conf = "";
             if (this.RB_PRODUTION.Checked)
             {
-                conf = "Production";
+                conf = "ProductionEnvironment";
             }
             else if (this.RB_DEV.Checked)
             {
-                conf = "Quality"; ;
+                conf = "DevelopmentEnvironment";
             }
             else if (this.RB_UPGRADE.Checked)
             {
-                conf = "Development";
+                conf = "QualityEnvironment";
             }
             LoadIISData(UC_CLIENTS.Text, conf);
             LoadWebSitesData(UC_CLIENTS.Text, conf);

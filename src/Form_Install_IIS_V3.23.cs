@@ -23,10 +23,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
         /// </summary>
         private void UT_POOL_NAME_ValueChanged(object sender, EventArgs e)
         {
-            // Needs an active row in UG_PRODUCTS. With none, ActiveRow is null and this throws
-            // before any check runs. The "?? string.Empty" never applies, because ToString() on
-            // the cell value is called first and a null Value throws instead.
-            var product = UG_PRODUCTS.ActiveRow.Cells["Product"].Value.ToString() ?? string.Empty;
+            // With no active row in UG_PRODUCTS, or an empty product cell, the checks run for an
+            // empty product name.
+            var product = UG_PRODUCTS.ActiveRow?.Cells["Product"].Value?.ToString() ?? string.Empty;
 
             // VerifyPoolExists is called again by each of the three sections below with the same
             // arguments. Each section therefore repeats the lookup rather than reusing this
@@ -445,9 +444,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
         private void BT_DOWNLOAD_PACKAGE_PRODUCT_Click(object sender, EventArgs e)
         {
-            // Has the same active-row requirement as the pool name handler. The product is read
-            // before configs are refreshed, so it reflects the current grid selection.
-            var product = UG_PRODUCTS.ActiveRow.Cells["Product"].Value.ToString() ?? string.Empty;
+            // Like the pool name handler, no active row or an empty product cell gives an empty
+            // product name. The product is read before configs are refreshed, so it reflects the
+            // current grid selection.
+            var product = UG_PRODUCTS.ActiveRow?.Cells["Product"].Value?.ToString() ?? string.Empty;
 
             UpdateLocalConfigsFromCentral();
 

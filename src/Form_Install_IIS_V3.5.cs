@@ -279,9 +279,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         else if (rowWebSites.Cells["ApplicationPool"].ActiveAppearance.ForeColor == System.Drawing.Color.Orange)
                                         {
                                             // The existing pool is compared with the
-                                            // UL_POOL_ARCHITECTURE label text, not with the
                                             // Architecture value just set in the cell.
-                                            if (VerifyPoolArchitectureV2(rowWebSites.Cells["ApplicationPool"].Value.ToString(), this.UL_POOL_ARCHITECTURE.Text))
+                                            if (VerifyPoolArchitectureV2(rowWebSites.Cells["ApplicationPool"].Value.ToString(), rowWebSites.Cells["Architecture"].Value.ToString()))
                                             {
                                                 rowWebSites.Cells["Architecture"].ActiveAppearance.ForeColor = System.Drawing.Color.Blue;
                                                 rowWebSites.Cells["Architecture"].Appearance.ForeColor = System.Drawing.Color.Blue;

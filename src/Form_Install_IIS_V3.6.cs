@@ -124,10 +124,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     else if (poolColor == Color.Orange)
                     {
-                        // Architecture is compared with the single value in UL_POOL_ARCHITECTURE
-                        // for every row, while Framework and identity use each row's own cell
-                        // value.
-                        if (VerifyPoolArchitectureV2(poolName, UL_POOL_ARCHITECTURE.Text))
+                        // Like Framework and identity, architecture uses the row's own cell value.
+                        if (VerifyPoolArchitectureV2(poolName, row.Cells["Architecture"].Value.ToString()))
                         {
                             SetCellForeColor(row.Cells["Architecture"], Color.Blue, "Architecture match the definition for the pool!!");
                         }
@@ -306,6 +304,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
                     }
                 }
+                // A product with no log details leaves no rows of the previous product.
+                UDS_INSTALL_LOGS.Rows.SetCount(rowIndex);
                 // This resizes the web sites layout, not the install logs grid. The install logs
                 // band is resized inside SetIntallLogGrid.
                 UG_WEB_SITES.DisplayLayout.PerformAutoResizeColumns(false, PerformAutoSizeType.None, true);

@@ -35,8 +35,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
     {
         #region IIS
         /// <summary>
-        /// Returns true only when no active TCP connection and no IIS site binding uses the given
-        /// port. Empty input, an invalid number or any error makes it return false.
+        /// Returns true only when no active TCP connection or listener and no IIS site binding uses
+        /// the given port. Empty input, an invalid number or any error makes it return false.
         /// </summary>
         private bool VerifyPortIsAvaible(string Port)
         {
@@ -51,13 +51,21 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 //SERVICOS E APPLICATION POOLS
                 IPGlobalProperties ipGlobalProperties = IPGlobalProperties.GetIPGlobalProperties();
-                // Any active TCP connection whose local port matches makes the port count as
-                // taken. This covers ports used by services and by running pools, not just by
-                // configured IIS bindings.
+                // Any active TCP connection or listener whose local port matches makes the port
+                // count as taken. This covers ports used by services and by running pools, not
+                // just by configured IIS bindings.
                 TcpConnectionInformation[] tcpConnInfoArray = ipGlobalProperties.GetActiveTcpConnections();
                 foreach (TcpConnectionInformation tcpi in tcpConnInfoArray)
                 {
                     if (tcpi.LocalEndPoint.Port == VPort)
+                    {
+                        Verify = false;
+                        break;
+                    }
+                }
+                foreach (IPEndPoint tcpl in ipGlobalProperties.GetActiveTcpListeners())
+                {
+                    if (tcpl.Port == VPort)
                     {
                         Verify = false;
                         break;
@@ -423,7 +431,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
                 else if (UT_FRAMEWORK.Text == "No Managed Code")
                 {
-                    strFrameWorkValue = "No Managed Code";
+                    // IIS stores No Managed Code as an empty runtime version.
+                    strFrameWorkValue = "";
                 }
                 else
                 {
@@ -487,7 +496,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
                 else if (Framework == "No Managed Code")
                 {
-                    strFrameWorkValue = "No Managed Code";
+                    strFrameWorkValue = "";
                 }
                 else
                 {
@@ -540,9 +549,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
         }
         
         /// <summary>
-        /// Returns false when the pool's 32-bit flag disagrees with the requested architecture. Any
-        /// architecture value other than "x86" is treated as "x64". A pool that is not found gives
-        /// true.
+        /// Returns false when the pool's 32-bit flag disagrees with the requested architecture. The
+        /// value is compared ignoring case, and any value other than "x86" is treated as "x64". A
+        /// pool that is not found gives true.
         /// </summary>
         private bool VerifyPoolArchitectureV2(string PoolName, string Architecture)
         {
@@ -551,11 +560,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (String.IsNullOrEmpty(PoolName)) return false;
                 string strArchitectureValue = "";
 
-                if (Architecture == "x86")
+                if (Architecture.ToUpper() == "X86")
                 {
                     strArchitectureValue = "x86";
                 }
-                else if (Architecture == "x64")
+                else if (Architecture.ToUpper() == "X64")
                 {
                     strArchitectureValue = "x64";
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -47,6 +46,35 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
 
         [Fact]
+        public void PrepareAcceptsAGlobalVarNamedLikeADictionaryKey()
+        {
+            string definition = Path.Combine(Staging, "000_BaseConfigs", "DEPLOY_DEFINITION.XML");
+            File.WriteAllText(definition, File.ReadAllText(definition).Replace("</GlobalVars>", "<Entry><Key>SERVER</Key><LocalConfig></LocalConfig><Value>acm-prd.local</Value></Entry></GlobalVars>"));
+            var form = OpenProduct();
+
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_PREPARE_PRODUCTS").PerformClick();
+
+            Assert.Contains("Preparation completed for product PRODUCT_A!!", Messages);
+            Assert.DoesNotContain("ERROR ( E )", File.ReadAllText(InstallLog));
+        }
+
+        [Fact]
+        public void SilentPrepareReportsAProductThatFails()
+        {
+            // The package holds a folder where the base configs hold the file WEB.CONFIG, so merging them fails.
+            File.Delete(Path.Combine(Staging, "000_ToInstall", "WebApi", "WEB.CONFIG"));
+            Directory.CreateDirectory(Path.Combine(Staging, "000_ToInstall", "WebApi", "WEB.CONFIG"));
+            var form = OpenProduct();
+            Field<CheckBox>(form, "CH_SILENT_MODE_MULTI_PRODUCT").Checked = true;
+
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_PREPARE_PRODUCTS").PerformClick();
+
+            Assert.Contains(Messages, m => m.StartsWith("Preparation failed for product PRODUCT_A!!"));
+        }
+
+        [Fact]
         public void InstallCreatesPoolSiteApplicationsAndMimeTypesAndLogs()
         {
             var form = OpenProduct();
@@ -67,6 +95,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.Equal(".json", (string)site.Element("system.webServer").Element("staticContent").Element("mimeMap").Attribute("fileExtension"));
             XElement app = site.Elements("application").Single(a => (string)a.Attribute("path") == "/PRODUCT_A/WebApi");
             Assert.Equal(Path.Combine(Prd, "PRODUCT_A", "WebApi"), Path.GetFullPath(((string)app.Element("virtualDirectory").Attribute("physicalPath")).Replace('\\', '/')));
+            Assert.Equal("ACM_PRODUCT_A_PRD.WEBAPI", (string)app.Attribute("applicationPool"));
             Assert.Equal("false", (string)app.Element("system.webServer").Element("directoryBrowse").Attribute("enabled"));
             Assert.Equal("font/woff2", (string)app.Element("system.webServer").Element("staticContent").Element("mimeMap").Attribute("mimeType"));
 
@@ -86,7 +115,7 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         /// <summary>A new pool takes its settings from the POOL_DEFINITION entry chosen by special permission, product and app id, else DEFAULT; missing fields keep the built-in defaults.</summary>
         [Theory]
         [InlineData("", "", "true", "v2.0", "Classic", "SpecificUser", "1024", "00:20:00")]
-        [InlineData("READWRITE", "WEBAPI", "false", "No Managed Code", "Integrated", "LocalSystem", "1024000000", "00:00:00")]
+        [InlineData("READWRITE", "WEBAPI", "false", "", "Integrated", "LocalSystem", "1024000000", "00:00:00")]
         [InlineData("framework", "WEBAPI", "false", "v4.0", "Integrated", "NetworkService", "1024000000", "00:00:00")]
         public void NewPoolTakesTheMatchingPoolDefinition(string permission, string app, string bit32, string runtime, string pipeline, string identity, string memory, string idle)
         {
@@ -107,6 +136,21 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
                 new[] { (string)pool.Attribute("name"), (string)pool.Attribute("enable32BitAppOnWin64"), (string)pool.Attribute("managedRuntimeVersion"), (string)pool.Attribute("managedPipelineMode"),
                     (string)pool.Element("processModel").Attribute("identityType"), (string)pool.Element("recycling").Element("periodicRestart").Attribute("privateMemory"), (string)pool.Element("processModel").Attribute("idleTimeout") });
             Assert.Equal(identity == "SpecificUser" ? "ACM\\svc" : null, (string)pool.Element("processModel").Attribute("userName"));
+        }
+
+        /// <summary>An existing pool changed to a definition without managed code gets the empty runtime version IIS uses for it.</summary>
+        [Fact]
+        public void ChangedPoolTakesNoManagedCodeAsAnEmptyRuntime()
+        {
+            Setting("POOL_DEFINITION", "[{\"TYPE\":\"DEFAULT\",\"FRAMEWORK\":\"No Managed Code\"}]");
+            File.WriteAllText(Path.Combine(Root, "applicationHost.xml"), "<applicationHost><applicationPools><add name='ACM_POOL' managedRuntimeVersion='v4.0'/></applicationPools></applicationHost>");
+            var form = Open(new Form_Install_IIS_V3("tester"));
+
+            Call(form, "LoadPoolDefinition");
+            Assert.True((bool)Call(form, "ChangePool", "ACM_POOL", "x64", "Framework4", "Integrated", "ApplicationPoolIdentity", "", "", "", "PRODUCT_A", ""));
+
+            XElement pool = XDocument.Load(Path.Combine(Root, "applicationHost.xml")).Root.Element("applicationPools").Element("add");
+            Assert.Equal("", (string)pool.Attribute("managedRuntimeVersion"));
         }
 
         /// <summary>Install zips the installed files the package replaces into 000_BACKUPS; start deletes backup zips older than CLEAN_ZIP_BACKUPS_IN_DAYS.</summary>
@@ -141,14 +185,16 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             }
         }
 
-        /// <summary>Install checks the product folder against its highest-numbered .hash file (the others are deleted); a file that differs gives the hash message.</summary>
-        [Fact]
-        public void InstallReportsFilesThatDifferFromTheHighestHashFile()
+        /// <summary>Install checks the product folder against its highest-versioned .hash file (the others are deleted); a file that differs gives the hash message.</summary>
+        [Theory]
+        [InlineData("1.0.2")]
+        [InlineData("0.9.10")]
+        public void InstallReportsFilesThatDifferFromTheHighestHashFile(string older)
         {
             // The package's VERSION.TXT matches only an older hash file left in the product folder.
-            File.WriteAllText(Path.Combine(Staging, "000_ToInstall", "WebApi", "VERSION.TXT"), "1.0.2");
+            File.WriteAllText(Path.Combine(Staging, "000_ToInstall", "WebApi", "VERSION.TXT"), older);
             Directory.CreateDirectory(Path.Combine(Prd, "PRODUCT_A"));
-            File.WriteAllText(Path.Combine(Prd, "PRODUCT_A", "1.0.2.hash"), "WebApi\\VERSION.TXT\t" + Sha256("1.0.2") + "\n");
+            File.WriteAllText(Path.Combine(Prd, "PRODUCT_A", older + ".hash"), "WebApi\\VERSION.TXT\t" + Sha256(older) + "\n");
             var form = OpenProduct();
 
             Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
@@ -165,11 +211,6 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             var form = OpenOnProduct();
             Assert.Equal("ACM", Field<ComboBox>(form, "UC_CLIENTS").Text);
             return form;
-        }
-
-        private static object Call(object owner, string method, params object[] args)
-        {
-            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
         private static string Sha256(string text)

@@ -91,6 +91,19 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
 
         [Fact]
+        public void SwitchingModeBeforeChoosingAClientKeepsTheListedProducts()
+        {
+            Seed();
+            // Opened without a login, the window lists the products of the local settings at once.
+            var form = Open(new Form_Install_IIS_V3());
+
+            Field<RadioButton>(form, "RB_UPGRADE").Checked = true;
+            Pump();
+
+            Assert.Equal(new[] { "PRODUCT_A" }, Cells(form, "UG_PRODUCTS", "Product"));
+        }
+
+        [Fact]
         public void SelectingAProductDownloadsItsDeployFileAndShowsItsClientsAndLogs()
         {
             Seed();
@@ -123,6 +136,23 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.Equal(Color.Orange, Field<UltraGrid>(form, "UG_WEB_SITES").Rows.Single().Cells["ApplicationPool"].Appearance.ForeColor);
             Assert.Equal(new[] { "ORA_ACM_PRD" }, Cells(form, "UG_DATA_BASES", "Server"));
             Assert.Equal(new[] { "SERVER", "PROTOCOL", "PORT" }, Cells(form, "UG_DICTIONARY", "Key"));
+        }
+
+        [Fact]
+        public void WebSiteArchitectureIsCheckedAgainstItsRow()
+        {
+            // Opened without a login and with the download off, the window uses the local deploy file: x86, as the pool is.
+            Seed();
+            Setting("download_deploy_web", "false");
+            string deployClient = Path.Combine(Root, "ACM", "PRD", "TO_INSTALL", "PRODUCT_A", "000_BaseConfigs", "DEPLOY_CLIENT.XML");
+            File.WriteAllText(deployClient, File.ReadAllText(deployClient).Replace("x64", "x86"));
+            Iis("<applicationPools><add name='ACM_PRODUCT_A_PRD' enable32BitAppOnWin64='true'/></applicationPools>" + Sites);
+            var form = Open(new Form_Install_IIS_V3());
+
+            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "Product");
+
+            Assert.Equal(new[] { "x86" }, Cells(form, "UG_WEB_SITES", "Architecture"));
+            Assert.Equal(Color.Blue, Field<UltraGrid>(form, "UG_WEB_SITES").Rows.Single().Cells["Architecture"].Appearance.ForeColor);
         }
 
         [Fact]
@@ -176,6 +206,25 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.Equal(Color.FromName(identity), Field<UltraTextEditor>(form, "UT_POOL_IDENTITY").Appearance.ForeColor);
         }
 
+        /// <summary>Before a client and a product are chosen the pool is checked against the pool definition alone.</summary>
+        [Theory]
+        [InlineData("v4.0", "X64", "v4.0", "false")]
+        [InlineData("No Managed Code", "X64", "", "false")]
+        [InlineData("v4.0", "X86", "v4.0", "true")]
+        public void PoolIsCheckedBeforeAProductIsChosen(string framework, string architecture, string runtime, string bit32)
+        {
+            Setting("POOL_DEFINITION", "[{\"TYPE\":\"DEFAULT\",\"FRAMEWORK\":\"" + framework + "\",\"ARCHITECTURE\":\"" + architecture + "\"}]");
+            Iis("<applicationPools><add name='ACM_PRODUCT_A_PRD' managedRuntimeVersion='" + runtime + "' enable32BitAppOnWin64='" + bit32 + "'/></applicationPools>");
+            var form = Open(new Form_Install_IIS_V3("tester"));
+            Call(form, "LoadPoolDefinition");
+
+            Field<UltraTextEditor>(form, "UT_POOL_NAME").Text = "ACM_PRODUCT_A_PRD";
+
+            Assert.Equal(Color.Orange, Field<UltraTextEditor>(form, "UT_POOL_NAME").Appearance.ForeColor);
+            Assert.Equal(Color.Black, Field<UltraTextEditor>(form, "UT_FRAMEWORK").Appearance.ForeColor);
+            Assert.Equal(Color.Black, Field<Control>(form, "UL_POOL_ARCHITECTURE").ForeColor);
+        }
+
         [Fact]
         public void WebDeployConfigButtonOpensTheConfiguredUrl()
         {
@@ -203,6 +252,18 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Field<Button>(form, "BT_DOWNLOAD_PACKAGE_PRODUCT").PerformClick();
 
             Assert.Equal(new[] { "ACM", "Download Package Filters PRODUCT_A" }, shown);
+        }
+
+        [Fact]
+        public void PackageDownloadOpensWithNoProductChosen()
+        {
+            var form = Open(new Form_Install_IIS_V3("tester"));
+            var shown = new List<string>();
+            OnDialog = f => { shown.Add(Field<Control>(f, "GB_PACKAGE_DOWLOAD_INFO").Text); f.DialogResult = DialogResult.Cancel; };
+
+            Field<Button>(form, "BT_DOWNLOAD_PACKAGE_PRODUCT").PerformClick();
+
+            Assert.Equal(new[] { "Download Package Filters " }, shown);
         }
 
         [Fact]

@@ -192,6 +192,12 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             for (int i = 0; i < 5; i++) { Application.DoEvents(); Thread.Sleep(10); }
         }
 
+        /// <summary>Calls a private method of the window, for steps no button reaches.</summary>
+        protected static object Call(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+        }
+
         protected static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
