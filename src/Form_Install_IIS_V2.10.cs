@@ -328,8 +328,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // has made the clicked row active.
                 if ((e.Cell.Column.Key == "LogMsg") && (UG_INSTALL_LOGS.ActiveRow.Cells["LogMsg"].Value != null))
                 {
-                    PreViewText preViewText = new PreViewText(UG_INSTALL_LOGS.ActiveRow.Cells["LogMsg"].Value.ToString());
-                    preViewText.ShowDialog(this);
+                    using (PreViewText preViewText = new PreViewText(UG_INSTALL_LOGS.ActiveRow.Cells["LogMsg"].Value.ToString()))
+                        preViewText.ShowDialog(this);
                 }
             }
             catch (System.Exception ex)
@@ -346,8 +346,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // dictionary.
                 if ((e.Cell.Column.Key == "Value") && (UG_DICTIONARY.ActiveRow.Cells["Value"].Value != null))
                 {
-                    PreViewText preViewText = new PreViewText(UG_DICTIONARY.ActiveRow.Cells["Value"].Value.ToString());
-                    preViewText.ShowDialog(this);
+                    using (PreViewText preViewText = new PreViewText(UG_DICTIONARY.ActiveRow.Cells["Value"].Value.ToString()))
+                        preViewText.ShowDialog(this);
                 }
             }
             catch (System.Exception ex)
@@ -374,8 +374,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             // Opens the server stop/start dialog for the client chosen in UC_CLIENTS. It is modal,
             // owned by this form, and there is no try/catch around it.
-            IISStopAndStarClient iISStopAndStarClient = new IISStopAndStarClient(UC_CLIENTS.Text);
-            iISStopAndStarClient.ShowDialog(this);
+            using (IISStopAndStarClient iISStopAndStarClient = new IISStopAndStarClient(UC_CLIENTS.Text))
+                iISStopAndStarClient.ShowDialog(this);
         }
 
         protected override void Dispose(bool disposing)

@@ -639,7 +639,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
         /// <summary>
         /// This shows the install history of one product from installLogList, matched by exact
-        /// product name. No match adds no rows and keeps any rows already present.
+        /// product name. Rows already present are removed first, so no match leaves the grid empty.
         /// </summary>
         private void LoadInstallLogsData(string Product)
         {
@@ -649,9 +649,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // entries with the same product are appended one after another into one list.
                 // Example: two matching logs with 2 and 3 details give rows 0 to 4.
                 int count = 0;
-                // Nothing here clears UDS_INSTALL_LOGS. Only CleanFrom empties it, and
-                // CleanFromProductChange does not. A shorter new list therefore keeps the older
-                // trailing rows.
+                // CleanFromProductChange does not empty UDS_INSTALL_LOGS, so the previous
+                // product's rows are removed here before the new list is filled.
+                UDS_INSTALL_LOGS.Rows.Clear();
                 foreach (InstallLog install in installLogList)
                 {
                     if (install.product == Product)

@@ -146,9 +146,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
         /// </summary>
         private bool VerifyPortIsAvaible(string Port)
         {
-            // Returns true only when no active TCP connection and no IIS binding uses the port. An
-            // empty port, a non-numeric port, or any failure returns false, so false does not
-            // prove the port is taken.
+            // Returns true only when no active TCP connection, no listener and no IIS binding uses
+            // the port. An empty port, a non-numeric port, or any failure returns false, so false
+            // does not prove the port is taken.
             try
             {
                 if (string.IsNullOrEmpty(Port))
@@ -172,6 +172,17 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     // Only the local end of each connection is compared. A remote port that equals
                     // InPort does not mark the port as busy.
                     if (tcpi.LocalEndPoint.Port == InPort)
+                    {
+                        IsAvailable = false;
+                        break;
+                    }
+                }
+
+                // Listening sockets are not connections, so a server waiting on the port with no
+                // client connected is found only here.
+                foreach (System.Net.IPEndPoint listener in ipGlobalProperties.GetActiveTcpListeners())
+                {
+                    if (listener.Port == InPort)
                     {
                         IsAvailable = false;
                         break;
@@ -784,10 +795,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // several directories fall through to false.
                 if (app.VirtualDirectories.Count == 1)
                 {
-                    if (app.VirtualDirectories[0].PhysicalPath == InstallFolder + "\\" + VirtualDir)
-                        return true;
-                    else
-                        return false;
+                    bool samePath = app.VirtualDirectories[0].PhysicalPath == InstallFolder + "\\" + VirtualDir;
+                    serverManager.Dispose();
+                    return samePath;
                 }
 
                 serverManager.Dispose();

@@ -74,12 +74,13 @@ namespace SyraZo.Tools.ConfigDeployIIS {
         private void PrepareProductsForInstall() {
             try {
                 bool selectedOne = false;
+                bool allPrepared = true;
                 foreach (UltraGridRow row in UG_PRODUCTS.Rows) {
                     if ((row.Cells["SELECTED"].Value != null) && (row.Cells["SELECTED"].Value.ToString() == "True")) {
                         // A failed download is logged inside and does not stop preparation, which
                         // then uses whatever DEPLOY.XML is already in 000_BaseConfigs.
                         DownloadDeployForProduct(row.Cells["Product"].Value.ToString());
-                        PrepareProduct(row.Cells["Product"].Value.ToString());
+                        if (!PrepareProduct(row.Cells["Product"].Value.ToString())) allPrepared = false;
 
                         selectedOne = true;
                     }
@@ -90,8 +91,10 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 } else {
                     // In silent mode each product skips its own completion message, so one summary
                     // is shown here instead.
-                    if (CH_SILENT_MODE_MULTI_PRODUCT.Checked) {
+                    if (CH_SILENT_MODE_MULTI_PRODUCT.Checked && allPrepared) {
                         MessageBox.Show("Preparation completed for all products!!", "Completed!", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+                    } else if (CH_SILENT_MODE_MULTI_PRODUCT.Checked) {
+                        MessageBox.Show("Preparation failed for one or more products!! See the install logs.", "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                     }
                 }
 
@@ -257,9 +260,10 @@ namespace SyraZo.Tools.ConfigDeployIIS {
         /// the deploy file, fills 000_PreInstall from 000_ToInstall plus the matching base configs,
         /// and applies the dictionary and global vars. It then runs the connection-string task,
         /// copies the configs over the packages and nests the virtual directories. Every early
-        /// return closes the splash screen first.
+        /// return closes the splash screen first. Returns true only when the preparation ran to
+        /// its end.
         /// </summary>
-        private void PrepareProduct(string product) {
+        private bool PrepareProduct(string product) {
             SyraZo.SplashScreen.SplashScreen.ShowSplashScreen();
 
             string from_install = "PREPARE_INSTALL";
@@ -276,7 +280,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     SyraZo.SplashScreen.SplashScreen.CloseForm();
                     MessageBox.Show("Directory " + dir_deploy.FullName + " doesn't exists!!", "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    return;
+                    return false;
                 }
                 #endregion
 
@@ -288,7 +292,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     SyraZo.SplashScreen.SplashScreen.CloseForm();
                     MessageBox.Show("Directory " + dir_deploy.FullName + " doesn't exists!!", "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                    return;
+                    return false;
                 }
                 // Clears read-only and other attributes so that later deletes and overwrites do
                 // not fail on read-only files.
@@ -304,7 +308,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     InsertLog(product, from_install, "FILE DEPLOY DOESN'T EXISTS " + file_deploy.FullName, "S");
                     InsertLog(product, from_install, "**************** END ****************", "S");
-                    return;
+                    return false;
                 }
 
                 dir_deploy = new DirectoryInfo(TB_INSTALL_FOLDER.Text + "\\" + product + "\\000_ToInstall");
@@ -320,7 +324,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                         InsertLog(product, from_install, "NOTHING TO INSTALL IN FOLDER " + dir_deploy.FullName, "S");
                         InsertLog(product, from_install, "**************** END ****************", "S");
-                        return;
+                        return false;
                     }
 
                 }
@@ -342,7 +346,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                                 InsertLog(product, from_install, "USER CANCEL! Directory " + dir_deploy.FullName + " is not empty!!", "S");
                                 InsertLog(product, from_install, "**************** END ****************", "S");
 
-                                return;
+                                return false;
                             }
 
                             SyraZo.SplashScreen.SplashScreen.ShowSplashScreen();
@@ -384,11 +388,13 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 InsertLog(product, from_install, "BEGIN LOAD DEPLOY", "S");
                 installer = new Installer();
                 XmlSerializer serializer = new XmlSerializer(typeof(Installer));
-                StreamReader reader = new StreamReader(file_deploy.FullName);
-                // Deserialises the local deploy file. If the reader throws, reader.Close is
-                // skipped and the outer catch handles the error.
-                installer = (Installer)serializer.Deserialize(XmlReader.Create(reader));
-                reader.Close();
+                // Deserialises the local deploy file. If the reader throws, using closes it and
+                // the outer catch handles the error.
+                using (StreamReader reader = new StreamReader(file_deploy.FullName))
+                {
+                    installer = (Installer)serializer.Deserialize(XmlReader.Create(reader));
+                    reader.Close();
+                }
                 InsertLog(product, from_install, "END LOAD DEPLOY", "S");
 
                 InsertLog(product, from_install, "BEGIN LOAD LIST DICTIONARY", "S");
@@ -406,7 +412,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                         SyraZo.SplashScreen.SplashScreen.CloseForm();
                         MessageBox.Show("Deploys for prodcut " + product + " has more than one client in the configuration!!\n Can just have one client to performe installation!!", "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                        return;
+                        return false;
                     }
 
                     InsertLog(product, from_install, "DICTIONARY AS ONE CLIENT IN THE CONFIGURATION!! OK", "S");
@@ -589,6 +595,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     MessageBox.Show("Preparation completed for product " + product + "!!", "Completed!", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                 }
                 InsertLog(product, from_install, "**************** END ****************", "S");
+                return true;
                 #endregion
 
             } catch (Exception err) {
@@ -596,6 +603,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                 InsertLog(product, "ERROR", err.Message, "E");
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                return false;
             }
         }
 

@@ -146,24 +146,22 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
                         else
                         {
-                            // Here replaceWith is null or empty, so the LocalConfig replacements
-                            // below write that empty result into the file, and String.Replace
-                            // throws on a null replacement only if the old value is empty, not the
-                            // new one; a null replaceWith removes the #LocalConfig# placeholder.
+                            // Here replaceWith is null or empty, so #Key# and the LocalConfig
+                            // placeholders below get the raw entry.Value, as it stands.
                             fileData = fileData.Replace("#" + entry.Key + "#", entry.Value);
 
                             if (RB_PRODUTION.Checked && entry.Key.Contains("_PROD"))
                             {
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                             else if (RB_DEV.Checked && entry.Key.Contains("_DEV"))
                             {
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                             else if (RB_UPGRADE.Checked && entry.Key.Contains("_DEV"))
                             {
-                                fileData = fileData.Replace("#" + entry.Key.Replace("_DEV", "_QUAL") + "#", replaceWith);
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.Key.Replace("_DEV", "_QUAL") + "#", entry.Value);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                         }
 
@@ -202,16 +200,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             fileData = fileData.Replace("#" + entry.Key + "#", entry.Value);
                             if (RB_PRODUTION.Checked && entry.Key.Contains("_PROD"))
                             {
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                             else if (RB_DEV.Checked && entry.Key.Contains("_DEV"))
                             {
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                             else if (RB_UPGRADE.Checked && entry.Key.Contains("_DEV"))
                             {
-                                fileData = fileData.Replace("#" + entry.Key.Replace("_DEV", "_QUAL") + "#", replaceWith);
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.Key.Replace("_DEV", "_QUAL") + "#", entry.Value);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                         }
                     }
@@ -247,16 +245,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             fileData = fileData.Replace("#" + entry.Key + "#", entry.Value);
                             if (RB_PRODUTION.Checked && entry.Key.Contains("_PROD"))
                             {
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                             else if (RB_DEV.Checked && entry.Key.Contains("_DEV"))
                             {
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                             else if (RB_UPGRADE.Checked && entry.Key.Contains("_DEV"))
                             {
-                                fileData = fileData.Replace("#" + entry.Key.Replace("_DEV", "_QUAL") + "#", replaceWith);
-                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", replaceWith);
+                                fileData = fileData.Replace("#" + entry.Key.Replace("_DEV", "_QUAL") + "#", entry.Value);
+                                fileData = fileData.Replace("#" + entry.LocalConfig + "#", entry.Value);
                             }
                         }
                     }

@@ -147,9 +147,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
         XmlSerializer serializer = new XmlSerializer(typeof(Installer));
         // Deserialization maps DEPLOY.XML onto the Installer class, so element names in the file
         // must match that type.
-        StreamReader reader = new System.IO.StreamReader(FILE_DEPLOY.FullName);
-        installer = (Installer)serializer.Deserialize(System.Xml.XmlReader.Create(reader));
-        reader.Close();
+        using (StreamReader reader = new System.IO.StreamReader(FILE_DEPLOY.FullName))
+        {
+          installer = (Installer)serializer.Deserialize(System.Xml.XmlReader.Create(reader));
+          reader.Close();
+        }
 
         InsertLog(product, PARENT_FUNCTION, "END LOAD DEPLOY", "S");
 
@@ -675,6 +677,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         }
         // Returns true even when the site was not found or did not stop; false means only that an
         // exception was thrown.
+        iisManager.Dispose();
         return true;
       }
       catch (Exception ex)

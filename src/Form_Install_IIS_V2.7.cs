@@ -46,6 +46,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                
                 // This returns true even when the site is missing or did not reach Started. Those
                 // cases appear only in the event log, and false means an exception was thrown.
+                iisManager.Dispose();
                 return true;
             }
             catch (Exception e)
@@ -384,7 +385,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                     if (!VerifyVirtualDirInstallFolderExists(site_name, virtual_dir.InstalationFolder, intall_folder))
                     {
-                        ChangeInstallFolderForVirtualDir(site_name, virtual_dir, virtual_dir.InstalationFolder);// VALIDATE VIRTUAL DIR
+                        ChangeInstallFolderForVirtualDir(site_name, virtual_dir, intall_folder);// VALIDATE VIRTUAL DIR
                     }
                 }
                 else
@@ -649,11 +650,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             foreach (ConfigurationElement currentResult in mimeMap)
                             {
                                 // An entry is skipped only when both the extension and the type
-                                // match. The same extension with a different type is still added.
-                                if (currentResult["fileExtension"].ToString() == mime.fileExtension.ToString()
-                                    && currentResult["mimeType"].ToString() == mime.mimeType.ToString())
+                                // match. The extension is the collection's key, so an entry with
+                                // the same extension and a different type is removed before the
+                                // product's type is added.
+                                if (currentResult["fileExtension"].ToString() == mime.fileExtension.ToString())
                                 {
-                                    exists = true;
+                                    exists = currentResult["mimeType"].ToString() == mime.mimeType.ToString();
+                                    if (!exists) mimeMap.Remove(currentResult);
                                     break;
                                 }
                             }

@@ -270,10 +270,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         #region Folders to oracle Provider
 
                         string connectionStringsOracleProvider = "<connectionStrings>\n";
-                        // The Oracle.DataAccess.Client provider set is always built, even when
-                        // FoldersOracleProvider is empty. Credentials that are not Linq make this
-                        // throw for a non-Oracle database, which aborts every task after it.
-                        AppendConnectionStringsOracleProvider(environment, ref connectionStringsOracleProvider);
+                        // The Oracle.DataAccess.Client provider set is built only when
+                        // FoldersOracleProvider lists a folder. Credentials that are not Linq make
+                        // it throw for a non-Oracle database, which aborts every task after it.
+                        if (((InstallerDeploymentDescriptorTaskGenerateConnectionStrings)chTaskType).FoldersOracleProvider.Count > 0)
+                            AppendConnectionStringsOracleProvider(environment, ref connectionStringsOracleProvider);
                         connectionStringsOracleProvider += "</connectionStrings>";
                         // Create file
                         foreach (string chFolder in ((InstallerDeploymentDescriptorTaskGenerateConnectionStrings)chTaskType).FoldersOracleProvider)

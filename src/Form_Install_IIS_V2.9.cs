@@ -81,9 +81,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 file2.Dispose();
 
                 // searchFor is used as a regular expression. Metacharacters such as '.', '(' or
-                // '$' in the search text, or '$' in the replacement, are interpreted rather than
-                // taken literally.
-                html = Regex.Replace(html, searchFor, replaceWith);
+                // '$' in the search text are interpreted rather than taken literally; '$' in the
+                // replacement is doubled so that the value is written as it stands.
+                html = Regex.Replace(html, searchFor, replaceWith.Replace("$", "$$"));
 
                 // StreamWriter writes UTF-8 without a BOM, whatever the file's original encoding
                 // was. GetEncoding is not consulted here.

@@ -539,11 +539,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // field holds an empty Installer instead of the previous product's data.
                 installer = new Installer();
                 XmlSerializer ser = new XmlSerializer(typeof(Installer));
-                StreamReader streamReader = new StreamReader(fileDeployFileInfo.FullName);
-                // The reader is closed only on success; an exception here skips the Close call and
-                // goes to the catch.
-                installer = (Installer)ser.Deserialize(XmlReader.Create(streamReader));
-                streamReader.Close();
+                // The reader is closed on success and, through using, when an exception goes to
+                // the catch.
+                using (StreamReader streamReader = new StreamReader(fileDeployFileInfo.FullName))
+                {
+                    installer = (Installer)ser.Deserialize(XmlReader.Create(streamReader));
+                    streamReader.Close();
+                }
                 
 
                 // Clients are loaded before the install logs, and both only after the deploy file

@@ -136,6 +136,42 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
         }
 
         [Fact]
+        public void SwitchingBetweenProductsWithoutClientsShowsOnlyTheNewProductsLogs()
+        {
+            Seed("ACM/PRD/PRODUCT_A");
+            Setting("download_deploy_web", "false");
+            // Without clients the client box stays unselected, so only the log loading empties the log grid.
+            File.WriteAllText(Deploy, "<Installer><Clients /></Installer>");
+            string other = Path.Combine(Root, "ACM", "PRD", "PRODUCT_B");
+            Directory.CreateDirectory(Path.Combine(other, "IIS"));
+            File.Copy(Deploy, Path.Combine(Directory.CreateDirectory(Path.Combine(other, "000_BaseConfigs")).FullName, "DEPLOY.XML"));
+            string products = Path.Combine(Services.ExeDir, "IISInstallConfigs.xml");
+            File.WriteAllText(products, File.ReadAllText(products).Replace("</Products>", "<Product><name>PRODUCT_B</name><id>2</id></Product></Products>"));
+            var form = Window();
+            Run(form, "BT_PREPARE_PRODUCTS");
+            SelectProduct(form);
+            Assert.NotEmpty(Field<UltraGrid>(form, "UG_INSTALL_LOGS").Rows);
+
+            ClickCell(Field<UltraGrid>(form, "UG_PRODUCTS"), 1, "Product");
+
+            Assert.Empty(Field<UltraGrid>(form, "UG_INSTALL_LOGS").Rows);
+        }
+
+        [Fact]
+        public void SilentPrepareDoesNotReportAFailedProductAsCompleted()
+        {
+            Seed("ACM/PRD/PRODUCT_A");
+            Setting("download_deploy_web", "false");
+            File.WriteAllText(Deploy, "<Installer>"); // cut short
+            var form = Window();
+            Field<CheckBox>(form, "CH_SILENT_MODE_MULTI_PRODUCT").Checked = true;
+
+            Run(form, "BT_PREPARE_PRODUCTS");
+
+            Assert.Equal(new[] { "Preparation failed for one or more products!! See the install logs." }, Messages);
+        }
+
+        [Fact]
         public void InstallBacksUpCopiesAndSetsUpPoolsSiteApplicationAndMimeTypes()
         {
             Seed("ACM/PRD/PRODUCT_A");
@@ -167,6 +203,30 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
                 Assert.Equal(".json application/json", mime["fileExtension"] + " " + mime["mimeType"]);
             }
             Assert.Contains(" - tester - PRODUCT_A - INSTALL_IIS ( S ) - **************** END ****************", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void InstallGivesAnExtensionTheSiteMapsToAnotherTypeTheProductsType()
+        {
+            Seed("ACM/PRD/PRODUCT_A");
+            using (var iis = new ServerManager())
+            {
+                ConfigurationElementCollection mimes = iis.Sites.Add("ACM_PRODUCT_A_PRD", "http", "*:8081:", Path.Combine(Product, "IIS"))
+                    .GetWebConfiguration().GetSection("system.webServer/staticContent").GetCollection();
+                ConfigurationElement json = mimes.CreateElement("mimeMap");
+                json["fileExtension"] = ".json";
+                json["mimeType"] = "text/json";
+                mimes.Add(json);
+                iis.CommitChanges();
+            }
+
+            Run(Window(), "BT_INSTALL_ALL");
+
+            using (var iis = new ServerManager())
+            {
+                ConfigurationElement mime = iis.Sites["ACM_PRODUCT_A_PRD"].GetWebConfiguration().GetSection("system.webServer/staticContent").GetCollection().Single();
+                Assert.Equal(".json application/json", mime["fileExtension"] + " " + mime["mimeType"]);
+            }
         }
 
         [Fact]
@@ -272,6 +332,35 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Run(Window(), "BT_PREPARE_PRODUCTS");
 
             Assert.Contains("<add key=\"Protocol\" value=\"" + expected + "\" />", PreInstalled("web.config"));
+        }
+
+        /// <summary>A file replacer without function writes the dictionary value as it stands, after the connection-string task.</summary>
+        [Theory]
+        [InlineData("<Value>http</Value>", "<Value>Pa$$w0rd</Value>", "Pa$$w0rd")]
+        [InlineData("<Type>Oracle</Type>", "<Type>SQLServer</Type>", "http")]
+        public void AFileReplacerWithoutFunctionWritesTheDictionaryValue(string from, string to, string expected)
+        {
+            Seed("ACM/PRD/PRODUCT_A");
+            Setting("download_deploy_web", "false");
+            File.WriteAllText(Deploy, File.ReadAllText(Deploy).Replace(from, to).Replace("<ReplaceFunction>ReplaceKeyWithVariables</ReplaceFunction>", "<ReplaceFunction>None</ReplaceFunction>"));
+
+            Run(Window(), "BT_PREPARE_PRODUCTS");
+
+            Assert.Contains("<add key=\"Protocol\" value=\"" + expected + "\" />", PreInstalled("web.config"));
+        }
+
+        [Fact]
+        public void AGlobalVarOfTheModeThatCannotBeExpandedFillsItsLocalConfigPlaceholderAsItStands()
+        {
+            Seed("ACM/PRD/PRODUCT_A");
+            Setting("download_deploy_web", "false");
+            // Without a SERVER entry #SERVER# cannot be expanded.
+            File.WriteAllText(Deploy, File.ReadAllText(Deploy).Replace("<Key>SERVER</Key><Value>acm-prd.local", "<Key>HOST</Key><Value>acm-prd.local")
+                .Replace("<Key>API_URL</Key><LocalConfig />", "<Key>API_URL_PROD</Key><LocalConfig>API_URL</LocalConfig>"));
+
+            Run(Window(), "BT_PREPARE_PRODUCTS");
+
+            Assert.Contains("<add key=\"ApiUrl\" value=\"http://#SERVER#:8081/WebApi\" />", PreInstalled("web.config"));
         }
 
         [Fact]

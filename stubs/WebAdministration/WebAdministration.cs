@@ -128,6 +128,8 @@ namespace Microsoft.Web.Administration
 
         public T CreateElement(string elementTagName) { return make(new XElement(elementTagName)); }
 
+        public void Remove(T element) { element.X.Remove(); }
+
         internal T Find(string key, string value)
         {
             return Items.Where(e => String.Equals((string)e.Attribute(key), value, StringComparison.OrdinalIgnoreCase)).Select(make).FirstOrDefault();
