@@ -349,6 +349,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     // Only lists whose product matches exactly, including case, are applied. A
                     // pair is added only when no entry has the same extension and MIME type, so
                     // running this again does not add duplicates of pairs that are already there.
+                    // The extension is the collection's key: an entry with the same extension and
+                    // another MIME type is removed first.
                     foreach (MimeTypesForProduct m in mimeTypesForProductList)
                     {
                         if (m.product == product)
@@ -360,9 +362,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                                 foreach (ConfigurationElement ce in staticContentCollection)
                                 {
-                                    if (ce["fileExtension"].ToString() == x.fileExtension.ToString() && ce["mimeType"].ToString() == x.mimeType.ToString())
+                                    if (ce["fileExtension"].ToString() == x.fileExtension.ToString())
                                     {
-                                        flag_add = true;
+                                        flag_add = ce["mimeType"].ToString() == x.mimeType.ToString();
+                                        if (!flag_add) staticContentCollection.Remove(ce);
                                         break;
                                     }
                                 }
@@ -472,12 +475,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                 foreach (ConfigurationElement ce in staticContentCollection)
                                                 {
                                                     // An entry counts as present only when both the
-                                                    // extension and the MIME type match, so the same
-                                                    // extension with a different MIME type still goes on
-                                                    // to be added.
-                                                    if (ce["fileExtension"].ToString() == fileExtension.ToString() && ce["mimeType"].ToString() == mimeType.ToString())
+                                                    // extension and the MIME type match. The extension
+                                                    // is the collection's key, so an entry with the same
+                                                    // extension and another MIME type is removed before
+                                                    // the new one is added.
+                                                    if (ce["fileExtension"].ToString() == fileExtension.ToString())
                                                     {
-                                                        flag_add = true;
+                                                        flag_add = ce["mimeType"].ToString() == mimeType.ToString();
+                                                        if (!flag_add) staticContentCollection.Remove(ce);
                                                         break;
                                                     }
                                                 }

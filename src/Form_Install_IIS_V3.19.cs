@@ -127,7 +127,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         }
 
                         string connectionStringsOracleProvider = @"<connectionStrings>" + "\n";
-                        AppendConnectionStringsOracleProvider(environment, ref connectionStringsOracleProvider);
+                        // Built only when a folder takes it: it throws for a non-Oracle database.
+                        if (((InstallerDeploymentDescriptorTaskGenerateConnectionStrings)task).FoldersOracleProvider.Count > 0)
+                            AppendConnectionStringsOracleProvider(environment, ref connectionStringsOracleProvider);
                         connectionStringsOracleProvider += @"</connectionStrings>";
 
                         foreach (string folder in ((InstallerDeploymentDescriptorTaskGenerateConnectionStrings)task).FoldersOracleProvider)

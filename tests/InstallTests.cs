@@ -148,6 +148,22 @@ namespace SyraZo.Tools.ConfigDeployIIS.Tests
             Assert.Equal(new object[] { "END Validate Hash Install", "S" }, new[] { hash.Cells["LogMsg"].Value, hash.Cells["LogStatus"].Value });
         }
 
+        [Fact]
+        public void InstallGivesAnExtensionMappedToAnotherTypeTheProductsType()
+        {
+            var form = OpenProduct();
+            string file = Path.Combine(Root, "applicationHost.xml");
+            Func<string, string, string> mime = (ext, type) => $"<system.webServer><staticContent><mimeMap fileExtension='{ext}' mimeType='{type}'/></staticContent></system.webServer>";
+            File.WriteAllText(file, "<applicationHost><applicationPools/><sites><site name='ACM_PRODUCT_A_PRD' id='3998081001' state='Started'><bindings><binding protocol='http' bindingInformation='*:8081:'/></bindings>"
+                + $"<application path='/'><virtualDirectory path='/' physicalPath='{Prd}'/></application><application path='/PRODUCT_A/WebApi'><virtualDirectory path='/' physicalPath='{Prd}/PRODUCT_A/WebApi'/>{mime(".woff2", "font/x-woff2")}</application>{mime(".json", "text/json")}</site></sites></applicationHost>");
+
+            Tick(Field<UltraGrid>(form, "UG_PRODUCTS"), 0, "SELECTED");
+            Field<Button>(form, "BT_INSTALL_ALL").PerformClick();
+
+            Assert.Equal(new[] { ".woff2 font/woff2", ".json application/json" },
+                XDocument.Load(file).Descendants("mimeMap").Select(m => (string)m.Attribute("fileExtension") + " " + (string)m.Attribute("mimeType")));
+        }
+
         /// <summary>A new pool takes its settings from the POOL_DEFINITION entry chosen by special permission, product and app id, else DEFAULT; missing fields keep the built-in defaults.</summary>
         [Theory]
         [InlineData("", "", "true", "v2.0", "Classic", "SpecificUser", "1024", "00:20:00")]
