@@ -932,8 +932,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
         }
 
         /// <summary>
-        /// searchFor is a regular expression, and $ sequences in replaceWith act as group
-        /// substitutions. Returns false on any read or write error instead of throwing.
+        /// searchFor is a regular expression; '$' in replaceWith is doubled so that the value is
+        /// written as it stands. Returns false on any read or write error instead of throwing.
         /// </summary>
         private bool Replace(string fileRelativePath, string searchFor, string replaceWith, string installer_folder)
         {
@@ -945,7 +945,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 string content = reader.ReadToEnd();
                 reader.Close();
                 reader.Dispose();
-                content = Regex.Replace(content, searchFor, @replaceWith);
+                content = Regex.Replace(content, searchFor, replaceWith.Replace("$", "$$"));
                 StreamWriter sw = new StreamWriter(relFilePathNormalized);
                 sw.Write(content);
                 sw.Close();
