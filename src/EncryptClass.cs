@@ -71,9 +71,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             byte[] toEncodeAsBytes
               = System.Text.Encoding.UTF8.GetBytes(toEncode);
-            string returnValue
-              = System.Convert.ToBase64String(toEncodeAsBytes);
-            return returnValue;
+            return System.Convert.ToBase64String(toEncodeAsBytes);
         }
         /// <summary>
         /// Giải mã  base 64
@@ -83,9 +81,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             byte[] encodedDataAsBytes
                 = System.Convert.FromBase64String(encodedData);
-            string returnValue =
-               System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-            return returnValue;
+            return System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
         }
         /// <summary>
         /// Mã hóa HTML
