@@ -70,8 +70,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
         public string EncodeTo64(string toEncode)
         {
             byte[] toEncodeAsBytes
-              = System.Text.Encoding.UTF8.GetBytes(toEncode);
-            return System.Convert.ToBase64String(toEncodeAsBytes);
+              = Encoding.UTF8.GetBytes(toEncode);
+            return Convert.ToBase64String(toEncodeAsBytes);
         }
         /// <summary>
         /// Giải mã  base 64
@@ -80,8 +80,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
         public string DecodeFrom64(string encodedData)
         {
             byte[] encodedDataAsBytes
-                = System.Convert.FromBase64String(encodedData);
-            return System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
+                = Convert.FromBase64String(encodedData);
+            return Encoding.UTF8.GetString(encodedDataAsBytes);
         }
         /// <summary>
         /// Mã hóa HTML
