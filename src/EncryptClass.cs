@@ -70,10 +70,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
         public string EncodeTo64(string toEncode)
         {
             byte[] toEncodeAsBytes
-              = System.Text.Encoding.UTF8.GetBytes(toEncode);
-            string returnValue
-              = System.Convert.ToBase64String(toEncodeAsBytes);
-            return returnValue;
+              = Encoding.UTF8.GetBytes(toEncode);
+            return Convert.ToBase64String(toEncodeAsBytes);
         }
         /// <summary>
         /// Giải mã  base 64
@@ -82,10 +80,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
         public string DecodeFrom64(string encodedData)
         {
             byte[] encodedDataAsBytes
-                = System.Convert.FromBase64String(encodedData);
-            string returnValue =
-               System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-            return returnValue;
+                = Convert.FromBase64String(encodedData);
+            return Encoding.UTF8.GetString(encodedDataAsBytes);
         }
         /// <summary>
         /// Mã hóa HTML
