@@ -243,11 +243,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
         }
 
         /// <summary>
-        /// The name says V2, but the handler lives in the V3 form, so it must be wired to this
-        /// form's FormClosing event. Answering Yes ends the whole process with Environment.Exit(0)
-        /// rather than just closing the form. Answering No cancels the close.
+        /// Answering Yes ends the whole process with Environment.Exit(0) rather than just closing
+        /// the form. Answering No cancels the close.
         /// </summary>
-        private void Form_Install_IIS_V2_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e)
+        private void Form_Install_IIS_V3_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             try
             {

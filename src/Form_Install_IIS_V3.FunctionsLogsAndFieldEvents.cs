@@ -404,7 +404,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.CleanOldZip.001" + " (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + error.Message, EventLogEntryType.Warning, "ERR");
             }
         }
-        private void Form_Install_IIS_V2_Resize(object sender, EventArgs e)
+        private void Form_Install_IIS_V3_Resize(object sender, EventArgs e)
         {
             try
             {
