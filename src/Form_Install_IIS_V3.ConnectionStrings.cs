@@ -873,10 +873,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     
                     // Selects linq credentials by DatabaseCredentialId, which differs from the
                     // custom id used by the plain custom-folder path.
-                    IEnumerable<ci<List<string>, string, string, string>> creList = env.Database.Credencial.Where(x => x.DatabaseCredentialId == conString.DatabaseCredentialId && x.Linq == true)
-                        .Select(x => new ci<List<string>, string, string, string>(x.Company, x.Server, x.User, x.Password));
+                    IEnumerable<CredentialInfo<List<string>, string, string, string>> creList = env.Database.Credencial.Where(x => x.DatabaseCredentialId == conString.DatabaseCredentialId && x.Linq == true)
+                        .Select(x => new CredentialInfo<List<string>, string, string, string>(x.Company, x.Server, x.User, x.Password));
                    
-                    foreach (ci<List<string>, string, string, string> cred in creList)
+                    foreach (CredentialInfo<List<string>, string, string, string> cred in creList)
                     {
                         List<string> company = cred.Company;
 

@@ -54,9 +54,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
         /// <summary>
         /// Credential fields picked for a linq connection string (Company, Server, User, Password).
         /// </summary>
-        public class ci<T1, T2, T3, T4>
+        public class CredentialInfo<T1, T2, T3, T4>
         {
-            public ci(T1 company, T2 server, T3 user, T4 password)
+            public CredentialInfo(T1 company, T2 server, T3 user, T4 password)
             {
                 Company = company;
                 Server = server;
