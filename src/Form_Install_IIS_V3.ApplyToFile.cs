@@ -59,16 +59,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 var deployClient = productList[productList.FindIndex(x => x.product_name == product)].deployClient;
 
                 // Get specific conf keys
-                foreach (var item in deployClient)
+                foreach (var client in deployClient)
                 {
-                    foreach (var item2 in item.configurationList)
+                    foreach (var configuration in client.configurationList)
                     {
                         // Only the first configuration of each client that matches the selected
                         // environment is applied; the break skips any later ones with the same
                         // type.
-                        if (item2.conf_type == ConfigurationType)
+                        if (configuration.conf_type == ConfigurationType)
                         {
-                            foreach (var d in item2.dictionaryList)
+                            foreach (var d in configuration.dictionaryList)
                             {
                                 InsertLog(product, logPrefix, "APPLY KEY " + d.key + " WITH VALUE " + d.value + " TO FILE " + fileInfo.FullName, "S");
                                 // A value that itself contains "#key#" text may be replaced again

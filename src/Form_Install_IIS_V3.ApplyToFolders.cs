@@ -201,10 +201,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     ApplyGlobalVarsToFolder(currSubDir, glovalVars, product, environmentCur);
                 }
             }
-            catch (Exception eggg)
+            catch (Exception ex)
             {
-                InsertLog(product, "ERROR", eggg.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyGlobalVarsToFolder.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + eggg.Message, EventLogEntryType.Warning, "ERR");
+                InsertLog(product, "ERROR", ex.Message, "E");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyGlobalVarsToFolder.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -277,10 +277,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     ApplyGeneralVarToFolder(currSubDir, glovalVars, product, environmentCur);
                 }
             }
-            catch (Exception eggg)
+            catch (Exception ex)
             {
-                InsertLog(product, "ERROR", eggg.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyGeneralVarToFolder.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + eggg.Message, EventLogEntryType.Warning, "ERR");
+                InsertLog(product, "ERROR", ex.Message, "E");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyGeneralVarToFolder.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -326,9 +326,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     MessageBox.Show("Installation completed for all products, but some products failed in the hash validation process!\nConsult de log for details !!", "Completed With Warnings!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 }
             }
-            catch (Exception eggg)
+            catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProductsIISInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + eggg.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProductsIISInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
 
         }

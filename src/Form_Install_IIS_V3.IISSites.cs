@@ -173,7 +173,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                     else
                     {
-                        string num_f = intall_folder;
+                        string folder_path = intall_folder;
                         string app_bind = "/" + product;
                         // Every parent folder except the last segment is created on disk if it is
                         // missing. For "a\b\c" under C:\app it creates C:\app\a and C:\app\a\b,
@@ -181,10 +181,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // C:\app\a\b\c.
                         for (int i = 0; i < (virtual_dir_items.Count() - 1); i++)
                         {
-                            num_f = num_f + "\\" + virtual_dir_items[i];
+                            folder_path = folder_path + "\\" + virtual_dir_items[i];
                             app_bind = app_bind + "/" + virtual_dir_items[i];
 
-                            DirectoryInfo v_dir_aux = new DirectoryInfo(num_f);
+                            DirectoryInfo v_dir_aux = new DirectoryInfo(folder_path);
 
                             if (!v_dir_aux.Exists)
                             {
@@ -292,7 +292,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
 
                     // *** VERIFY ALL IDS ***
-                    bool flag_verify = false;
+                    bool id_in_use = false;
                     // Every site is checked before anything changes, so a clash with another
                     // site's ID leaves this site's ID untouched; a site that already holds this ID
                     // under the same name does not count as a clash.
@@ -301,11 +301,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         if (s.Id == site_id && s.Name != site_name)
                         {
                             this.InsertLog(product, log_type, "ID: " + site_id + " for SITE " + site_name + " already exists!!Please verify site id...", "E");
-                            flag_verify = true;
+                            id_in_use = true;
                         }
                     }
 
-                    if (!flag_verify)
+                    if (!id_in_use)
                     {
                         this.InsertLog(product, log_type, "Begin apply ID: " + site_id + " for SITE " + site_name, "S");
                         // The indexer is used after the scan, so a missing site_name throws here
@@ -358,19 +358,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             foreach (MimeTypes x in m.mimeTypesList)
                             {
 
-                                bool flag_add = false;
+                                bool already_present = false;
 
                                 foreach (ConfigurationElement ce in staticContentCollection)
                                 {
                                     if (ce["fileExtension"].ToString() == x.fileExtension.ToString())
                                     {
-                                        flag_add = ce["mimeType"].ToString() == x.mimeType.ToString();
-                                        if (!flag_add) staticContentCollection.Remove(ce);
+                                        already_present = ce["mimeType"].ToString() == x.mimeType.ToString();
+                                        if (!already_present) staticContentCollection.Remove(ce);
                                         break;
                                     }
                                 }
 
-                                if (!flag_add)
+                                if (!already_present)
                                 {
                                     this.InsertLog(product, log_type, "Begin Apply MimeType: " + x.fileExtension + " - " + x.mimeType + " for SITE " + site_name, "S");
                                     ConfigurationElement mimeElement = staticContentCollection.CreateElement("mimeMap");
@@ -422,10 +422,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // The match is on the full application path "/product/folder", with the
                         // folder exactly as stored, so a folder written with backslashes will not
                         // match.
-                        int my_count = site.Applications.ToList().FindIndex(pred);
+                        int app_index = site.Applications.ToList().FindIndex(pred);
                         // The index must be greater than zero, so a match at position 0 is treated
                         // the same as no match and its settings are skipped.
-                        if (my_count > 0)
+                        if (app_index > 0)
                         {
                             foreach (IISConfigsWebservicesConfig ci in webserv.iISConfigsWebservicesConfigList)
                             {
@@ -440,7 +440,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             // the loop saves all of them at once; an exception in
                                             // one setting is logged and the next setting still
                                             // runs.
-                                            Microsoft.Web.Administration.Configuration config = site.Applications[my_count].GetWebConfiguration();
+                                            Microsoft.Web.Administration.Configuration config = site.Applications[app_index].GetWebConfiguration();
                                             ConfigurationSection this_section = config.GetSection("system.webServer/" + ci.name);
                                             ConfigurationElementCollection this_section_collection = this_section.GetCollection();
                                             this_section["enabled"] = Convert.ToBoolean(ci.value);
@@ -454,9 +454,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                     case "mimeType":
                                         try
                                         {
-                                            bool flag_add = false;
+                                            bool already_present = false;
 
-                                            Microsoft.Web.Administration.Configuration config = site.Applications[my_count].GetWebConfiguration();
+                                            Microsoft.Web.Administration.Configuration config = site.Applications[app_index].GetWebConfiguration();
                                             ConfigurationSection staticContentSection = config.GetSection("system.webServer/staticContent");
                                             ConfigurationElementCollection staticContentCollection = staticContentSection.GetCollection();
 
@@ -481,13 +481,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     // the new one is added.
                                                     if (ce["fileExtension"].ToString() == fileExtension.ToString())
                                                     {
-                                                        flag_add = ce["mimeType"].ToString() == mimeType.ToString();
-                                                        if (!flag_add) staticContentCollection.Remove(ce);
+                                                        already_present = ce["mimeType"].ToString() == mimeType.ToString();
+                                                        if (!already_present) staticContentCollection.Remove(ce);
                                                         break;
                                                     }
                                                 }
 
-                                                if (!flag_add)
+                                                if (!already_present)
                                                 {
                                                     this.InsertLog(product, log_type, "Begin Apply MimeType: " + fileExtension + " - " + mimeType + " for webservice /" + product + "/" + webserv.folder, "S");
                                                     ConfigurationElement mimeElement = staticContentCollection.CreateElement("mimeMap");

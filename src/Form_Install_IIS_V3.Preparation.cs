@@ -133,9 +133,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                // Despite its name, this flag means "at least one product was selected"; when it
-                // stays false, only the warning is shown.
-                bool erro = false;
+                bool hasSelected = false;
                 foreach (UltraGridRow row in UG_PRODUCTS.Rows)
                 {
                     if (row.Cells["SELECTED"].Value != null && row.Cells["SELECTED"].Value.ToString() == "True")
@@ -143,10 +141,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         DownloadDeployForProduct(row.Cells["Product"].Value.ToString());
                         LoadDeployInfoBase(row.Cells["Product"].Value.ToString());
                         PrepareProduct(row.Cells["Product"].Value.ToString());
-                        erro = true;
+                        hasSelected = true;
                     }
                 }
-                if (!erro)
+                if (!hasSelected)
                 {
                     MessageBox.Show("No product as selected to prepare!!", "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 }

@@ -255,25 +255,25 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     if (task.task_type == "TaskGenerateConnectionStrings")
                     {
                         //always apply this files
-                        foreach (DeployDefinitionTasksGenConnFolders tGconButton in task.deployDefinitionTasksGenConnFoldersList)
+                        foreach (DeployDefinitionTasksGenConnFolders genConnFolder in task.deployDefinitionTasksGenConnFoldersList)
                         {
                             // The GENERIC folder name is matched case-insensitively, and that
                             // entry is handled only when its type is SimpleConnection. Any other
                             // folder type except SimpleConnection and LinkConnection is ignored.
-                            if (tGconButton.Name.ToUpper() == "GENERIC")
+                            if (genConnFolder.Name.ToUpper() == "GENERIC")
                             {
-                                if (tGconButton.Type == "SimpleConnection")
+                                if (genConnFolder.Type == "SimpleConnection")
                                 {
-                                    GenerateGenericSimpleConnString(product, installer_folder, tGconButton.deployDefinitionTasksGenConnFoldersCredList);
+                                    GenerateGenericSimpleConnString(product, installer_folder, genConnFolder.deployDefinitionTasksGenConnFoldersCredList);
                                 }
                             }
-                            else if (tGconButton.Type == "SimpleConnection")
+                            else if (genConnFolder.Type == "SimpleConnection")
                             {
-                                GenerateSimpleConnString(product, installer_folder, tGconButton.Name, tGconButton.deployDefinitionTasksGenConnFoldersCredList);
+                                GenerateSimpleConnString(product, installer_folder, genConnFolder.Name, genConnFolder.deployDefinitionTasksGenConnFoldersCredList);
                             }
-                            else if (tGconButton.Type == "LinkConnection")
+                            else if (genConnFolder.Type == "LinkConnection")
                             {
-                                GenerateLinkConnString(product, installer_folder, tGconButton.Name, tGconButton.deployDefinitionTasksGenConnFoldersCredList);
+                                GenerateLinkConnString(product, installer_folder, genConnFolder.Name, genConnFolder.deployDefinitionTasksGenConnFoldersCredList);
                             }
                         }
                         break;
