@@ -483,12 +483,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                string normalized = item;
                 if (File.Exists(item))
                 {
-                    File.SetAttributes(normalized, FileAttributes.Normal);
+                    File.SetAttributes(item, FileAttributes.Normal);
                 }
-                File.WriteAllText(normalized, connectionString);
+                File.WriteAllText(item, connectionString);
             }
             catch (Exception ex)
             {
@@ -647,9 +646,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 if (environment.Dictionary.Entry.Exists(a => a.Key == entry.LocalConfig))
                 {
-                    tempConnString = ReplaceKeyWithVariables(environment, entry.LocalConfig);
-
-                    return tempConnString;
+                    return ReplaceKeyWithVariables(environment, entry.LocalConfig);
                 }
 
             }
@@ -669,9 +666,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
 
 
-            varWith2 = ReplaceVariables(environment, varWith2);
-
-            return varWith2;
+            return ReplaceVariables(environment, varWith2);
         }
 
 
@@ -767,7 +762,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
             // The host name is cached after the first call.
             if (machineName != null) return machineName;
             machineName = Dns.GetHostName();
-            Form_Install_IIS_V3.machineName = machineName;
             return machineName;
         }
 

@@ -310,8 +310,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // The reported line number is taken from frame 0 of a new stack trace at this
                 // point, so it names this logging line, not the line that threw.
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetDictionaryGlobalVars.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
-                Dictionary<string, string> tmpGlobalVars = new Dictionary<string, string>();
-                return tmpGlobalVars;
+                return new Dictionary<string, string>();
             }
         }
 

@@ -285,7 +285,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 string log_type = "INSTALL_IIS_VERIFY_ID";
 
                 // change site id
-                long site_id = Convert.ToInt64("3" + site_port.ToString().PadLeft(6, '9') + "001");
+                long site_id = Convert.ToInt64("3" + site_port.PadLeft(6, '9') + "001");
 
 
                 using (ServerManager mgr = new ServerManager())
@@ -362,9 +362,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                                 foreach (ConfigurationElement ce in staticContentCollection)
                                 {
-                                    if (ce["fileExtension"].ToString() == x.fileExtension.ToString())
+                                    if (ce["fileExtension"].ToString() == x.fileExtension)
                                     {
-                                        already_present = ce["mimeType"].ToString() == x.mimeType.ToString();
+                                        already_present = ce["mimeType"].ToString() == x.mimeType;
                                         if (!already_present) staticContentCollection.Remove(ce);
                                         break;
                                     }
@@ -479,9 +479,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     // is the collection's key, so an entry with the same
                                                     // extension and another MIME type is removed before
                                                     // the new one is added.
-                                                    if (ce["fileExtension"].ToString() == fileExtension.ToString())
+                                                    if (ce["fileExtension"].ToString() == fileExtension)
                                                     {
-                                                        already_present = ce["mimeType"].ToString() == mimeType.ToString();
+                                                        already_present = ce["mimeType"].ToString() == mimeType;
                                                         if (!already_present) staticContentCollection.Remove(ce);
                                                         break;
                                                     }

@@ -314,7 +314,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         servico.Proxy = ProxySettings(servico.Url);
                         XmlNode deploy_result = servico.GetDeployXmlByClientProcutVersion(GetConfigValue("CLIENT_ID"), inProduct, GetConfigValue("deploy_version"));
-                        if (!String.IsNullOrEmpty(deploy_result.OuterXml.ToString()))
+                        if (!String.IsNullOrEmpty(deploy_result.OuterXml))
                         {
 
                             DirectoryInfo INSTALL_FOLDER = new DirectoryInfo(GetConfigValue("INSTALL_FOLDER") + "\\" + GetConfigValue("TO_INSTALL_FOLDER"));

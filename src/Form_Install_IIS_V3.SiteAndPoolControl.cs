@@ -358,8 +358,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         {
                             // Only the first application is read. A site whose sub-applications
                             // use other pools still yields just this one name.
-                            result = app.ApplicationPoolName;
-                            return result;
+                            return app.ApplicationPoolName;
                         }
                     }
                     else

@@ -202,7 +202,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 //Verificar se o serviço existe!
                 if (ServiceExists(st.Url, false, out Error))
                 {
-                    st.Proxy = (IWebProxy)ProxySettings(st.Url);
+                    st.Proxy = ProxySettings(st.Url);
                     String globalConfigsRetorno = st.GetAllGlobalConfigMachine();
                     EncryptClass ecg = new EncryptClass();
                     // The result of this call is not assigned. The text written to disk below is
@@ -257,7 +257,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 //Verificar se o serviço existe!
                 if (ServiceExists(st.Url, false, out Error))
                 {
-                    st.Proxy = (IWebProxy)ProxySettings(st.Url);
+                    st.Proxy = ProxySettings(st.Url);
                     // ClientId is passed to the service as given; an empty or unknown id reaches
                     // the service unchanged.
                     String globalConfigsRetorno = st.GetAllGlobalConfigBtIdClient(ClientId);
