@@ -90,13 +90,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                     foreach (DeployClient tempclient in client)
                     {
-                        foreach (var ef in tempclient.configurationList)
+                        foreach (var configuration in tempclient.configurationList)
                         {
-                            if (ef.conf_type == environmentType)
+                            if (configuration.conf_type == environmentType)
                             {                               
-                                foreach (DeployClientConfigurationDataBase credList in ef.dbList)
+                                foreach (DeployClientConfigurationDataBase dataBase in configuration.dbList)
                                 {
-                                    foreach (DeployClientConfigurationDataBaseCred cred in credList.credentialList)
+                                    foreach (DeployClientConfigurationDataBaseCred cred in dataBase.credentialList)
                                     {
                                         // An empty id marks the default credential. Credentials
                                         // with an id are kept for the custom-folder branch.
@@ -108,7 +108,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             if (String.IsNullOrEmpty(cred.linq) || cred.linq.ToUpper() == "FALSE")
                                             {
 
-                                                if (credList.type.ToUpper() == "ORACLE")
+                                                if (dataBase.type.ToUpper() == "ORACLE")
                                                 {
                                                     foreach (var com in cred.companyList)
                                                     {
@@ -144,7 +144,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                         }
                                                     }
                                                 }
-                                                else if (credList.type.ToUpper() == "SQLSERVER")
+                                                else if (dataBase.type.ToUpper() == "SQLSERVER")
                                                 {
                                                     foreach (var com in cred.companyList)
                                                     {
@@ -181,13 +181,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         
                         foreach (DeployClient tempclient in client)
                         {
-                            foreach (var ef in tempclient.configurationList)
+                            foreach (var configuration in tempclient.configurationList)
                             {
-                                if (ef.conf_type == environmentType)
+                                if (configuration.conf_type == environmentType)
                                 {
-                                    foreach (DeployClientConfigurationDataBase credList in ef.dbList)
+                                    foreach (DeployClientConfigurationDataBase dataBase in configuration.dbList)
                                     {
-                                        foreach (DeployClientConfigurationDataBaseCred cred in credList.credentialList)
+                                        foreach (DeployClientConfigurationDataBaseCred cred in dataBase.credentialList)
                                         {
                                             // Ids are compared without regard to case. For
                                             // example, "crm" in the task matches "CRM" in the
@@ -197,7 +197,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                                                 if (String.IsNullOrEmpty(cred.linq) || cred.linq.ToUpper() == "FALSE")
                                                 {
-                                                    if (credList.type.ToUpper() == "ORACLE")
+                                                    if (dataBase.type.ToUpper() == "ORACLE")
                                                     {
                                                         foreach (var com in cred.companyList)
                                                         {
@@ -224,7 +224,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                             }
                                                         }
                                                     }
-                                                    else if (credList.type.ToUpper() == "SQLSERVER")
+                                                    else if (dataBase.type.ToUpper() == "SQLSERVER")
                                                     {
                                                         foreach (var com in cred.companyList)
                                                         {
@@ -322,13 +322,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         foreach (DeployClient tempclient in client)
                         {
-                            foreach (var ef in tempclient.configurationList)
+                            foreach (var configuration in tempclient.configurationList)
                             {
-                                if (ef.conf_type == environmentType)
+                                if (configuration.conf_type == environmentType)
                                 {
-                                    foreach (DeployClientConfigurationDataBase credList in ef.dbList)
+                                    foreach (DeployClientConfigurationDataBase dataBase in configuration.dbList)
                                     {
-                                        foreach (DeployClientConfigurationDataBaseCred cred in credList.credentialList)
+                                        foreach (DeployClientConfigurationDataBaseCred cred in dataBase.credentialList)
                                         {
 
                                             // Only credentials flagged "TRUE" for linq with a
@@ -338,7 +338,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             if (cred.databaseCredentialId.ToUpper() == custem.databaseCredentialId.ToUpper() && cred.linq.ToUpper() == "TRUE")
                                             {
 
-                                                if (credList.type.ToUpper() == "ORACLE")
+                                                if (dataBase.type.ToUpper() == "ORACLE")
                                                 {
                                                     
                                                     #region Generate prefix and prefix prefix
@@ -387,7 +387,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     }
                                                     #endregion
                                                 }
-                                                else if (credList.type.ToUpper() == "SQLSERVER")
+                                                else if (dataBase.type.ToUpper() == "SQLSERVER")
                                                 {
                                                     #region Generate prefix and prefix prefix
                                                     if (custem.prefixOnly.ToUpper() != "FALSE" && !strConGenerated.Contains("<add name=\"" + custem.prefix + "\" connectionString=\"metadata=") && !string.IsNullOrEmpty(custem.prefix))
@@ -660,13 +660,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
 
 
-            string varWith2;
+            string value;
             // Throws when the key is absent from the environment dictionary.
-            varWith2 = environment.Dictionary.Entry.First(a => a.Key == replaceWith).Value;
+            value = environment.Dictionary.Entry.First(a => a.Key == replaceWith).Value;
 
 
 
-            return ReplaceVariables(environment, varWith2);
+            return ReplaceVariables(environment, value);
         }
 
 
