@@ -36,14 +36,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 this.UT_POOL_NAME.Appearance.ForeColor = Color.Black;
                 this.UL_POOL_NAME.Appearance.ForeColor = Color.Black;
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_NAME);
-                InfoDate.ToolTipText = "Pool name não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_NAME);
+                toolInfo.ToolTipText = "Pool name não existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UT_POOL_NAME);
-                InfoDate2.ToolTipText = "Pool name não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UT_POOL_NAME);
+                toolInfo2.ToolTipText = "Pool name não existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_NAME);
-                InfoDate3.ToolTipText = "Pool name não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_NAME);
+                toolInfo3.ToolTipText = "Pool name não existe!!!";
             }
             else
             {
@@ -51,14 +51,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 this.UT_POOL_NAME.Appearance.ForeColor = Color.Orange;
                 this.UL_POOL_NAME.Appearance.ForeColor = Color.Orange;
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_NAME);
-                InfoDate.ToolTipText = "Pool name existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_NAME);
+                toolInfo.ToolTipText = "Pool name existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UT_POOL_NAME);
-                InfoDate2.ToolTipText = "Pool name existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UT_POOL_NAME);
+                toolInfo2.ToolTipText = "Pool name existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_NAME);
-                InfoDate3.ToolTipText = "Pool name existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_NAME);
+                toolInfo3.ToolTipText = "Pool name existe!!!";
             }
 
             // Verificar pArchitecture
@@ -74,22 +74,22 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     this.UI_STATE_ARCHITECTURE.Image = converted;
                     this.UL_POOL_ARCHITECTURE.Appearance.ForeColor = Color.Black;
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_ARCHITECTURE);
-                    InfoDate.ToolTipText = "Pool está com definição correta!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_ARCHITECTURE);
+                    toolInfo.ToolTipText = "Pool está com definição correta!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_ARCHITECTURE);
-                    InfoDate3.ToolTipText = "Pool está com definição correta!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_ARCHITECTURE);
+                    toolInfo3.ToolTipText = "Pool está com definição correta!!!";
                 }
                 else
                 {
                     this.UI_STATE_ARCHITECTURE.Image = error_converting;
                     this.UL_POOL_ARCHITECTURE.Appearance.ForeColor = Color.Red;
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_ARCHITECTURE);
-                    InfoDate.ToolTipText = "Pool não esta com definição correta!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_ARCHITECTURE);
+                    toolInfo.ToolTipText = "Pool não esta com definição correta!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_ARCHITECTURE);
-                    InfoDate3.ToolTipText = "Pool não esta com definição correta!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_ARCHITECTURE);
+                    toolInfo3.ToolTipText = "Pool não esta com definição correta!!!";
                 }
             }
             else
@@ -100,11 +100,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 this.UI_STATE_ARCHITECTURE.Image = converted;
                 this.UL_POOL_ARCHITECTURE.Appearance.ForeColor = Color.Black;
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_ARCHITECTURE);
-                InfoDate.ToolTipText = "Pool não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_ARCHITECTURE);
+                toolInfo.ToolTipText = "Pool não existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_ARCHITECTURE);
-                InfoDate3.ToolTipText = "Pool não existe!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UL_POOL_ARCHITECTURE);
+                toolInfo3.ToolTipText = "Pool não existe!!";
             }
 
             // Verificar pFrameWork
@@ -121,14 +121,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     this.UL_POOL_FRAMEWORK.Appearance.ForeColor = Color.Black;
                     this.UT_FRAMEWORK.Appearance.ForeColor = Color.Black;
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_FRAMEWORK);
-                    InfoDate.ToolTipText = "Pool existente tem a mesma versão de framework!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_FRAMEWORK);
+                    toolInfo.ToolTipText = "Pool existente tem a mesma versão de framework!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_FRAMEWORK);
-                    InfoDate2.ToolTipText = "Pool existente tem a mesma versão de framework!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_FRAMEWORK);
+                    toolInfo2.ToolTipText = "Pool existente tem a mesma versão de framework!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UT_FRAMEWORK);
-                    InfoDate3.ToolTipText = "Pool existente tem a mesma versão de framework!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UT_FRAMEWORK);
+                    toolInfo3.ToolTipText = "Pool existente tem a mesma versão de framework!!!";
                 }
                 else
                 {
@@ -136,14 +136,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     this.UL_POOL_FRAMEWORK.Appearance.ForeColor = Color.Red;
                     this.UT_FRAMEWORK.Appearance.ForeColor = Color.Red;
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_FRAMEWORK);
-                    InfoDate.ToolTipText = "Pool existente não tem a mesma versão de framework!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_FRAMEWORK);
+                    toolInfo.ToolTipText = "Pool existente não tem a mesma versão de framework!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_FRAMEWORK);
-                    InfoDate2.ToolTipText = "Pool existente não tem a mesma versão de framework!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_FRAMEWORK);
+                    toolInfo2.ToolTipText = "Pool existente não tem a mesma versão de framework!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UT_FRAMEWORK);
-                    InfoDate3.ToolTipText = "Pool existente não tem a mesma versão de framework!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UT_FRAMEWORK);
+                    toolInfo3.ToolTipText = "Pool existente não tem a mesma versão de framework!!!";
                 }
             }
             else
@@ -152,14 +152,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 this.UL_POOL_FRAMEWORK.Appearance.ForeColor = Color.Black;
                 this.UT_FRAMEWORK.Appearance.ForeColor = Color.Black;
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_FRAMEWORK);
-                InfoDate.ToolTipText = "Pool não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_FRAMEWORK);
+                toolInfo.ToolTipText = "Pool não existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_FRAMEWORK);
-                InfoDate2.ToolTipText = "Pool não existe!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_FRAMEWORK);
+                toolInfo2.ToolTipText = "Pool não existe!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UT_FRAMEWORK);
-                InfoDate3.ToolTipText = "Pool não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UT_FRAMEWORK);
+                toolInfo3.ToolTipText = "Pool não existe!!!";
             }
 
             // Verificar Identidade do AplicationPool
@@ -190,14 +190,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     this.UL_POOL_IDENTITY.Appearance.ForeColor = Color.Black;
                     this.UT_POOL_IDENTITY.Appearance.ForeColor = Color.Black;
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_IDENTITY);
-                    InfoDate.ToolTipText = "Pool existente tem a mesma versão de identificação!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_IDENTITY);
+                    toolInfo.ToolTipText = "Pool existente tem a mesma versão de identificação!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_IDENTITY);
-                    InfoDate2.ToolTipText = "Pool existente tem a mesma versão de identificação!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_IDENTITY);
+                    toolInfo2.ToolTipText = "Pool existente tem a mesma versão de identificação!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UT_POOL_IDENTITY);
-                    InfoDate3.ToolTipText = "Pool existente tem a mesma versão de identificação!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UT_POOL_IDENTITY);
+                    toolInfo3.ToolTipText = "Pool existente tem a mesma versão de identificação!!!";
                 }
                 else
                 {
@@ -205,14 +205,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     this.UL_POOL_IDENTITY.Appearance.ForeColor = Color.Red;
                     this.UT_POOL_IDENTITY.Appearance.ForeColor = Color.Red;
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_IDENTITY);
-                    InfoDate.ToolTipText = "Pool existente não tem a mesma versão de identificação!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_IDENTITY);
+                    toolInfo.ToolTipText = "Pool existente não tem a mesma versão de identificação!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_IDENTITY);
-                    InfoDate2.ToolTipText = "Pool existente não tem a mesma versão de identificação!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_IDENTITY);
+                    toolInfo2.ToolTipText = "Pool existente não tem a mesma versão de identificação!!!";
 
-                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UT_POOL_IDENTITY);
-                    InfoDate3.ToolTipText = "Pool existente não tem a mesma versão de identificação!!!";
+                    Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UT_POOL_IDENTITY);
+                    toolInfo3.ToolTipText = "Pool existente não tem a mesma versão de identificação!!!";
                 }
             }
             else
@@ -221,14 +221,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 this.UL_POOL_IDENTITY.Appearance.ForeColor = Color.Black;
                 this.UT_POOL_IDENTITY.Appearance.ForeColor = Color.Black;
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_IDENTITY);
-                InfoDate.ToolTipText = "Pool não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_POOL_IDENTITY);
+                toolInfo.ToolTipText = "Pool não existe!!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_IDENTITY);
-                InfoDate2.ToolTipText = "Pool não existe!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo2 = ultraToolTipManager.GetUltraToolTip(UL_POOL_IDENTITY);
+                toolInfo2.ToolTipText = "Pool não existe!!";
 
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo InfoDate3 = ultraToolTipManager.GetUltraToolTip(UT_POOL_IDENTITY);
-                InfoDate3.ToolTipText = "Pool não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolInfo3 = ultraToolTipManager.GetUltraToolTip(UT_POOL_IDENTITY);
+                toolInfo3.ToolTipText = "Pool não existe!!!";
             }
         }
 
