@@ -69,8 +69,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
             public T4 Password { get; }
         }
         /// <summary>
-        /// This nested struct hides System.Collections.Generic.Dictionary inside this class, so any
-        /// generic dictionary used here must be written with its full namespace.
+        /// A key and value pair. The generic Dictionary has another arity (two type parameters), so inside
+        /// this class it is still written by its short name.
         /// </summary>
         public struct Dictionary
         {
