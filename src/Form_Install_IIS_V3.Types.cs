@@ -54,9 +54,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
         /// <summary>
         /// Credential fields picked for a linq connection string (Company, Server, User, Password).
         /// </summary>
-        public class ci<T1, T2, T3, T4>
+        public class CredentialInfo<T1, T2, T3, T4>
         {
-            public ci(T1 company, T2 server, T3 user, T4 password)
+            public CredentialInfo(T1 company, T2 server, T3 user, T4 password)
             {
                 Company = company;
                 Server = server;
@@ -69,8 +69,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
             public T4 Password { get; }
         }
         /// <summary>
-        /// This nested struct hides System.Collections.Generic.Dictionary inside this class, so any
-        /// generic dictionary used here must be written with its full namespace.
+        /// A key and value pair. The generic Dictionary has another arity (two type parameters), so inside
+        /// this class it is still written by its short name.
         /// </summary>
         public struct Dictionary
         {

@@ -90,13 +90,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                     foreach (DeployClient tempclient in client)
                     {
-                        foreach (var ef in tempclient.configurationList)
+                        foreach (var configuration in tempclient.configurationList)
                         {
-                            if (ef.conf_type == environmentType)
+                            if (configuration.conf_type == environmentType)
                             {                               
-                                foreach (DeployClientConfigurationDataBase credList in ef.dbList)
+                                foreach (DeployClientConfigurationDataBase dataBase in configuration.dbList)
                                 {
-                                    foreach (DeployClientConfigurationDataBaseCred cred in credList.credentialList)
+                                    foreach (DeployClientConfigurationDataBaseCred cred in dataBase.credentialList)
                                     {
                                         // An empty id marks the default credential. Credentials
                                         // with an id are kept for the custom-folder branch.
@@ -108,7 +108,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             if (String.IsNullOrEmpty(cred.linq) || cred.linq.ToUpper() == "FALSE")
                                             {
 
-                                                if (credList.type.ToUpper() == "ORACLE")
+                                                if (dataBase.type.ToUpper() == "ORACLE")
                                                 {
                                                     foreach (var com in cred.companyList)
                                                     {
@@ -144,7 +144,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                         }
                                                     }
                                                 }
-                                                else if (credList.type.ToUpper() == "SQLSERVER")
+                                                else if (dataBase.type.ToUpper() == "SQLSERVER")
                                                 {
                                                     foreach (var com in cred.companyList)
                                                     {
@@ -181,13 +181,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         
                         foreach (DeployClient tempclient in client)
                         {
-                            foreach (var ef in tempclient.configurationList)
+                            foreach (var configuration in tempclient.configurationList)
                             {
-                                if (ef.conf_type == environmentType)
+                                if (configuration.conf_type == environmentType)
                                 {
-                                    foreach (DeployClientConfigurationDataBase credList in ef.dbList)
+                                    foreach (DeployClientConfigurationDataBase dataBase in configuration.dbList)
                                     {
-                                        foreach (DeployClientConfigurationDataBaseCred cred in credList.credentialList)
+                                        foreach (DeployClientConfigurationDataBaseCred cred in dataBase.credentialList)
                                         {
                                             // Ids are compared without regard to case. For
                                             // example, "crm" in the task matches "CRM" in the
@@ -197,7 +197,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                                                 if (String.IsNullOrEmpty(cred.linq) || cred.linq.ToUpper() == "FALSE")
                                                 {
-                                                    if (credList.type.ToUpper() == "ORACLE")
+                                                    if (dataBase.type.ToUpper() == "ORACLE")
                                                     {
                                                         foreach (var com in cred.companyList)
                                                         {
@@ -224,7 +224,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                             }
                                                         }
                                                     }
-                                                    else if (credList.type.ToUpper() == "SQLSERVER")
+                                                    else if (dataBase.type.ToUpper() == "SQLSERVER")
                                                     {
                                                         foreach (var com in cred.companyList)
                                                         {
@@ -322,13 +322,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         foreach (DeployClient tempclient in client)
                         {
-                            foreach (var ef in tempclient.configurationList)
+                            foreach (var configuration in tempclient.configurationList)
                             {
-                                if (ef.conf_type == environmentType)
+                                if (configuration.conf_type == environmentType)
                                 {
-                                    foreach (DeployClientConfigurationDataBase credList in ef.dbList)
+                                    foreach (DeployClientConfigurationDataBase dataBase in configuration.dbList)
                                     {
-                                        foreach (DeployClientConfigurationDataBaseCred cred in credList.credentialList)
+                                        foreach (DeployClientConfigurationDataBaseCred cred in dataBase.credentialList)
                                         {
 
                                             // Only credentials flagged "TRUE" for linq with a
@@ -338,7 +338,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                             if (cred.databaseCredentialId.ToUpper() == custem.databaseCredentialId.ToUpper() && cred.linq.ToUpper() == "TRUE")
                                             {
 
-                                                if (credList.type.ToUpper() == "ORACLE")
+                                                if (dataBase.type.ToUpper() == "ORACLE")
                                                 {
                                                     
                                                     #region Generate prefix and prefix prefix
@@ -387,7 +387,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                                     }
                                                     #endregion
                                                 }
-                                                else if (credList.type.ToUpper() == "SQLSERVER")
+                                                else if (dataBase.type.ToUpper() == "SQLSERVER")
                                                 {
                                                     #region Generate prefix and prefix prefix
                                                     if (custem.prefixOnly.ToUpper() != "FALSE" && !strConGenerated.Contains("<add name=\"" + custem.prefix + "\" connectionString=\"metadata=") && !string.IsNullOrEmpty(custem.prefix))
@@ -483,12 +483,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                string normalized = item;
                 if (File.Exists(item))
                 {
-                    File.SetAttributes(normalized, FileAttributes.Normal);
+                    File.SetAttributes(item, FileAttributes.Normal);
                 }
-                File.WriteAllText(normalized, connectionString);
+                File.WriteAllText(item, connectionString);
             }
             catch (Exception ex)
             {
@@ -647,9 +646,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 if (environment.Dictionary.Entry.Exists(a => a.Key == entry.LocalConfig))
                 {
-                    tempConnString = ReplaceKeyWithVariables(environment, entry.LocalConfig);
-
-                    return tempConnString;
+                    return ReplaceKeyWithVariables(environment, entry.LocalConfig);
                 }
 
             }
@@ -663,15 +660,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
 
 
-            string varWith2;
+            string value;
             // Throws when the key is absent from the environment dictionary.
-            varWith2 = environment.Dictionary.Entry.First(a => a.Key == replaceWith).Value;
+            value = environment.Dictionary.Entry.First(a => a.Key == replaceWith).Value;
 
 
 
-            varWith2 = ReplaceVariables(environment, varWith2);
-
-            return varWith2;
+            return ReplaceVariables(environment, value);
         }
 
 
@@ -767,7 +762,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
             // The host name is cached after the first call.
             if (machineName != null) return machineName;
             machineName = Dns.GetHostName();
-            Form_Install_IIS_V3.machineName = machineName;
             return machineName;
         }
 
@@ -873,10 +867,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     
                     // Selects linq credentials by DatabaseCredentialId, which differs from the
                     // custom id used by the plain custom-folder path.
-                    IEnumerable<ci<List<string>, string, string, string>> creList = env.Database.Credencial.Where(x => x.DatabaseCredentialId == conString.DatabaseCredentialId && x.Linq == true)
-                        .Select(x => new ci<List<string>, string, string, string>(x.Company, x.Server, x.User, x.Password));
+                    IEnumerable<CredentialInfo<List<string>, string, string, string>> creList = env.Database.Credencial.Where(x => x.DatabaseCredentialId == conString.DatabaseCredentialId && x.Linq == true)
+                        .Select(x => new CredentialInfo<List<string>, string, string, string>(x.Company, x.Server, x.User, x.Password));
                    
-                    foreach (ci<List<string>, string, string, string> cred in creList)
+                    foreach (CredentialInfo<List<string>, string, string, string> cred in creList)
                     {
                         List<string> company = cred.Company;
 

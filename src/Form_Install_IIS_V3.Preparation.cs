@@ -133,9 +133,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                // Despite its name, this flag means "at least one product was selected"; when it
-                // stays false, only the warning is shown.
-                bool erro = false;
+                bool hasSelected = false;
                 foreach (UltraGridRow row in UG_PRODUCTS.Rows)
                 {
                     if (row.Cells["SELECTED"].Value != null && row.Cells["SELECTED"].Value.ToString() == "True")
@@ -143,10 +141,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         DownloadDeployForProduct(row.Cells["Product"].Value.ToString());
                         LoadDeployInfoBase(row.Cells["Product"].Value.ToString());
                         PrepareProduct(row.Cells["Product"].Value.ToString());
-                        erro = true;
+                        hasSelected = true;
                     }
                 }
-                if (!erro)
+                if (!hasSelected)
                 {
                     MessageBox.Show("No product as selected to prepare!!", "Validation!", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 }
@@ -316,7 +314,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         servico.Proxy = ProxySettings(servico.Url);
                         XmlNode deploy_result = servico.GetDeployXmlByClientProcutVersion(GetConfigValue("CLIENT_ID"), inProduct, GetConfigValue("deploy_version"));
-                        if (!String.IsNullOrEmpty(deploy_result.OuterXml.ToString()))
+                        if (!String.IsNullOrEmpty(deploy_result.OuterXml))
                         {
 
                             DirectoryInfo INSTALL_FOLDER = new DirectoryInfo(GetConfigValue("INSTALL_FOLDER") + "\\" + GetConfigValue("TO_INSTALL_FOLDER"));
