@@ -474,13 +474,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 ValueList VersionValues = new ValueList();
 
-                string responseReader = urlPathAplVS;
-                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                 using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                 {
                     string html = stream.ReadToEnd();
-                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(urlPathAplVS));
                     MatchCollection matches = regex.Matches(html);
 
                     if (matches.Count > 0)
@@ -532,13 +531,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                string responseReader = urlPathAplVS;
-                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                 using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                 {
                     string html = stream.ReadToEnd();
-                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(urlPathAplVS));
                     MatchCollection matches = regex.Matches(html);
 
                     if (matches.Count > 0)
@@ -583,13 +581,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                string responseReader = urlPathAplVS;
-                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                 using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                 {
                     string html = stream.ReadToEnd();
-                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(urlPathAplVS));
                     MatchCollection matches = regex.Matches(html);
 
                     if (matches.Count > 0)
@@ -1161,14 +1158,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
         public static void Decompress(FileInfo fi, string unzipFolder)
         {
-            string curFile = fi.FullName;
-
-            string origName = unzipFolder;
-
-            string baseFolder = Path.GetFullPath(origName);
+            string baseFolder = Path.GetFullPath(unzipFolder);
             string basePrefix = baseFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? baseFolder : baseFolder + Path.DirectorySeparatorChar;
 
-            using (ZipFile unzip = ZipFile.Read(curFile))
+            using (ZipFile unzip = ZipFile.Read(fi.FullName))
             {
                 unzip.ParallelDeflateThreshold = -1;
 
@@ -1183,7 +1176,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                 }
 
-                unzip.ExtractAll(origName, ExtractExistingFileAction.OverwriteSilently);
+                unzip.ExtractAll(unzipFolder, ExtractExistingFileAction.OverwriteSilently);
             }
         }
 

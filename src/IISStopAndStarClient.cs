@@ -357,7 +357,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ArrayList backupList = new ArrayList();
                 ServerManager serverManager = new ServerManager();
 
                 ApplicationPoolCollection appPools = serverManager.ApplicationPools;
