@@ -472,7 +472,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ValueList VersionValues = new ValueList();
+                ValueList PatchValues = new ValueList();
 
                 HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
@@ -496,7 +496,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                     {
                                         if (this.patchDefaultList.Exists(p => p.patch == match_patch[0]))
                                         {
-                                            VersionValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])]);
+                                            PatchValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])]);
                                         }
                                     }
                                     else if (match_patch.Count() > 2)
@@ -504,7 +504,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         string patch = match_patch[2].PadLeft(3, '0');
                                         if (this.patchDefaultList.Exists(p => p.patch == patch))
                                         {
-                                            VersionValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == patch)]);
+                                            PatchValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == patch)]);
                                         }
                                     }
                                 }
@@ -515,7 +515,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     stream.Dispose();
                 }
 
-                if (VersionValues.ValueListItems.Count > 0)
+                if (PatchValues.ValueListItems.Count > 0)
                     return true;
                 else
                     return false;
@@ -638,13 +638,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     ValueList AplsValuesClone = new ValueList();
 
 
-                    string responseReader = this.GetConfigValue("WEB_REP_PREREL") + AplName;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_PREREL") + AplName;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -655,7 +655,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     
                                     foreach(VersionStructDefault version in versionDefaultList) {
-                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(responseReader + "/" + version.version))
+                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
                                         {
                                             AplsValues.ValueListItems.Add(version.version);
                                         }
@@ -680,13 +680,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     ValueList AplsValues = new ValueList();
                     ValueList AplsValuesClone = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_SVN") + AplName;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_SVN") + AplName;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -697,7 +697,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     foreach (VersionStructDefault version in versionDefaultList)
                                     {
-                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(responseReader + "/" + version.version))
+                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
                                         {
                                             AplsValues.ValueListItems.Add(version.version);
                                         }
@@ -732,13 +732,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -783,13 +783,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -845,13 +845,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -896,13 +896,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
