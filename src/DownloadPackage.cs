@@ -655,7 +655,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     
                                     foreach(VersionStructDefault version in versionDefaultList) {
-                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
+                                        if (match.Value.Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
                                         {
                                             AplsValues.ValueListItems.Add(version.version);
                                         }
@@ -697,7 +697,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     foreach (VersionStructDefault version in versionDefaultList)
                                     {
-                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
+                                        if (match.Value.Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
                                         {
                                             AplsValues.ValueListItems.Add(version.version);
                                         }
