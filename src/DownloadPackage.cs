@@ -173,7 +173,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetGlobalConfig.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetGlobalConfig.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -197,7 +197,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
                 return "";
             }
         }
@@ -228,7 +228,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 try
                 {
                     if (expect100Continue.ToUpper() == "FALSE")
-                        System.Net.ServicePointManager.Expect100Continue = false;
+                        ServicePointManager.Expect100Continue = false;
                 }
                 catch { }
 
@@ -243,11 +243,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             proxy.Address = new Uri(proxy_URL + ":" + proxy_port);
 
                             if (!String.IsNullOrEmpty(proxy_domain) && !String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                                proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
+                                proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
                             else if (!String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                                proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd);
+                                proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd);
 
-                            System.Net.WebRequest.DefaultWebProxy = proxy;
+                            WebRequest.DefaultWebProxy = proxy;
                             return proxy;
                         }
                     }
@@ -258,11 +258,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         WebProxy my_Proxy = new WebProxy(proxy);
 
                         if (!String.IsNullOrEmpty(proxy_domain) && !String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                            my_Proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
+                            my_Proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
                         else if (!String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                            my_Proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd);
+                            my_Proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd);
 
-                        System.Net.WebRequest.DefaultWebProxy = my_Proxy;
+                        WebRequest.DefaultWebProxy = my_Proxy;
                         return my_Proxy;
                     }
 
@@ -270,14 +270,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
                 catch(Exception ex)
                 {
-                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERROR");
+                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERROR");
                     return new WebProxy();
                 }
 
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERROR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERROR");
                 return new WebProxy();
             }
         }
@@ -338,7 +338,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
 
             #region Get Global Config
@@ -427,13 +427,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
             #endregion
 
             #region Default VErsion and Patch from XML
             XmlDataDocument xmlDefaults = new XmlDataDocument();
-            xmlDefaults.Load(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+            xmlDefaults.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
 
             versionDefaultList = new List<VersionStructDefault>();
             XmlNodeList docconf_versions = xmlDefaults.SelectNodes("/Data/versions/version");
@@ -719,7 +719,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadVersionsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadVersionsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -832,7 +832,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -945,7 +945,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadEndPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadEndPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -1080,7 +1080,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadBinariesToInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadBinariesToInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
                 MessageBox.Show("Erro no download dos binarios!\n" + ex.Message, "Download dos binarios...", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

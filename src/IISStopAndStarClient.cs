@@ -173,7 +173,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ServerManager serverManager = new ServerManager();
                     SitesStruct sitesStruct = new SitesStruct();
-                    foreach (Microsoft.Web.Administration.Site site in serverManager.Sites)
+                    foreach (Site site in serverManager.Sites)
                     {
                         // The filter is a case-insensitive substring match. "acme" matches both
                         // "ACME_Web" and "OldAcme".
@@ -291,7 +291,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                     // The state is read straight after Stop(). A site that is still stopping is
                     // logged as "could not stop".
-                    if (website.State == Microsoft.Web.Administration.ObjectState.Stopped)
+                    if (website.State == ObjectState.Stopped)
                     {
                         LogClassWriter.WriteInEventViewer("SyraZo.Tools.IISStopAndStarClient.StopWebSite.002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - Website " + site_name + " stoped!", EventLogEntryType.Warning, "DBG");
                     }
@@ -329,7 +329,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                     // The state is read straight after Start(). A site that is still starting is
                     // logged as a failure.
-                    if (website.State == Microsoft.Web.Administration.ObjectState.Started)
+                    if (website.State == ObjectState.Started)
                     {
                         LogClassWriter.WriteInEventViewer("SyraZo.Tools.IISStopAndStarClient.StartWebSite.002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - Website " + site_name + " started!", EventLogEntryType.Warning, "DBG");
                     }
