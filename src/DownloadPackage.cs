@@ -293,8 +293,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
             PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_OPTIONS AutoProxyOptions = new PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_OPTIONS();
             PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO ProxyInfo = new PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO();
-            AutoProxyOptions.dwFlags = 2;
-            AutoProxyOptions.dwAutoDetectFlags = 3;
+            AutoProxyOptions.dwFlags = PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_CONFIG_URL;
+            AutoProxyOptions.dwAutoDetectFlags = PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DHCP | PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DNS_A;
             AutoProxyOptions.lpszAutoConfigUrl = PacUri;
 
             bool Result = PacProxyUsage.Win32Api.WinHttpGetProxyForUrl(hSession, DestinationUrl, ref AutoProxyOptions, ref ProxyInfo);
