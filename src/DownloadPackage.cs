@@ -173,7 +173,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetGlobalConfig.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetGlobalConfig.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -197,7 +197,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
                 return "";
             }
         }
@@ -228,7 +228,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 try
                 {
                     if (expect100Continue.ToUpper() == "FALSE")
-                        System.Net.ServicePointManager.Expect100Continue = false;
+                        ServicePointManager.Expect100Continue = false;
                 }
                 catch { }
 
@@ -243,11 +243,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             proxy.Address = new Uri(proxy_URL + ":" + proxy_port);
 
                             if (!String.IsNullOrEmpty(proxy_domain) && !String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                                proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
+                                proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
                             else if (!String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                                proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd);
+                                proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd);
 
-                            System.Net.WebRequest.DefaultWebProxy = proxy;
+                            WebRequest.DefaultWebProxy = proxy;
                             return proxy;
                         }
                     }
@@ -258,11 +258,11 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         WebProxy my_Proxy = new WebProxy(proxy);
 
                         if (!String.IsNullOrEmpty(proxy_domain) && !String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                            my_Proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
+                            my_Proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd, proxy_domain);
                         else if (!String.IsNullOrEmpty(proxy_user) && !String.IsNullOrEmpty(proxy_userpwd))
-                            my_Proxy.Credentials = new System.Net.NetworkCredential(proxy_user, proxy_userpwd);
+                            my_Proxy.Credentials = new NetworkCredential(proxy_user, proxy_userpwd);
 
-                        System.Net.WebRequest.DefaultWebProxy = my_Proxy;
+                        WebRequest.DefaultWebProxy = my_Proxy;
                         return my_Proxy;
                     }
 
@@ -270,14 +270,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 }
                 catch(Exception ex)
                 {
-                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERROR");
+                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERROR");
                     return new WebProxy();
                 }
 
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERROR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERROR");
                 return new WebProxy();
             }
         }
@@ -293,8 +293,8 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
             PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_OPTIONS AutoProxyOptions = new PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_OPTIONS();
             PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO ProxyInfo = new PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO();
-            AutoProxyOptions.dwFlags = 2;
-            AutoProxyOptions.dwAutoDetectFlags = 3;
+            AutoProxyOptions.dwFlags = PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_CONFIG_URL;
+            AutoProxyOptions.dwAutoDetectFlags = PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DHCP | PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DNS_A;
             AutoProxyOptions.lpszAutoConfigUrl = PacUri;
 
             bool Result = PacProxyUsage.Win32Api.WinHttpGetProxyForUrl(hSession, DestinationUrl, ref AutoProxyOptions, ref ProxyInfo);
@@ -338,7 +338,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
 
             #region Get Global Config
@@ -427,13 +427,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
             #endregion
 
             #region Default VErsion and Patch from XML
             XmlDataDocument xmlDefaults = new XmlDataDocument();
-            xmlDefaults.Load(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+            xmlDefaults.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
 
             versionDefaultList = new List<VersionStructDefault>();
             XmlNodeList docconf_versions = xmlDefaults.SelectNodes("/Data/versions/version");
@@ -472,15 +472,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ValueList VersionValues = new ValueList();
+                ValueList PatchValues = new ValueList();
 
-                string responseReader = urlPathAplVS;
-                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                 using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                 {
                     string html = stream.ReadToEnd();
-                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(urlPathAplVS));
                     MatchCollection matches = regex.Matches(html);
 
                     if (matches.Count > 0)
@@ -497,7 +496,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                     {
                                         if (this.patchDefaultList.Exists(p => p.patch == match_patch[0]))
                                         {
-                                            VersionValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])]);
+                                            PatchValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == match_patch[0])]);
                                         }
                                     }
                                     else if (match_patch.Count() > 2)
@@ -505,7 +504,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                         string patch = match_patch[2].PadLeft(3, '0');
                                         if (this.patchDefaultList.Exists(p => p.patch == patch))
                                         {
-                                            VersionValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == patch)]);
+                                            PatchValues.ValueListItems.Add(this.patchDefaultList[this.patchDefaultList.FindIndex(p => p.patch == patch)]);
                                         }
                                     }
                                 }
@@ -516,7 +515,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     stream.Dispose();
                 }
 
-                if (VersionValues.ValueListItems.Count > 0)
+                if (PatchValues.ValueListItems.Count > 0)
                     return true;
                 else
                     return false;
@@ -532,13 +531,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                string responseReader = urlPathAplVS;
-                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                 using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                 {
                     string html = stream.ReadToEnd();
-                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(urlPathAplVS));
                     MatchCollection matches = regex.Matches(html);
 
                     if (matches.Count > 0)
@@ -583,13 +581,12 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                string responseReader = urlPathAplVS;
-                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(urlPathAplVS);
                 using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                 using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                 {
                     string html = stream.ReadToEnd();
-                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                    Regex regex = new Regex(GetDirectoryListingRegexForUrl(urlPathAplVS));
                     MatchCollection matches = regex.Matches(html);
 
                     if (matches.Count > 0)
@@ -641,13 +638,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     ValueList AplsValuesClone = new ValueList();
 
 
-                    string responseReader = this.GetConfigValue("WEB_REP_PREREL") + AplName;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_PREREL") + AplName;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -658,7 +655,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     
                                     foreach(VersionStructDefault version in versionDefaultList) {
-                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(responseReader + "/" + version.version))
+                                        if (match.Value.Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
                                         {
                                             AplsValues.ValueListItems.Add(version.version);
                                         }
@@ -683,13 +680,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     ValueList AplsValues = new ValueList();
                     ValueList AplsValuesClone = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_SVN") + AplName;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_SVN") + AplName;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -700,7 +697,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                                 {
                                     foreach (VersionStructDefault version in versionDefaultList)
                                     {
-                                        if (match.Value.ToString().Contains("/" + version.version + "/") && VersionsWithPaths(responseReader + "/" + version.version))
+                                        if (match.Value.Contains("/" + version.version + "/") && VersionsWithPaths(listingUrl + "/" + version.version))
                                         {
                                             AplsValues.ValueListItems.Add(version.version);
                                         }
@@ -722,7 +719,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadVersionsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadVersionsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -735,13 +732,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -786,13 +783,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -835,7 +832,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -848,13 +845,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_PREREL") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -899,13 +896,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     ValueList AplsValues = new ValueList();
 
-                    string responseReader = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
-                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(responseReader);
+                    string listingUrl = this.GetConfigValue("WEB_REP_SVN") + AplName + "/" + Version;
+                    HttpWebRequest webRequestHTML = (HttpWebRequest)WebRequest.Create(listingUrl);
                     using (HttpWebResponse responseHTML = (HttpWebResponse)webRequestHTML.GetResponse())
                     using (StreamReader stream = new StreamReader(responseHTML.GetResponseStream()))
                     {
                         string html = stream.ReadToEnd();
-                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(responseReader));
+                        Regex regex = new Regex(GetDirectoryListingRegexForUrl(listingUrl));
                         MatchCollection matches = regex.Matches(html);
 
                         if (matches.Count > 0)
@@ -948,7 +945,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadEndPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadEndPatchsForAplInRow.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -1083,7 +1080,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadBinariesToInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadBinariesToInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
                 MessageBox.Show("Erro no download dos binarios!\n" + ex.Message, "Download dos binarios...", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -1161,14 +1158,10 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
         public static void Decompress(FileInfo fi, string unzipFolder)
         {
-            string curFile = fi.FullName;
-
-            string origName = unzipFolder;
-
-            string baseFolder = Path.GetFullPath(origName);
+            string baseFolder = Path.GetFullPath(unzipFolder);
             string basePrefix = baseFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? baseFolder : baseFolder + Path.DirectorySeparatorChar;
 
-            using (ZipFile unzip = ZipFile.Read(curFile))
+            using (ZipFile unzip = ZipFile.Read(fi.FullName))
             {
                 unzip.ParallelDeflateThreshold = -1;
 
@@ -1183,7 +1176,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     }
                 }
 
-                unzip.ExtractAll(origName, ExtractExistingFileAction.OverwriteSilently);
+                unzip.ExtractAll(unzipFolder, ExtractExistingFileAction.OverwriteSilently);
             }
         }
 
