@@ -194,10 +194,10 @@ namespace SyraZo.Tools.ConfigDeployIIS {
             PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO ProxyInfo = new PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO();
 
             // Use the PAC file given in lpszAutoConfigUrl.
-            AutoProxyOptions.dwFlags = 2;
+            AutoProxyOptions.dwFlags = PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_CONFIG_URL;
 
             // DHCP and DNS discovery flags.
-            AutoProxyOptions.dwAutoDetectFlags = 3;
+            AutoProxyOptions.dwAutoDetectFlags = PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DHCP | PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DNS_A;
             AutoProxyOptions.lpszAutoConfigUrl = PacUri;
 
             // Flag 2 makes WinHTTP use the given PAC url instead of discovery. The detect flags
