@@ -230,20 +230,20 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     XmlNode dnDeploy = serviceTools.GetDeployXmlByClientProcutVersion(inParamClientId, inProduct, inDeploy);
                     DirectoryInfo dir_Deploy_Path = new DirectoryInfo(GetConfigValue("INSTALL_FOLDER"));
-                    DirectoryInfo dir_100 = new DirectoryInfo(dir_Deploy_Path.FullName + "\\" + inProduct + "\\000_BaseConfigs");
+                    DirectoryInfo dir_BaseConfigs = new DirectoryInfo(dir_Deploy_Path.FullName + "\\" + inProduct + "\\000_BaseConfigs");
                     // The file is written only when the product's 000_BaseConfigs folder already
                     // exists; the folder is never created here. The old file is deleted before the
                     // new one is saved.
-                    if (dir_100.Exists) {
-                        FileInfo arq_deploy_100 = new FileInfo(dir_100.FullName + "\\DEPLOY.XML");
-                        if (arq_deploy_100.Exists) { arq_deploy_100.Delete(); }
+                    if (dir_BaseConfigs.Exists) {
+                        FileInfo arq_deploy = new FileInfo(dir_BaseConfigs.FullName + "\\DEPLOY.XML");
+                        if (arq_deploy.Exists) { arq_deploy.Delete(); }
 
                         XmlDocument xmlDeploy = new XmlDocument();
                         // Setting XmlResolver to null stops the downloaded XML from pulling in
                         // external entities or DTDs while it is loaded.
                         xmlDeploy.XmlResolver = null;
                         xmlDeploy.LoadXml(dnDeploy.OuterXml);
-                        xmlDeploy.Save(arq_deploy_100.FullName);
+                        xmlDeploy.Save(arq_deploy.FullName);
                     }
                 }
             } catch (Exception err) {
@@ -362,8 +362,8 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 // Base configs are staged only for folders whose name exactly matches a package
                 // folder in 000_ToInstall (case-sensitive). Other base config folders are ignored.
                 foreach (DirectoryInfo dir_inToInstall in dir_ToInstall.GetDirectories()) {
-                    DirectoryInfo dir_100_BaseConfigs = new DirectoryInfo(TB_INSTALL_FOLDER.Text + "\\" + product + "\\000_BaseConfigs");
-                    foreach (DirectoryInfo dir in dir_100_BaseConfigs.GetDirectories()) {
+                    DirectoryInfo dir_BaseConfigs = new DirectoryInfo(TB_INSTALL_FOLDER.Text + "\\" + product + "\\000_BaseConfigs");
+                    foreach (DirectoryInfo dir in dir_BaseConfigs.GetDirectories()) {
                         if (dir.Name == dir_inToInstall.Name) {
                             InsertLog(product, from_install, "BEGIN COPY FOLDER " + dir.FullName + " TO " + dir_PreInstall.FullName + "\\000_BaseConfigs\\" + dir.Name, "S");
                             FileSystem.CopyDirectory(dir.FullName, dir_PreInstall.FullName + "\\000_BaseConfigs\\" + dir.Name, true);
