@@ -24,7 +24,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
   {
     #region Internal
 
-    // 001.9
     private void ProductInstall(string product)
     {
       // Overall order: validate folders and DEPLOY.XML, prepare 000_PreInstall, load the
