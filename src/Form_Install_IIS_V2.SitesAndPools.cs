@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -63,8 +62,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ArrayList sampleArrayList = new ArrayList();
-
                 ServerManager iisManager = new ServerManager();
                
                 ApplicationPoolCollection appPools = iisManager.ApplicationPools;
@@ -130,8 +127,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ArrayList sampleArrayList = new ArrayList();
-
                 ServerManager iisManager = new ServerManager();
                 ApplicationPoolCollection appPools = iisManager.ApplicationPools;
 
@@ -162,8 +157,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ArrayList sampleArrayList = new ArrayList();
-
                 ServerManager iisManager = new ServerManager();
                 // Adding a pool name that already exists throws, and the method returns false. For
                 // existing pools, use ChangePool instead.
@@ -243,8 +236,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
         {
             try
             {
-                ArrayList sampleArrayList = new ArrayList();
-
                 ServerManager iisManager = new ServerManager();
                 // A pool name that does not exist ends in the catch block, so the method returns
                 // false without creating the pool.
