@@ -75,20 +75,20 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // The whole file is read and the reader is closed before the writer opens the same
                 // path. Both cannot hold the file at the same time.
-                System.IO.StreamReader file2 = new System.IO.StreamReader(fileFullPath);
-                string html = file2.ReadToEnd();
-                file2.Close();
-                file2.Dispose();
+                System.IO.StreamReader reader = new System.IO.StreamReader(fileFullPath);
+                string content = reader.ReadToEnd();
+                reader.Close();
+                reader.Dispose();
 
                 // searchFor is used as a regular expression. Metacharacters such as '.', '(' or
                 // '$' in the search text are interpreted rather than taken literally; '$' in the
                 // replacement is doubled so that the value is written as it stands.
-                html = Regex.Replace(html, searchFor, replaceWith.Replace("$", "$$"));
+                content = Regex.Replace(content, searchFor, replaceWith.Replace("$", "$$"));
 
                 // StreamWriter writes UTF-8 without a BOM, whatever the file's original encoding
                 // was. GetEncoding is not consulted here.
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(fileFullPath);
-                sw.Write(html);
+                sw.Write(content);
 
 
 
