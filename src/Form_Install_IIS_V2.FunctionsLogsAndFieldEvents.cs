@@ -706,24 +706,24 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 UI_STATE_SITE_NAME.Image = converted;
                 UT_SITE_NAME.Appearance.ForeColor = Color.Black;
                 UL_SITE_NAME.Appearance.ForeColor = Color.Black;
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name não existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name não existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name não existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name não existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name não existe!!!";
             }
             else
             {
                 UI_STATE_SITE_NAME.Image = not_converted;
                 UT_SITE_NAME.Appearance.ForeColor = Color.Orange;
                 UL_SITE_NAME.Appearance.ForeColor = Color.Orange;
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name existe!!!";
             }
         }
 
@@ -762,24 +762,24 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             UI_STATE_SITE_INSTALL_FOLDER.Image = converted;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
                         }
                         else
                         {
                             UI_STATE_SITE_INSTALL_FOLDER.Image = error_converting;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
                         }
                     }
                     else
@@ -789,25 +789,25 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             UI_STATE_SITE_INSTALL_FOLDER.Image = error_converting;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
                         }
                         else
                         {
                             UI_STATE_SITE_INSTALL_FOLDER.Image = converted;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
                             // The tooltips are cleared so that no earlier message is left showing.
-                            toolTipInfo2.ToolTipText = "";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "";
+                            toolTipInfo.ToolTipText = "";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "";
                         }
                     }
 
