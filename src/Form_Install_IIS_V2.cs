@@ -480,9 +480,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // Growing the data source by one row at a time adds a blank row that is
                         // filled right after.
                         UDS_PRODUCTS.Rows.SetCount(i + 1); //Add Line
-                        Infragistics.Win.UltraWinDataSource.UltraDataRow ultraDataRow1 = UDS_PRODUCTS.Rows[i];
-                        ultraDataRow1["Product"] = ind_product.product_name;
-                        ultraDataRow1["FolderInstall"] = directory.FullName;
+                        Infragistics.Win.UltraWinDataSource.UltraDataRow rowObj = UDS_PRODUCTS.Rows[i];
+                        rowObj["Product"] = ind_product.product_name;
+                        rowObj["FolderInstall"] = directory.FullName;
                         i++;
                     }
                 }
