@@ -534,23 +534,18 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 if (environment.Dictionary.Entry.Exists(a =>a.Key == entry.LocalConfig))
                 {
-                    keyWithVariables = ReplaceKeyWithVariables(environment, entry.LocalConfig);
-                    return keyWithVariables;
+                    return ReplaceKeyWithVariables(environment, entry.LocalConfig);
                 }
             }
 
-            keyWithVariables = ReplaceVariables(environment, keyWithVariables);
-
-            return keyWithVariables;
+            return ReplaceVariables(environment, keyWithVariables);
         }
 
         public string ReplaceKeyWithVariables(EnvironmentType environment, string replaceWith)
         {
             string keyWithVariables = environment.Dictionary.Entry.First(a => a.Key == replaceWith).Value;
 
-            keyWithVariables = ReplaceVariables(environment, keyWithVariables);
-
-            return keyWithVariables;
+            return ReplaceVariables(environment, keyWithVariables);
         }
 
         /// <summary>
