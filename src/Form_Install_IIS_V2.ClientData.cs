@@ -48,7 +48,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.CleanFrom.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -83,7 +83,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.CleanFrom.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -152,7 +152,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -301,7 +301,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadWebSitesData.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -486,7 +486,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.SetWebSitesData.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -566,7 +566,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDataBasesData.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -633,7 +633,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDataBasesData.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -681,7 +681,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadInstallLogsData.001 (Line:" +
-                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                    new StackFrame(0, true).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
         #endregion

@@ -216,7 +216,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (System.Exception ex)
             {
                 // If showing the dialog throws, e.Cancel stays unset and the form goes on closing.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.Form_Install_IIS_V2_FormClosing.001 - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.Form_Install_IIS_V2_FormClosing.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -334,7 +334,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (System.Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.UG_INSTALL_LOGS_DoubleClickCell.001 - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.UG_INSTALL_LOGS_DoubleClickCell.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -352,7 +352,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (System.Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.UG_DICTIONARY_DoubleClickCell.001 - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.UG_DICTIONARY_DoubleClickCell.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -366,7 +366,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (System.Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.BT_OPEN_WEB_DEPLOY_CONFIG_Click.001 - " + ex.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.BT_OPEN_WEB_DEPLOY_CONFIG_Click.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 

@@ -137,7 +137,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // StackFrame(0, true) reports the line of this statement inside the catch, not the
                 // line that threw. Without debug symbols the line number comes out as 0.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.SetIntallLogGrid.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.SetIntallLogGrid.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -215,7 +215,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -259,7 +259,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // This entry uses the VerifyPortIsAvaible tag, so Event Viewer records from both
                 // methods look the same.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -296,7 +296,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -333,7 +333,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -382,7 +382,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyVirtualDirExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyVirtualDirExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -426,7 +426,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPool32Bits.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPool32Bits.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -490,7 +490,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWork.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWork.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -550,7 +550,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWorkV2.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWorkV2.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -568,7 +568,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolArchitecture.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolArchitecture.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -645,7 +645,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -718,7 +718,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // This entry uses the VerifyPoolIdentity tag, so failures from both methods look
                 // the same in the event log.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -762,7 +762,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             catch (Exception ex)
             {
                 // This entry uses the VerifyWebSiteExists tag.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -808,7 +808,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // This entry uses the VerifyWebSiteExists tag, so these failures are logged under
                 // that name.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }

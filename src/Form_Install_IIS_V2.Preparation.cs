@@ -43,7 +43,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 System.GC.Collect();
                 return Exists;
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 return false;
             }
         }
@@ -58,7 +58,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     return false;
                 }
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 return false;
             }
         }
@@ -95,7 +95,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 }
 
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProductsForInstall.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProductsForInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -164,11 +164,11 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     return new WebProxy();
                 } catch (Exception err) {
-                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
+                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
                     return new WebProxy();
                 }
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
                 return new WebProxy();
             }
         }
@@ -247,7 +247,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     }
                 }
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadDeployForProduct.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadDeployForProduct.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -473,7 +473,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     }
                 } catch (Exception err) {
                     InsertLog(product, "ERROR", err.Message, "E");
-                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.002 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 }
 
                 InsertLog(product, from_install, "END LOAD LIST DICTIONARY", "S");
@@ -598,7 +598,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
 
                 InsertLog(product, "ERROR", err.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 return false;
             }
         }
@@ -643,7 +643,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 }
             } catch (Exception err) {
                 InsertLog(product, "ERROR", err.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ReformVirDirDoDeployDef.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ReformVirDirDoDeployDef.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -710,7 +710,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 }
             } catch (Exception err) {
                 InsertLog(product, "ERROR", err.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyDictionaryToFolderV2.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyDictionaryToFolderV2.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
         #endregion

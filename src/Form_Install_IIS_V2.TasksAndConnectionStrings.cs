@@ -383,7 +383,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception err)
             {
-                LogClassWriter.WriteInEventViewer("Error write connection strings file" + item + " err:" + err.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("Error write connection strings file" + item + " err:" + err.Message, EventLogEntryType.Warning, "ERR");
             }
 
         }

@@ -210,7 +210,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDefaults.001 (Line:" + (new System.Diagnostics.StackFrame(0, true)).GetFileLineNumber() + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDefaults.001 (Line:" + (new StackFrame(0, true)).GetFileLineNumber() + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
         
@@ -243,7 +243,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
 
             productList = new List<Product>();
@@ -266,7 +266,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.002 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.002 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
             
 
@@ -292,7 +292,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.003 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.003 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
 
             mimeTypesForProductList = new List<MimeTypesForProduct>();
@@ -324,7 +324,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.004 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.004 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -349,7 +349,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
                 return "";
             }
         }
@@ -368,7 +368,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadFormData.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadFormData.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -455,7 +455,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadGridStyle.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadGridStyle.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -496,7 +496,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -555,7 +555,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDeployInfo.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDeployInfo.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -585,7 +585,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
 
         }
