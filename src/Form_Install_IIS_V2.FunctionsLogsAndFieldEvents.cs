@@ -36,16 +36,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // The file is always named ConnectionStrings.config, inside the item subfolder of
                 // the installer path.
-                string file = Path.GetFullPath(System.IO.Path.Combine(this.GetInstallerPath(), Path.Combine(item, "ConnectionStrings.config")));
+                string file = Path.GetFullPath(Path.Combine(this.GetInstallerPath(), Path.Combine(item, "ConnectionStrings.config")));
 
-                if (System.IO.File.Exists(file))
+                if (File.Exists(file))
                 {
                     // The attributes are reset first because WriteAllText fails on a read-only
                     // file. Any existing file is then overwritten completely.
-                    System.IO.File.SetAttributes(file, FileAttributes.Normal);
+                    File.SetAttributes(file, FileAttributes.Normal);
                 }
 
-                System.IO.File.WriteAllText(
+                File.WriteAllText(
                                             file,
                                             connectionString);
             }
@@ -75,7 +75,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // The whole file is read and the reader is closed before the writer opens the same
                 // path. Both cannot hold the file at the same time.
-                System.IO.StreamReader reader = new System.IO.StreamReader(fileFullPath);
+                StreamReader reader = new StreamReader(fileFullPath);
                 string content = reader.ReadToEnd();
                 reader.Close();
                 reader.Dispose();
@@ -87,7 +87,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 // StreamWriter writes UTF-8 without a BOM, whatever the file's original encoding
                 // was. GetEncoding is not consulted here.
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(fileFullPath);
+                StreamWriter sw = new StreamWriter(fileFullPath);
                 sw.Write(content);
 
 

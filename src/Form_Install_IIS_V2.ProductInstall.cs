@@ -146,7 +146,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         XmlSerializer serializer = new XmlSerializer(typeof(Installer));
         // Deserialization maps DEPLOY.XML onto the Installer class, so element names in the file
         // must match that type.
-        using (StreamReader reader = new System.IO.StreamReader(FILE_DEPLOY.FullName))
+        using (StreamReader reader = new StreamReader(FILE_DEPLOY.FullName))
         {
           installer = (Installer)serializer.Deserialize(System.Xml.XmlReader.Create(reader));
           reader.Close();

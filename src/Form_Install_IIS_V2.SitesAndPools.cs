@@ -471,7 +471,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         current_folder += "\\" + folders[i];
                         current_virtual_folder += "/" + folders[i];
 
-                        System.IO.DirectoryInfo dir_create = new DirectoryInfo(current_folder);
+                        DirectoryInfo dir_create = new DirectoryInfo(current_folder);
                         if (!dir_create.Exists)
                             dir_create.Create();
                     }

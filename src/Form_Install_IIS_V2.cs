@@ -228,7 +228,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // With no resolver, external entities and DTD references in the settings files are
                 // not fetched while loading.
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs_Client.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs_Client.xml");
                 XmlNodeList configs = doc.SelectNodes("/Data/Configs/Config");
                 foreach (XmlNode ind_config in configs)
                 {
@@ -251,7 +251,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 XmlDataDocument doc = new XmlDataDocument();
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
                 XmlNodeList products = doc.SelectNodes("/Data/Products/Product");
                 foreach (XmlNode ind_product in products)
                 {
@@ -277,7 +277,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 XmlDataDocument doc = new XmlDataDocument();
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
                 XmlNodeList tasks = doc.SelectNodes("/Data/Tasks/Task");
                 foreach (XmlNode ind_task in tasks)
                 {
@@ -300,7 +300,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 XmlDataDocument doc = new XmlDataDocument();
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
                 // Each product entry carries its own mime type list; a product with no MimeTypes
                 // children still gets an empty list, never null.
                 XmlNodeList productsMimes = doc.SelectNodes("/Data/MimeTypesProducts/Product");
