@@ -213,7 +213,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     e.Cancel = true;
                 }
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 // If showing the dialog throws, e.Cancel stays unset and the form goes on closing.
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.Form_Install_IIS_V2_FormClosing.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
@@ -332,7 +332,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         preViewText.ShowDialog(this);
                 }
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.UG_INSTALL_LOGS_DoubleClickCell.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
@@ -350,7 +350,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         preViewText.ShowDialog(this);
                 }
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.UG_DICTIONARY_DoubleClickCell.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
@@ -364,7 +364,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // setting only ends up as a logged warning.
                 Process.Start(GetConfigValue("SYRAZO_TOOLS_WEB_URL"));
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.BT_OPEN_WEB_DEPLOY_CONFIG_Click.001 - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
