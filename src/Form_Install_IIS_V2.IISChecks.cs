@@ -235,7 +235,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     return false;
 
                 int InPort = Convert.ToInt32(Port);
-                bool IsAvailable = false;
+                bool IsBoundToSite = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -245,7 +245,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     if (iisBinding.EndPoint != null && iisBinding.EndPoint.Port == InPort)
                     {
-                        IsAvailable = true;
+                        IsBoundToSite = true;
                         break;
                     }
                 }
@@ -253,7 +253,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 serverManager.Dispose();
                 GC.Collect();
 
-                return IsAvailable;
+                return IsBoundToSite;
             }
             catch (Exception ex)
             {
@@ -277,7 +277,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -285,14 +285,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     if (appPool.Name == PoolName)
                     {
-                        IsAvailable = true;
+                        Exists = true;
                         break;
                     }
                 }
 
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
@@ -314,7 +314,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(SiteName))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -322,14 +322,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     if (webSite.Name == SiteName)
                     {
-                        IsAvailable = true;
+                        Exists = true;
                         break;
                     }
                 }
 
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
@@ -351,7 +351,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(SiteName) && string.IsNullOrEmpty(VirtualDir))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -366,19 +366,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             // each application's Path.
                             if (app.Path == "/" + VirtualDir.Replace("\\", "/"))
                             {
-                                IsAvailable = true;
+                                Exists = true;
                                 break;
                             }
                         }
                         // This second break stops the site loop once a matching application has
                         // been found.
-                        if (IsAvailable)
+                        if (Exists)
                             break;
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
@@ -400,7 +400,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -410,19 +410,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         if (appPool.Enable32BitAppOnWin64)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
@@ -445,7 +445,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     return false;
 
                 // As in VerifyPool32Bits, a pool that is not found leaves this true.
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string Framework = "";
 
@@ -474,19 +474,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // it matches neither "v4.0" nor "v2.0".
                         if (appPool.ManagedRuntimeVersion == Framework)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
@@ -509,7 +509,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string FrameworkV = "";
 
@@ -534,19 +534,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         if (appPool.ManagedRuntimeVersion == FrameworkV)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
@@ -589,7 +589,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 // A pool that is not found leaves this true, so only an existing pool with a
                 // different identity returns false.
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string IdentityType = "";
 
@@ -629,19 +629,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // case-sensitive.
                         if (appPool.ProcessModel.IdentityType.ToString() == IdentityType)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
@@ -663,7 +663,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string IdentityType = "";
 
@@ -700,19 +700,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         if (appPool.ProcessModel.IdentityType.ToString() == IdentityType)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
@@ -736,7 +736,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(SiteName) && string.IsNullOrEmpty(InstallFolder))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -750,14 +750,14 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // no applications throws, and the catch returns false.
                         if (site.Applications[0].VirtualDirectories[0].PhysicalPath == InstallFolder)
                         {
-                            IsAvailable = true;
+                            Exists = true;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
