@@ -662,22 +662,22 @@ namespace SyraZo.Tools.ConfigDeployIIS
             port = string.Empty;
             if (string.IsNullOrEmpty(proxyUri))
                 return;
-            string decPolicy = proxyUri;
-            int idx = decPolicy.IndexOf("://");
+            string proxyAddress = proxyUri;
+            int idx = proxyAddress.IndexOf("://");
             if (idx > -1)
             {
-                decPolicy = decPolicy.Substring(idx + 3);
+                proxyAddress = proxyAddress.Substring(idx + 3);
             }
-            idx = decPolicy.IndexOf(':');
-            string[] blkPolicy = decPolicy.Split(':');
-            if (blkPolicy.Length > 0)
+            idx = proxyAddress.IndexOf(':');
+            string[] proxyUriParts = proxyAddress.Split(':');
+            if (proxyUriParts.Length > 0)
             {
-                server = blkPolicy[0];
+                server = proxyUriParts[0];
             }
 
-            if (blkPolicy.Length > 1)
+            if (proxyUriParts.Length > 1)
             {
-                port = blkPolicy[1];
+                port = proxyUriParts[1];
             }
         }
 
