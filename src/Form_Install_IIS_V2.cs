@@ -210,7 +210,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDefaults.001 (Line:" + (new System.Diagnostics.StackFrame(0, true)).GetFileLineNumber() + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDefaults.001 (Line:" + (new StackFrame(0, true)).GetFileLineNumber() + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
         
@@ -228,7 +228,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 // With no resolver, external entities and DTD references in the settings files are
                 // not fetched while loading.
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs_Client.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs_Client.xml");
                 XmlNodeList configs = doc.SelectNodes("/Data/Configs/Config");
                 foreach (XmlNode ind_config in configs)
                 {
@@ -243,7 +243,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
 
             productList = new List<Product>();
@@ -251,7 +251,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 XmlDataDocument doc = new XmlDataDocument();
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
                 XmlNodeList products = doc.SelectNodes("/Data/Products/Product");
                 foreach (XmlNode ind_product in products)
                 {
@@ -266,7 +266,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.002 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.002 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
             
 
@@ -277,7 +277,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 XmlDataDocument doc = new XmlDataDocument();
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
                 XmlNodeList tasks = doc.SelectNodes("/Data/Tasks/Task");
                 foreach (XmlNode ind_task in tasks)
                 {
@@ -292,7 +292,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.003 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.003 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
 
             mimeTypesForProductList = new List<MimeTypesForProduct>();
@@ -300,7 +300,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 XmlDataDocument doc = new XmlDataDocument();
                 doc.XmlResolver = null;
-                doc.Load(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
+                doc.Load(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\IISInstallConfigs.xml");
                 // Each product entry carries its own mime type list; a product with no MimeTypes
                 // children still gets an empty list, never null.
                 XmlNodeList productsMimes = doc.SelectNodes("/Data/MimeTypesProducts/Product");
@@ -324,7 +324,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.004 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadConfigFromXml.004 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -349,7 +349,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.GetConfigValue.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
                 return "";
             }
         }
@@ -368,7 +368,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadFormData.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadFormData.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -455,7 +455,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadGridStyle.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadGridStyle.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -480,9 +480,9 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // Growing the data source by one row at a time adds a blank row that is
                         // filled right after.
                         UDS_PRODUCTS.Rows.SetCount(i + 1); //Add Line
-                        Infragistics.Win.UltraWinDataSource.UltraDataRow ultraDataRow1 = UDS_PRODUCTS.Rows[i];
-                        ultraDataRow1["Product"] = ind_product.product_name;
-                        ultraDataRow1["FolderInstall"] = directory.FullName;
+                        Infragistics.Win.UltraWinDataSource.UltraDataRow rowObj = UDS_PRODUCTS.Rows[i];
+                        rowObj["Product"] = ind_product.product_name;
+                        rowObj["FolderInstall"] = directory.FullName;
                         i++;
                     }
                 }
@@ -496,7 +496,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -555,7 +555,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDeployInfo.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadDeployInfo.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -585,7 +585,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch(Exception e)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new System.Diagnostics.StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.LoadClients.001 (Line:" + (new StackFrame(0, true).GetFileLineNumber()) + ") - " + e.Message, EventLogEntryType.Warning, "ERR");
             }
 
         }

@@ -383,7 +383,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception err)
             {
-                LogClassWriter.WriteInEventViewer("Error write connection strings file" + item + " err:" + err.Message, System.Diagnostics.EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("Error write connection strings file" + item + " err:" + err.Message, EventLogEntryType.Warning, "ERR");
             }
 
         }
@@ -534,23 +534,18 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 if (environment.Dictionary.Entry.Exists(a =>a.Key == entry.LocalConfig))
                 {
-                    keyWithVariables = ReplaceKeyWithVariables(environment, entry.LocalConfig);
-                    return keyWithVariables;
+                    return ReplaceKeyWithVariables(environment, entry.LocalConfig);
                 }
             }
 
-            keyWithVariables = ReplaceVariables(environment, keyWithVariables);
-
-            return keyWithVariables;
+            return ReplaceVariables(environment, keyWithVariables);
         }
 
         public string ReplaceKeyWithVariables(EnvironmentType environment, string replaceWith)
         {
             string keyWithVariables = environment.Dictionary.Entry.First(a => a.Key == replaceWith).Value;
 
-            keyWithVariables = ReplaceVariables(environment, keyWithVariables);
-
-            return keyWithVariables;
+            return ReplaceVariables(environment, keyWithVariables);
         }
 
         /// <summary>
@@ -667,22 +662,22 @@ namespace SyraZo.Tools.ConfigDeployIIS
             port = string.Empty;
             if (string.IsNullOrEmpty(proxyUri))
                 return;
-            string decPolicy = proxyUri;
-            int idx = decPolicy.IndexOf("://");
+            string proxyAddress = proxyUri;
+            int idx = proxyAddress.IndexOf("://");
             if (idx > -1)
             {
-                decPolicy = decPolicy.Substring(idx + 3);
+                proxyAddress = proxyAddress.Substring(idx + 3);
             }
-            idx = decPolicy.IndexOf(':');
-            string[] blkPolicy = decPolicy.Split(':');
-            if (blkPolicy.Length > 0)
+            idx = proxyAddress.IndexOf(':');
+            string[] proxyUriParts = proxyAddress.Split(':');
+            if (proxyUriParts.Length > 0)
             {
-                server = blkPolicy[0];
+                server = proxyUriParts[0];
             }
 
-            if (blkPolicy.Length > 1)
+            if (proxyUriParts.Length > 1)
             {
-                port = blkPolicy[1];
+                port = proxyUriParts[1];
             }
         }
 

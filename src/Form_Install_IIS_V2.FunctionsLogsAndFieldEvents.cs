@@ -36,16 +36,16 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // The file is always named ConnectionStrings.config, inside the item subfolder of
                 // the installer path.
-                string file = Path.GetFullPath(System.IO.Path.Combine(this.GetInstallerPath(), Path.Combine(item, "ConnectionStrings.config")));
+                string file = Path.GetFullPath(Path.Combine(this.GetInstallerPath(), Path.Combine(item, "ConnectionStrings.config")));
 
-                if (System.IO.File.Exists(file))
+                if (File.Exists(file))
                 {
                     // The attributes are reset first because WriteAllText fails on a read-only
                     // file. Any existing file is then overwritten completely.
-                    System.IO.File.SetAttributes(file, FileAttributes.Normal);
+                    File.SetAttributes(file, FileAttributes.Normal);
                 }
 
-                System.IO.File.WriteAllText(
+                File.WriteAllText(
                                             file,
                                             connectionString);
             }
@@ -75,20 +75,20 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // The whole file is read and the reader is closed before the writer opens the same
                 // path. Both cannot hold the file at the same time.
-                System.IO.StreamReader file2 = new System.IO.StreamReader(fileFullPath);
-                string html = file2.ReadToEnd();
-                file2.Close();
-                file2.Dispose();
+                StreamReader reader = new StreamReader(fileFullPath);
+                string content = reader.ReadToEnd();
+                reader.Close();
+                reader.Dispose();
 
                 // searchFor is used as a regular expression. Metacharacters such as '.', '(' or
                 // '$' in the search text are interpreted rather than taken literally; '$' in the
                 // replacement is doubled so that the value is written as it stands.
-                html = Regex.Replace(html, searchFor, replaceWith.Replace("$", "$$"));
+                content = Regex.Replace(content, searchFor, replaceWith.Replace("$", "$$"));
 
                 // StreamWriter writes UTF-8 without a BOM, whatever the file's original encoding
                 // was. GetEncoding is not consulted here.
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(fileFullPath);
-                sw.Write(html);
+                StreamWriter sw = new StreamWriter(fileFullPath);
+                sw.Write(content);
 
 
 
@@ -706,24 +706,24 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 UI_STATE_SITE_NAME.Image = converted;
                 UT_SITE_NAME.Appearance.ForeColor = Color.Black;
                 UL_SITE_NAME.Appearance.ForeColor = Color.Black;
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name não existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name não existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name não existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name não existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name não existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name não existe!!!";
             }
             else
             {
                 UI_STATE_SITE_NAME.Image = not_converted;
                 UT_SITE_NAME.Appearance.ForeColor = Color.Orange;
                 UL_SITE_NAME.Appearance.ForeColor = Color.Orange;
-                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name existe!!!";
-                toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
-                toolTipInfo2.ToolTipText = "Site name existe!!!";
+                Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name existe!!!";
+                toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_SITE_NAME);
+                toolTipInfo.ToolTipText = "Site name existe!!!";
             }
         }
 
@@ -762,24 +762,24 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             UI_STATE_SITE_INSTALL_FOLDER.Image = converted;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Site tem o mesmo caminho de instalação!!!";
                         }
                         else
                         {
                             UI_STATE_SITE_INSTALL_FOLDER.Image = error_converting;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "O site não tem o mesmo caminho de instalação!!!";
                         }
                     }
                     else
@@ -789,25 +789,25 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             UI_STATE_SITE_INSTALL_FOLDER.Image = error_converting;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Red;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "Não existe site, mas já existe um site com o mesmo caminho de instalação!!!";
                         }
                         else
                         {
                             UI_STATE_SITE_INSTALL_FOLDER.Image = converted;
                             UT_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
                             UL_INSTALL_FOLDER.Appearance.ForeColor = Color.Black;
-                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
+                            Infragistics.Win.UltraWinToolTip.UltraToolTipInfo toolTipInfo = ultraToolTipManager.GetUltraToolTip(UI_STATE_SITE_INSTALL_FOLDER);
                             // The tooltips are cleared so that no earlier message is left showing.
-                            toolTipInfo2.ToolTipText = "";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "";
-                            toolTipInfo2 = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
-                            toolTipInfo2.ToolTipText = "";
+                            toolTipInfo.ToolTipText = "";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UT_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "";
+                            toolTipInfo = ultraToolTipManager.GetUltraToolTip(UL_INSTALL_FOLDER);
+                            toolTipInfo.ToolTipText = "";
                         }
                     }
 

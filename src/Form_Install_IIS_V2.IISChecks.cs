@@ -137,7 +137,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // StackFrame(0, true) reports the line of this statement inside the catch, not the
                 // line that threw. Without debug symbols the line number comes out as 0.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.SetIntallLogGrid.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.OracleCompiler.SetIntallLogGrid.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -215,7 +215,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -235,7 +235,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     return false;
 
                 int InPort = Convert.ToInt32(Port);
-                bool IsAvailable = false;
+                bool IsBoundToSite = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -245,7 +245,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     if (iisBinding.EndPoint != null && iisBinding.EndPoint.Port == InPort)
                     {
-                        IsAvailable = true;
+                        IsBoundToSite = true;
                         break;
                     }
                 }
@@ -253,13 +253,13 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 serverManager.Dispose();
                 GC.Collect();
 
-                return IsAvailable;
+                return IsBoundToSite;
             }
             catch (Exception ex)
             {
                 // This entry uses the VerifyPortIsAvaible tag, so Event Viewer records from both
                 // methods look the same.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPortIsAvaible.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -277,7 +277,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -285,18 +285,18 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     if (appPool.Name == PoolName)
                     {
-                        IsAvailable = true;
+                        Exists = true;
                         break;
                     }
                 }
 
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -314,7 +314,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(SiteName))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -322,18 +322,18 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 {
                     if (webSite.Name == SiteName)
                     {
-                        IsAvailable = true;
+                        Exists = true;
                         break;
                     }
                 }
 
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -351,7 +351,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(SiteName) && string.IsNullOrEmpty(VirtualDir))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -366,23 +366,23 @@ namespace SyraZo.Tools.ConfigDeployIIS
                             // each application's Path.
                             if (app.Path == "/" + VirtualDir.Replace("\\", "/"))
                             {
-                                IsAvailable = true;
+                                Exists = true;
                                 break;
                             }
                         }
                         // This second break stops the site loop once a matching application has
                         // been found.
-                        if (IsAvailable)
+                        if (Exists)
                             break;
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyVirtualDirExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyVirtualDirExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -400,7 +400,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -410,23 +410,23 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         if (appPool.Enable32BitAppOnWin64)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPool32Bits.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPool32Bits.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -445,7 +445,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     return false;
 
                 // As in VerifyPool32Bits, a pool that is not found leaves this true.
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string Framework = "";
 
@@ -474,23 +474,23 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // it matches neither "v4.0" nor "v2.0".
                         if (appPool.ManagedRuntimeVersion == Framework)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWork.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWork.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -509,7 +509,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string FrameworkV = "";
 
@@ -534,23 +534,23 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         if (appPool.ManagedRuntimeVersion == FrameworkV)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWorkV2.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolFrameWorkV2.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -568,7 +568,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolArchitecture.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolArchitecture.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -589,7 +589,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
 
                 // A pool that is not found leaves this true, so only an existing pool with a
                 // different identity returns false.
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string IdentityType = "";
 
@@ -629,23 +629,23 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // case-sensitive.
                         if (appPool.ProcessModel.IdentityType.ToString() == IdentityType)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -663,7 +663,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(PoolName))
                     return false;
 
-                bool IsAvailable = true;
+                bool Matches = true;
 
                 string IdentityType = "";
 
@@ -700,25 +700,25 @@ namespace SyraZo.Tools.ConfigDeployIIS
                     {
                         if (appPool.ProcessModel.IdentityType.ToString() == IdentityType)
                         {
-                            IsAvailable = true;
+                            Matches = true;
                             break;
                         }
                         else
                         {
-                            IsAvailable = false;
+                            Matches = false;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Matches;
             }
             catch (Exception ex)
             {
                 // This entry uses the VerifyPoolIdentity tag, so failures from both methods look
                 // the same in the event log.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyPoolIdentity.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -736,7 +736,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
                 if (string.IsNullOrEmpty(SiteName) && string.IsNullOrEmpty(InstallFolder))
                     return false;
 
-                bool IsAvailable = false;
+                bool Exists = false;
 
                 ServerManager serverManager = new ServerManager();
 
@@ -750,19 +750,19 @@ namespace SyraZo.Tools.ConfigDeployIIS
                         // no applications throws, and the catch returns false.
                         if (site.Applications[0].VirtualDirectories[0].PhysicalPath == InstallFolder)
                         {
-                            IsAvailable = true;
+                            Exists = true;
                             break;
                         }
                     }
                 }
                 serverManager.Dispose();
                 GC.Collect();
-                return IsAvailable;
+                return Exists;
             }
             catch (Exception ex)
             {
                 // This entry uses the VerifyWebSiteExists tag.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }
@@ -808,7 +808,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
             {
                 // This entry uses the VerifyWebSiteExists tag, so these failures are logged under
                 // that name.
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackTrace(new System.Diagnostics.StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackTrace(new StackFrame(0, true)).GetFrame(0).GetFileLineNumber() + ") - " + ex.Message, EventLogEntryType.Warning, "ERR");
 
                 return false;
             }

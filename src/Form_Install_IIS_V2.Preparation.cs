@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Diagnostics;
 using System.IO;
-using System.IO;
-using System.Linq;
-using System.Linq;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
-using System.Xml;
 using System.Xml;
 using System.Xml.Serialization;
 using SyraZo.SplashScreen;
@@ -47,7 +43,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 System.GC.Collect();
                 return Exists;
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 return false;
             }
         }
@@ -62,7 +58,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     return false;
                 }
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.VerifyWebSiteExists.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 return false;
             }
         }
@@ -99,7 +95,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 }
 
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProductsForInstall.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProductsForInstall.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -168,11 +164,11 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     return new WebProxy();
                 } catch (Exception err) {
-                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
+                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
                     return new WebProxy();
                 }
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ProxySettings.00001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERROR");
                 return new WebProxy();
             }
         }
@@ -194,10 +190,10 @@ namespace SyraZo.Tools.ConfigDeployIIS {
             PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO ProxyInfo = new PacProxyUsage.Win32Api.WINHTTP_PROXY_INFO();
 
             // Use the PAC file given in lpszAutoConfigUrl.
-            AutoProxyOptions.dwFlags = 2;
+            AutoProxyOptions.dwFlags = PacProxyUsage.Win32Api.WINHTTP_AUTOPROXY_CONFIG_URL;
 
             // DHCP and DNS discovery flags.
-            AutoProxyOptions.dwAutoDetectFlags = 3;
+            AutoProxyOptions.dwAutoDetectFlags = PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DHCP | PacProxyUsage.Win32Api.WINHTTP_AUTO_DETECT_TYPE_DNS_A;
             AutoProxyOptions.lpszAutoConfigUrl = PacUri;
 
             // Flag 2 makes WinHTTP use the given PAC url instead of discovery. The detect flags
@@ -234,24 +230,24 @@ namespace SyraZo.Tools.ConfigDeployIIS {
 
                     XmlNode dnDeploy = serviceTools.GetDeployXmlByClientProcutVersion(inParamClientId, inProduct, inDeploy);
                     DirectoryInfo dir_Deploy_Path = new DirectoryInfo(GetConfigValue("INSTALL_FOLDER"));
-                    DirectoryInfo dir_100 = new DirectoryInfo(dir_Deploy_Path.FullName + "\\" + inProduct + "\\000_BaseConfigs");
+                    DirectoryInfo dir_BaseConfigs = new DirectoryInfo(dir_Deploy_Path.FullName + "\\" + inProduct + "\\000_BaseConfigs");
                     // The file is written only when the product's 000_BaseConfigs folder already
                     // exists; the folder is never created here. The old file is deleted before the
                     // new one is saved.
-                    if (dir_100.Exists) {
-                        FileInfo arq_deploy_100 = new FileInfo(dir_100.FullName + "\\DEPLOY.XML");
-                        if (arq_deploy_100.Exists) { arq_deploy_100.Delete(); }
+                    if (dir_BaseConfigs.Exists) {
+                        FileInfo arq_deploy = new FileInfo(dir_BaseConfigs.FullName + "\\DEPLOY.XML");
+                        if (arq_deploy.Exists) { arq_deploy.Delete(); }
 
                         XmlDocument xmlDeploy = new XmlDocument();
                         // Setting XmlResolver to null stops the downloaded XML from pulling in
                         // external entities or DTDs while it is loaded.
                         xmlDeploy.XmlResolver = null;
                         xmlDeploy.LoadXml(dnDeploy.OuterXml);
-                        xmlDeploy.Save(arq_deploy_100.FullName);
+                        xmlDeploy.Save(arq_deploy.FullName);
                     }
                 }
             } catch (Exception err) {
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadDeployForProduct.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.DownloadDeployForProduct.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -366,8 +362,8 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 // Base configs are staged only for folders whose name exactly matches a package
                 // folder in 000_ToInstall (case-sensitive). Other base config folders are ignored.
                 foreach (DirectoryInfo dir_inToInstall in dir_ToInstall.GetDirectories()) {
-                    DirectoryInfo dir_100_BaseConfigs = new DirectoryInfo(TB_INSTALL_FOLDER.Text + "\\" + product + "\\000_BaseConfigs");
-                    foreach (DirectoryInfo dir in dir_100_BaseConfigs.GetDirectories()) {
+                    DirectoryInfo dir_BaseConfigs = new DirectoryInfo(TB_INSTALL_FOLDER.Text + "\\" + product + "\\000_BaseConfigs");
+                    foreach (DirectoryInfo dir in dir_BaseConfigs.GetDirectories()) {
                         if (dir.Name == dir_inToInstall.Name) {
                             InsertLog(product, from_install, "BEGIN COPY FOLDER " + dir.FullName + " TO " + dir_PreInstall.FullName + "\\000_BaseConfigs\\" + dir.Name, "S");
                             FileSystem.CopyDirectory(dir.FullName, dir_PreInstall.FullName + "\\000_BaseConfigs\\" + dir.Name, true);
@@ -477,7 +473,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                     }
                 } catch (Exception err) {
                     InsertLog(product, "ERROR", err.Message, "E");
-                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.002 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                    LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.002 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 }
 
                 InsertLog(product, from_install, "END LOAD LIST DICTIONARY", "S");
@@ -602,7 +598,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 SyraZo.SplashScreen.SplashScreen.CloseForm();
 
                 InsertLog(product, "ERROR", err.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.PrepareProduct.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
                 return false;
             }
         }
@@ -647,7 +643,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 }
             } catch (Exception err) {
                 InsertLog(product, "ERROR", err.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ReformVirDirDoDeployDef.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ReformVirDirDoDeployDef.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
 
@@ -714,7 +710,7 @@ namespace SyraZo.Tools.ConfigDeployIIS {
                 }
             } catch (Exception err) {
                 InsertLog(product, "ERROR", err.Message, "E");
-                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyDictionaryToFolderV2.001 (Line:" + new System.Diagnostics.StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
+                LogClassWriter.WriteInEventViewer("SyraZo.Tools.ConfigDeployIIS.ApplyDictionaryToFolderV2.001 (Line:" + new StackFrame(0, true).GetFileLineNumber() + ") - " + err.Message, EventLogEntryType.Warning, "ERR");
             }
         }
         #endregion

@@ -24,7 +24,6 @@ namespace SyraZo.Tools.ConfigDeployIIS
   {
     #region Internal
 
-    // 001.9
     private void ProductInstall(string product)
     {
       // Overall order: validate folders and DEPLOY.XML, prepare 000_PreInstall, load the
@@ -147,7 +146,7 @@ namespace SyraZo.Tools.ConfigDeployIIS
         XmlSerializer serializer = new XmlSerializer(typeof(Installer));
         // Deserialization maps DEPLOY.XML onto the Installer class, so element names in the file
         // must match that type.
-        using (StreamReader reader = new System.IO.StreamReader(FILE_DEPLOY.FullName))
+        using (StreamReader reader = new StreamReader(FILE_DEPLOY.FullName))
         {
           installer = (Installer)serializer.Deserialize(System.Xml.XmlReader.Create(reader));
           reader.Close();
